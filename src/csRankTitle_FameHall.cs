@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Swaps the hall-of-fame tab sprite to its selected look whenever the ranking kind changes.
+/// </summary>
+public class csRankTitle_FameHall : MonoBehaviour 
+{
+	// PRIVATE MEMBERS /////////////////////////////////////////////////////////////////
+	csFlagDef.enRANK_KIND m_enKind;
+
+	// UNITY FUNCTION //////////////////////////////////////////////////////////////////
+	void Start()
+	{
+		// NONE forces the sprite to be set on the first Update.
+		m_enKind = csFlagDef.enRANK_KIND.NONE;
+	}	
+	void Update()
+	{
+		if( m_enKind != csPopupRank.RANK_KIND )	// Kind 가 변경되는 순간만 체크해서 Text 셋
+		{
+			m_enKind = csPopupRank.RANK_KIND;
+
+			GetComponent<UISprite>().spriteName = (m_enKind == csFlagDef.enRANK_KIND.FAMEHALL ? "rank_bar04" : "rank_bar03" );
+		}
+	}
+}
