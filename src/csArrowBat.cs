@@ -42,7 +42,7 @@ public class csArrowBat : MonoBehaviour
 	    // from starting duplicate coroutines every frame.
 	    if(csInGameManager.PLAYING == false)
         {
-            if(m_ComPlayer.BAT_CHOICE_NOWSEL == csPlayer.BAT.NONE)
+            if(m_ComPlayer.BAT_CHOICE_NOWSEL == csFlagDef.en_BAT_CHOICE.NONE)
             {
                 if(m_bAniPlay == false)
                 {

@@ -12,7 +12,7 @@ public class csBtHistory : csButtonBase
         if (csInGameManager.PLAYING)
             return;
 
-        if (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NORMAL)
+        if (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NONE)
             return;
 
         FindObjectOfType<csPopupMng_InGame>().ShowPopup(csFlagDef.en_INGAME_POPUP_KIND.HISTORY, null);

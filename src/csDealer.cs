@@ -1308,7 +1308,7 @@ public class csDealer : MonoBehaviour
         // 타이일때
         if (m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.TIE)
         {
-            if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NORMAL)
+            if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO)
             {
                 return false;
             }
@@ -1343,7 +1343,7 @@ public class csDealer : MonoBehaviour
         {
             if (m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER || m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER_TIE)
             {
-                if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NORMAL)
+                if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO)
                 {
                     return false;
                 }
@@ -1361,7 +1361,7 @@ public class csDealer : MonoBehaviour
         {
             if (m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.BANKER || m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.BANKER_TIE)
             {
-                if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NORMAL)
+                if (csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO)
                 {
                     return false;
                 }
@@ -1379,7 +1379,7 @@ public class csDealer : MonoBehaviour
     // 상대편 세번째 카드 히든 자동 연출 여부
     private bool CheckAutoHiddenOpenCard(string name, int nOrder)
     {
-        if (csOption.CARD_OPEN_TYPE_OTHER == csFlagDef.en_OPT_CARD_OPEN.NORMAL)
+        if (csOption.CARD_OPEN_TYPE_OTHER == csFlagDef.en_OPT_CARD_OPEN.AUTO)
         {
             return false;
         }

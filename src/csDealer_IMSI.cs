@@ -471,7 +471,7 @@ public class csDealer_IMSI : MonoBehaviour {
     public bool CheckHiddenCard( string name, int nOrder )
     {
         if( m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.TIE ) {
-            if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NONE ) return false;
+            if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO ) return false;
 
             if( name == "player" ) {
                 if( nOrder == 3 ) {
@@ -486,7 +486,7 @@ public class csDealer_IMSI : MonoBehaviour {
         }
         else if( name == "player" ) {
             if( m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER || m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER_TIE ) {
-                if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NONE ) return false;
+                if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO ) return false;
 
                 if( nOrder >= 2 )
                     return true;
@@ -494,7 +494,7 @@ public class csDealer_IMSI : MonoBehaviour {
         }
         else if( name == "banker" ) {
             if( m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.BANKER || m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.BANKER_TIE ) {
-                if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.NONE ) return false;
+                if( csOption.CARD_OPEN_TYPE_ME == csFlagDef.en_OPT_CARD_OPEN.AUTO ) return false;
                 
                 if( nOrder >= 2 )
                     return true;
@@ -509,7 +509,7 @@ public class csDealer_IMSI : MonoBehaviour {
     //-----------------------------------------------------------------------
     bool CheckAutoHiddenOpenCard( string name, int nOrder )
     {
-        if( csOption.CARD_OPEN_TYPE_OTHER == csFlagDef.en_OPT_CARD_OPEN.NONE ) return false;
+        if( csOption.CARD_OPEN_TYPE_OTHER == csFlagDef.en_OPT_CARD_OPEN.AUTO ) return false;
 
         if( nOrder == 3 ) {
             if( m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER || m_enBatChoice_Player == csFlagDef.en_BAT_CHOICE.PLAYER_TIE ) {
@@ -757,9 +757,8 @@ public class csDealer_IMSI : MonoBehaviour {
             else if( m_nScore_Banker == 6 || m_nScore_Banker == 7 ) return false;
         }
 
-        // Reads index 5, which is the banker's own third card, not the player's third card at
-        // index 2.
-        int card_num = ((csCard.st_Card_Info) m_ArrCardInfo[5]).m_nNum;
+        // The tableau uses the player's third card, index 2 of m_ArrCardInfo.
+        int card_num = ((csCard.st_Card_Info) m_ArrCardInfo[2]).m_nNum;
 
         switch( m_nScore_Banker )
         {

@@ -162,7 +162,7 @@ public class csFeverGauge : MonoBehaviour
         if (csInGameManager.PLAYING)
             return;
 
-        if (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NORMAL)
+        if (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NONE)
             return;
 
         if (m_bFeverApply)

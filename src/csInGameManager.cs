@@ -16,7 +16,7 @@ public class csInGameManager : MonoBehaviour
 	private GameObject m_Group_Score;
 	
 	private csFlagDef.en_BAT_CHOICE m_enGameResult 			= csFlagDef.en_BAT_CHOICE.NONE;
-	private static csFlagDef.en_BACCARATROOM m_enBaccatRoom	= csFlagDef.en_BACCARATROOM.PRO;
+	private static csFlagDef.en_BACCARATROOM m_enBaccatRoom	= csFlagDef.en_BACCARATROOM.NONE;
 
 	private static bool m_bPlaying 		= false;
 	public static bool 		PLAYING	{get{return m_bPlaying;}}

@@ -68,7 +68,7 @@ public class csLanguageMng : MonoBehaviour
 		if(m_htLanData.ContainsKey(StrID) == true)
 		{
 			// Any language other than KOR falls back to English.
-			return (csOption.LANGUAGE == csFlagDef.en_OPT_LANGUAGE.KOR) ? 
+			return (csOption.LANGUAGE == csFlagDef.en_LANG_KIND.KOR) ? 
 				 ((st_Lan)m_htLanData[StrID]).GetKor() : 
 				 ((st_Lan)m_htLanData[StrID]).GetEng();
 		}

@@ -66,7 +66,7 @@ public class csLineTipMng : MonoBehaviour
 	{
 		if(m_htTipData.ContainsKey(StrID) == true)
 		{
-			return (csOption.LANGUAGE == csFlagDef.en_OPT_LANGUAGE.KOR) ? 
+			return (csOption.LANGUAGE == csFlagDef.en_LANG_KIND.KOR) ? 
 				((st_Tip)m_htTipData[StrID]).GetKor() : 
 				((st_Tip)m_htTipData[StrID]).GetEng();
 		}

@@ -1041,7 +1041,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
 
 
 	// ########################################################################################################
-	public static void ReqServ_XAAXGAME(string StrURL)
+	public static void ReqServ_PRIDERIA(string StrURL)
 	{
 		csWWWiki.RESET_ARGS();
         csWWWiki.IS_CRIPT = false;

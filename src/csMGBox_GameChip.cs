@@ -38,7 +38,7 @@ public class csMGBox_GameChip : csMGBox
         // coins shows 500.
         decimal dcGainChip = dcCoins * 1000.0M;
         m_ComChip.enabled = true;
-        m_ComChip.text = dcGainChip.GetCoinsToText() + csLanguageMng.GetText("T_178");
+        m_ComChip.text = csNumericaDef.GetCoinsToText(dcGainChip) + csLanguageMng.GetText("T_178");
         float fSpeed = 500.0f;
         while (true)
         {

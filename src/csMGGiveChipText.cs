@@ -29,7 +29,7 @@ public class csMGGiveChipText : MonoBehaviour {
         {
             m_dcNowCoins = m_csComTieMGMng.TotalAccrueCoins;
             // Shown as coins times 1000, the same scale as the chip box reward.
-            GetComponent<UILabel>().text = (m_dcNowCoins * 1000).GetCoinsToText() + csLanguageMng.GetText("T_178");
+            GetComponent<UILabel>().text = csNumericaDef.GetCoinsToText(m_dcNowCoins * 1000) + csLanguageMng.GetText("T_178");
         }
     }
 }

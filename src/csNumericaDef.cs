@@ -18,7 +18,7 @@ public class csNumericaDef
     {
         // Chip values per room; the three rooms differ by scale, so bet code must never assume one
         // chip table. Any room or chip kind not listed falls through to 0.
-        if(room == csFlagDef.en_BACCARATROOM.NORMAL)
+        if(room == csFlagDef.en_BACCARATROOM.MINI)
         {
                 switch(enKind)
             {
@@ -98,7 +98,7 @@ public class csNumericaDef
     {
         // Results go out through ref parameters; callers must pass initialised variables even
         // though every branch overwrites all four.
-        if(room == csFlagDef.en_BACCARATROOM.NORMAL)
+        if(room == csFlagDef.en_BACCARATROOM.MINI)
         {
             nMax = 200;
             nMin = 1;
@@ -505,7 +505,7 @@ public class csNumericaDef
     {
         // Only indices 6..8 pay a tie reward, scaling tenfold per room; every other index or room
         // pays 0.
-        if(room == csFlagDef.en_BACCARATROOM.NORMAL)
+        if(room == csFlagDef.en_BACCARATROOM.MINI)
         {
             switch(nIdx)
             {

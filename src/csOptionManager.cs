@@ -15,6 +15,6 @@ public class csOptionManager : MonoBehaviour
 	void Start()
 	{
 		// Falls back to CONTROL only when no tab was chosen, and keeps an earlier choice.
-		m_enSelTap = (m_enSelTap == csFlagDef.en_CONFIG_TAP.NONE) ? csFlagDef.en_CONFIG_TAP.CONTROL : m_enSelTap;
+		m_enSelTap = (m_enSelTap == csFlagDef.en_CONFIG_TAP.NONE) ? csFlagDef.en_CONFIG_TAP.OPTION : m_enSelTap;
 	}
 }

@@ -1154,7 +1154,7 @@ public class csPatchManager : MonoBehaviour
 										if( int.Parse( (string)obj_ver ) < version ) bUpdate = true;
 									}
 
-									st_PatchInfo info;
+									st_PatchInfo info = new st_PatchInfo();
 									info.m_nVer				= version;
 									info.m_StrName			= name;
 									info.m_StrURL_InGame	= url_ingame;

@@ -50,7 +50,7 @@ public class csPopupMng_Lobby : MonoBehaviour {
 		}
 	}
 
-	public void	ShowPopup(csFlagDef.en_LOBBY_POPUP_KIND kind, GameObject objRcv)
+	public void	ShowPopup(csFlagDef.en_LOBBY_POPUP_KIND kind, GameObject objRcv = null)
 	{
 		// Only one popup may be open: a request made while another is showing is dropped, not
 		// queued.

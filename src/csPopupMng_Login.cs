@@ -46,7 +46,7 @@ public class csPopupMng_Login : MonoBehaviour
 		}
 	}
 
-	public void ShowPopup( csFlagDef.en_LOGIN_POPUP_KIND kind , GameObject objRcv )
+	public void ShowPopup( csFlagDef.en_LOGIN_POPUP_KIND kind , GameObject objRcv = null )
 	{
 		// A request while another popup is open is dropped, not queued.
 		if( m_enPopup != csFlagDef.en_LOGIN_POPUP_KIND.NONE )

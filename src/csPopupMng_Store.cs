@@ -38,7 +38,7 @@ public class csPopupMng_Store : MonoBehaviour {
         }
     }
 
-    public void ShowPopup(csFlagDef.en_STORE_POPUP_KIND kind, GameObject objRcv)
+    public void ShowPopup(csFlagDef.en_STORE_POPUP_KIND kind, GameObject objRcv = null)
     {
         // A request is ignored while another popup is open, not queued.
         if (m_enPopup != csFlagDef.en_STORE_POPUP_KIND.NONE)

@@ -430,7 +430,7 @@ public class csTieMiniGame : MonoBehaviour {
 					m_nHaveInkBalloonCnt = 0;
 
 					FindObjectOfType<csPopupMng_InGame>().ShowPopup(csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE, gameObject);
-					while(csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.MINIMIZE)
+					while(csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NONE)
 						yield return null;
 
 					if(m_bContinue) {

@@ -69,7 +69,7 @@ public class csFlagDef
         }
     }
 
-    public enum en_BACCARATROOM { MINI, MIDDLE, LARGE };
+    public enum en_BACCARATROOM { MINI, MIDDLE, LARGE, NONE };
 
     public enum en_MISSION_TAP { NONE, DAY, CUMULATIVE };
 
