@@ -38,6 +38,7 @@ public static class Scenes
 			break;
 		case "Scene_Lobby":
 			Make("LobbyMng", typeof(csLobbyManager));
+			Make("rubyhandler", typeof(MyTnkHandler), typeof(csTnkManager));
 			PopupMng(typeof(csPopupMng_Lobby));
 			break;
 		case "Scene_InGame":

@@ -105,6 +105,7 @@ public class csPopupMng_InGame : MonoBehaviour {
 			m_ComNowPopup = FindObjectOfType<csPopupMGDealerSel>();
 			break;
 
+		case csFlagDef.en_INGAME_POPUP_KIND.NOCOIN :	// 칩 부족 : 로비로 가기 팝업
 		case csFlagDef.en_INGAME_POPUP_KIND.GO_LOBBY :
 			m_enPopup = kind;
 			m_ComNowPopup = FindObjectOfType<csPopupGoLobby>();

@@ -263,7 +263,7 @@ public class csStoreManager : MonoBehaviour {
 					}else
 					{
 						// 딜러 변경
-						csMyInvenData.MYDEALER_INFO.SelectedDealer( nBuyCode );
+						csMyInvenData.MYDEALER_INFO.SelectedDealer( nBuyCode + 1 );
 
 						// 유저정보 요청
 						bSuccess	= false;

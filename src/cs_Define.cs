@@ -572,7 +572,7 @@ public class csFlagDef
     }
 
     // 암호화키
-    public static string KEY_AES256 { get { return "YOUR_AES256_KEY"; } }
+    public static string KEY_AES256 { get { return "YOUR_AES256_KEY_OF_32_CHARACTERS"; } }
 
     public static string PATH_BGM = "Sounds/Files/bgm/";
     public static string PATH_EFFECT = "Sounds/Files/effect/";

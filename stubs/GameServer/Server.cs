@@ -31,7 +31,7 @@ namespace GameServer
 		public const string CenterExt = ".php";
 
 		/// <summary>Bundles of kind ingame (the dealers also mainmenu) and what the code loads from each.
-		/// Names ending .txt/.xml are text assets; the others are blank placeholders.</summary>
+		/// Names ending .txt/.xml are text assets, .prefab the engine stand-in's plain prefab form; the others are blank placeholders.</summary>
 		public static readonly Dictionary<string, string[]> BundleAssets = new Dictionary<string, string[]>();
 		public static readonly string[] MainMenuBundles = { "linkapp", "gallery_mvlist", "gallery_dealers" };
 		/// <summary>Movies the code plays from persistentDataPath, listed in update_version (kind ingame, ext .mp4).</summary>
@@ -101,7 +101,7 @@ namespace GameServer
 			BundleAssets["snd_effect"] = eff.ToArray();
 			BundleAssets["snd_bgm"] = new[] { "BGM_lobby", "BGM_play", "BGM_bonusclip", "BGM_fever", "BGM_minigame" };
 			BundleAssets["card"] = card.ToArray();
-			BundleAssets["linkapp"] = new[] { "ngui_atl_linkapp", "pf_BtLinkApp" };
+			BundleAssets["linkapp"] = new[] { "ngui_atl_linkapp", "pf_BtLinkApp.prefab" };
 			BundleAssets["gallery_mvlist"] = new[] { "gallery_mvlist.xml" };
 			BundleAssets["gallery_dealers"] = new[] { "ngui_atl_gal_dealers", "ngui_atl_gal_dealers_s" };
 			Movies = mv.ToArray();
@@ -203,6 +203,11 @@ namespace GameServer
 					xml.Append(Code(mv, ".mp4", Url + PatchDir + mv + ".mp4", string.Empty));
 				}
 				return xml.Append("\t</file>\n</update>\n").ToString();
+			}
+			if (asset == "pf_BtLinkApp.prefab")
+			{
+				// The link-app button: the sprites csLobbyManager.CreateLinkApp and csBtLinkApp read.
+				return "bg: UISprite\nbg/ico: UISprite\nbg/ico/effect: UISprite\n";
 			}
 			return string.Empty;
 		}

@@ -88,7 +88,9 @@ namespace UnityEngine
 					return true;
 				}
 				Frame(deltaTime);
-				if (WWW.pending > 0)
+				// the network answers between frames: a request in flight is waited for, up to the WWW timeout
+				DateTime start = DateTime.UtcNow;
+				while (WWW.pending > 0 && (DateTime.UtcNow - start).TotalSeconds < WWWTimeoutSeconds)
 				{
 					Thread.Sleep(1);
 				}

@@ -67,9 +67,10 @@ namespace UnityEngine
 		public Texture mainTexture;
 	}
 
+	// Two material slots, as a card mesh has (front, back).
 	public class Renderer : Component
 	{
-		public Material[] materials = { new Material() };
+		public Material[] materials = { new Material(), new Material() };
 	}
 
 	public class SkinnedMeshRenderer : Renderer
@@ -153,7 +154,8 @@ namespace UnityEngine
 	{
 		internal float length = 1f;
 
-		public bool isReadyToPlay { get { return true; } }
+		// a destroyed clip throws, as the engine does, so a waiting loop ends
+		public bool isReadyToPlay { get { if (destroyed) throw new InvalidOperationException("The AudioClip has been destroyed"); return true; } }
 	}
 
 	// Play makes it play for the clip's length (1 s for the stand-in's clips), or until Stop when looping.
