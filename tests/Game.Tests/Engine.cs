@@ -10,7 +10,7 @@ public abstract class EngineTest : IDisposable
 	protected EngineTest()
 	{
 		Host.Reset();
-		Host.Log = s => { if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.IO.File.AppendAllText(System.Environment.GetEnvironmentVariable("TESTLOG"), s + "\n"); };
+		Host.Log = s => { };
 		Scenes.Register();
 	}
 

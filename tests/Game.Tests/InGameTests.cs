@@ -64,6 +64,7 @@ public abstract class InGameTest : ServerTest
 		csOption.EFFECT_SOUND = true;
 		csOption.BG_SOUND = true;
 		csOption.DEALER_MENT = csFlagDef.en_OPT_DEALER_MENT.TYPE1;
+		csMyInvenData.MYDEALER_INFO.SelectedDealer(1);
 		csOption.SetCardOpenType_Me(csFlagDef.en_OPT_CARD_OPEN.AUTO);
 		csOption.SetCardOpenType_Other(csFlagDef.en_OPT_CARD_OPEN.AUTO);
 		csLanguageMng.LoadFile();
@@ -202,8 +203,7 @@ public class InGameTests : InGameTest
 
 		GameObject bankerWon = Find("Result_Effects").transform.FindChild("banker").gameObject;
 		Assert.True(RunUntil(() => bankerWon.activeSelf, 3000));
-		Assert.Equal("4", Find("P_Score").GetComponent<UILabel>().text);
-		Assert.Equal("7", Find("B_Score").GetComponent<UILabel>().text);
+		Assert.True(RunUntil(() => Find("P_Score").GetComponent<UILabel>().text == "4" && Find("B_Score").GetComponent<UILabel>().text == "7", 300));
 		Assert.True(Find("Result_Effects").transform.FindChild("win").gameObject.activeSelf);
 		Assert.Equal(570m, Player.WINNERCHIP_1);
 

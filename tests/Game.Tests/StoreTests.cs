@@ -209,6 +209,7 @@ public class StoreTests : ServerTest
 	[Fact]
 	public void StoreTabsFollowThePressedTab()
 	{
+		csStoreTap.PACKAGE_STATE = true;
 		csStoreManager.SELECTED_TAP = csFlagDef.en_STORE_TAP.FUNCTIONAL;
 		Scenes.Load("Scene_Store");
 		GameObject[] taps = new GameObject[4];
