@@ -23,13 +23,12 @@ public abstract class InGameTest : ServerTest
 	}
 
 	// r_data lines loaded as the patch scene does (an index already loaded stays).
+	// the deal table as the patch scene loads it from the server's r_data (a new app starts with it empty)
 	protected void LoadRData()
 	{
+		((System.Collections.Hashtable)typeof(csGameResultDataFile).GetField("m_htData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		foreach (GameServer.Deal d in Server.State.Deals)
-		{
-			try { csGameResultDataFile.AddData(d.Line); }
-			catch (ArgumentException) { }
-		}
+			csGameResultDataFile.AddData(d.Line);
 	}
 
 	protected static GameObject Find(string name)
@@ -203,7 +202,8 @@ public class InGameTests : InGameTest
 
 		GameObject bankerWon = Find("Result_Effects").transform.FindChild("banker").gameObject;
 		Assert.True(RunUntil(() => bankerWon.activeSelf, 3000));
-		Assert.True(RunUntil(() => Find("P_Score").GetComponent<UILabel>().text == "4" && Find("B_Score").GetComponent<UILabel>().text == "7", 300));
+		Assert.Equal("4", Find("P_Score").GetComponent<UILabel>().text);
+		Assert.Equal("7", Find("B_Score").GetComponent<UILabel>().text);
 		Assert.True(Find("Result_Effects").transform.FindChild("win").gameObject.activeSelf);
 		Assert.Equal(570m, Player.WINNERCHIP_1);
 
