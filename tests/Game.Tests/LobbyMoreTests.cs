@@ -54,27 +54,6 @@ public class LobbyMoreTests : ServerTest
 		csLoginManager.SetMemberInfo(Ask(() => csLoginManager.ReqServ_MemberInfo(csMyInvenData.MYINFO.ID, csMyInvenData.MYINFO.USER_TOKEN)));
 	}
 
-	// A popup as the scene has it: the component and its "bg" child.
-	static GameObject Popup<T>(string name) where T : Component
-	{
-		GameObject popup = Scenes.Make(name, typeof(T));
-		Child(popup, "bg");
-		return popup;
-	}
-
-	// An object at a path under root, made as needed; the last one gets the components.
-	static GameObject At(GameObject root, string path, params System.Type[] types)
-	{
-		GameObject g = root;
-		string[] parts = path.Split('/');
-		for (int i = 0; i < parts.Length; ++i)
-		{
-			Transform t = g.transform.FindChild(parts[i]);
-			g = (t != null) ? t.gameObject : Child(g, parts[i], (i == parts.Length - 1) ? types : new System.Type[0]);
-		}
-		return g;
-	}
-
 	static void SetStatic(System.Type type, string field, object value)
 	{
 		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);

@@ -37,31 +37,6 @@ public class LobbyTests : ServerTest
 		Assert.True(RunUntil(() => csMyInvenData.MAIL_COUNT >= 0));
 	}
 
-	// A popup as the scene has it: the component and its "bg" child, with more children by path.
-	static GameObject Popup<T>(string name) where T : Component
-	{
-		GameObject popup = Scenes.Make(name, typeof(T));
-		Child(popup, "bg");
-		return popup;
-	}
-
-	static GameObject Node(GameObject root, string path, params System.Type[] types)
-	{
-		GameObject g = root;
-		string[] parts = path.Split('/');
-		for (int i = 0; i < parts.Length; ++i)
-		{
-			Transform t = g.transform.FindChild(parts[i]);
-			g = (t != null) ? t.gameObject : Child(g, parts[i], (i == parts.Length - 1) ? types : new System.Type[0]);
-		}
-		return g;
-	}
-
-	static string Label(GameObject root, string path)
-	{
-		return root.transform.FindChild(path).GetComponent<UILabel>().text;
-	}
-
 	decimal Chips()
 	{
 		lock (Server.State)
@@ -82,10 +57,10 @@ public class LobbyTests : ServerTest
 		Assert.Equal(1, csMyInvenData.MAIL_COUNT);
 
 		GameObject btPost = Scenes.Make("bt_post", typeof(csBtPost));
-		GameObject txtCnt = Node(btPost, "bg_cnt/txt_cnt", typeof(UILabel));
+		GameObject txtCnt = At(btPost, "bg_cnt/txt_cnt", typeof(UILabel));
 		GameObject popup = Popup<csPopupPost>("Popup_Post");
 		GameObject post = Scenes.Make("Post");
-		Node(post, "bg/Background", typeof(BoxCollider));
+		At(post, "bg/Background", typeof(BoxCollider));
 		Scenes.Make("post_empty");
 		GameObject cam = Scenes.Make("Cam_Scroll_Post", typeof(Camera), typeof(UIDraggableCamera), typeof(UIViewportEx));
 		cam.GetComponent<UIViewportEx>().sourceCamera = cam.GetComponent<Camera>();
@@ -93,10 +68,10 @@ public class LobbyTests : ServerTest
 		Child(view, "Offset");
 		view.AddComponent<csGroupPostItems>();
 		GameObject gain = Scenes.Make("PopupGainItem", typeof(csPopupGainItemInfo));
-		Node(gain, "Group_Post_GainItem/bg/touch_bg");
-		Node(gain, "Group_Post_GainItem/bg/inner_bg/ico", typeof(UISprite));
-		Node(gain, "Group_Post_GainItem/bg/inner_bg/context2", typeof(UILabel));
-		GameObject btOk = Node(gain, "Group_Post_GainItem/bg/inner_bg/bt_ok", typeof(csBtOkGainItem));
+		At(gain, "Group_Post_GainItem/bg/touch_bg");
+		At(gain, "Group_Post_GainItem/bg/inner_bg/ico", typeof(UISprite));
+		At(gain, "Group_Post_GainItem/bg/inner_bg/context2", typeof(UILabel));
+		GameObject btOk = At(gain, "Group_Post_GainItem/bg/inner_bg/bt_ok", typeof(csBtOkGainItem));
 		Frames(2);
 		Assert.Equal("+1", txtCnt.GetComponent<UILabel>().text);
 
@@ -130,14 +105,14 @@ public class LobbyTests : ServerTest
 		OpenLobby();
 		GameObject btRoulette = Scenes.Make("bt_roulette", typeof(csBtRoulette));
 		GameObject popup = Popup<csPopupRoulette>("Popup_Roulette");
-		Node(popup, "bg/circle/inner_circle");
-		Node(popup, "bg/circle/popwin_no_coin");
-		Node(popup, "bg/bt_close", typeof(csBtPopup));
-		Node(popup, "bg/arrow", typeof(csArrowRoulette));
-		GameObject btStart = Node(popup, "bg/circle/bt_start");
-		Node(btStart, "ico_reward", typeof(UISprite));
-		Node(btStart, "group_start_info/group_free");
-		Node(btStart, "group_start_info/group_ruby");
+		At(popup, "bg/circle/inner_circle");
+		At(popup, "bg/circle/popwin_no_coin");
+		At(popup, "bg/bt_close", typeof(csBtPopup));
+		At(popup, "bg/arrow", typeof(csArrowRoulette));
+		GameObject btStart = At(popup, "bg/circle/bt_start");
+		At(btStart, "ico_reward", typeof(UISprite));
+		At(btStart, "group_start_info/group_free");
+		At(btStart, "group_start_info/group_ruby");
 		foreach (System.Type t in new[] { typeof(UISprite), typeof(UIButton), typeof(csBtRoulletStart), typeof(csBtPopup) })
 			btStart.AddComponent(t);
 		Scenes.Make("5_Cam_Effect");
@@ -183,18 +158,18 @@ public class LobbyTests : ServerTest
 		GameObject[] rooms = new GameObject[4];
 		for (int n = 1; n <= 3; ++n)
 		{
-			rooms[n] = Node(entry, "bg/room" + n + "/bt_enter" + n);
+			rooms[n] = At(entry, "bg/room" + n + "/bt_enter" + n);
 			Child(rooms[n], "txt", typeof(UILabel));
 			rooms[n].AddComponent<UIButton>();
 			rooms[n].AddComponent<csBtEntryRoom>();
 		}
 		GameObject cardOpen = Popup<csPopupCardOpen>("Popup_CardOpen");
-		GameObject check2 = Node(cardOpen, "bg/bt_checkbox2");
+		GameObject check2 = At(cardOpen, "bg/bt_checkbox2");
 		Child(check2, "check");
 		check2.AddComponent<csOpenCardCheckBox>();
-		GameObject btOk = Node(cardOpen, "bg/bt_ok", typeof(csBtPopup));
+		GameObject btOk = At(cardOpen, "bg/bt_ok", typeof(csBtPopup));
 		GameObject tip = Popup<csPopupLineTip>("Popup_LineTip");
-		GameObject tipLabel = Node(tip, "bg/txt_tip", typeof(UILabel), typeof(csText_GameTip));
+		GameObject tipLabel = At(tip, "bg/txt_tip", typeof(UILabel), typeof(csText_GameTip));
 		Scenes.Make("0_Cam_Main", typeof(Camera));
 		csInGameManager.BACCARAT_ROOM = csFlagDef.en_BACCARATROOM.NONE;
 		csOption.SetCardOpenType_Me(csFlagDef.en_OPT_CARD_OPEN.AUTO);
@@ -236,8 +211,8 @@ public class LobbyTests : ServerTest
 		OpenLobby();
 		GameObject btStart = Scenes.Make("bt_gamestart", typeof(UIButton), typeof(csBtGameStart));
 		GameObject popup = Popup<csPopupCoinCharge>("Popup_CoinCharge");
-		GameObject btFree = Node(popup, "bg/bt_free", typeof(UIButton), typeof(csBtFreeCharge), typeof(csBtPopup));
-		GameObject btIns = Node(popup, "bg/bt_coin10", typeof(UIButton), typeof(csBtInsuranceCharge), typeof(csBtPopup));
+		GameObject btFree = At(popup, "bg/bt_free", typeof(UIButton), typeof(csBtFreeCharge), typeof(csBtPopup));
+		GameObject btIns = At(popup, "bg/bt_coin10", typeof(UIButton), typeof(csBtInsuranceCharge), typeof(csBtPopup));
 		Frames(1);
 		Assert.Equal("btn_start02", btStart.GetComponent<UIButton>().normalSprite);
 
@@ -283,12 +258,12 @@ public class LobbyTests : ServerTest
 	{
 		GameObject popup = Popup<csPopupFreeRubyCharge>("Popup_FreeRubyCharge");
 		foreach (string bt in new[] { "bt_close", "bt_tnk", "bt_igaw", "bt_nas", "bt_tapjoy", "bt_unityads" })
-			Node(popup, "bg/" + bt, typeof(csBtPopup));
-		GameObject ads = Node(popup, "inner_popup_unityads");
+			At(popup, "bg/" + bt, typeof(csBtPopup));
+		GameObject ads = At(popup, "inner_popup_unityads");
 		Child(ads, "bg");
-		Node(ads, "bg/bt_close", typeof(csBtPopup));
-		Node(ads, "bg/bt_ok", typeof(UIButton), typeof(csBtUnityAdsOK));
-		Node(ads, "bg/inner_popup/txt_msg", typeof(UILabel), typeof(csTxtUnityAdsInnerPopupMSG));
+		At(ads, "bg/bt_close", typeof(csBtPopup));
+		At(ads, "bg/bt_ok", typeof(UIButton), typeof(csBtUnityAdsOK));
+		At(ads, "bg/inner_popup/txt_msg", typeof(UILabel), typeof(csTxtUnityAdsInnerPopupMSG));
 		ads.AddComponent<csPopupUnityAds>();
 		return popup;
 	}
@@ -370,7 +345,7 @@ public class LobbyTests : ServerTest
 		GameObject btInvite = Scenes.Make("bt_invite", typeof(csBtFriInvite));
 		GameObject popup = Popup<csPopupFriInvite>("Popup_FriInvite");
 		foreach (string bt in new[] { "bt_katalk", "bt_share" })
-			Node(popup, "bg/" + bt, typeof(csBtPopup));
+			At(popup, "bg/" + bt, typeof(csBtPopup));
 		Frames(1);
 		Device.Calls.Clear();
 
@@ -398,16 +373,16 @@ public class LobbyTests : ServerTest
 	{
 		GameObject popup = Popup<csPopupRank>("Rank");
 		foreach (string bt in new[] { "bt_close", "bt_Season", "bt_FameHall", "bt_RankReward" })
-			Node(popup, "bg/" + bt, typeof(csBtPopup));
+			At(popup, "bg/" + bt, typeof(csBtPopup));
 		foreach (string kind in new[] { "Best", "OnePlay" })
 		{
 			foreach (string txt in new[] { "txt_rank", "txt_nick", "txt_score" })
-				Node(popup, "bg/Group_" + kind + "/MyInfo/pf_Item/Info/" + txt, typeof(UILabel));
+				At(popup, "bg/Group_" + kind + "/MyInfo/pf_Item/Info/" + txt, typeof(UILabel));
 			popup.transform.FindChild("bg/Group_" + kind + "/MyInfo/pf_Item").gameObject.AddComponent<csRankItem_MyInfo>();
-			Node(popup, "bg/Group_" + kind + "/Total/Background", typeof(BoxCollider));
+			At(popup, "bg/Group_" + kind + "/Total/Background", typeof(BoxCollider));
 			GameObject cam = Scenes.Make("Cam_Scroll_Rank_" + kind, typeof(Camera), typeof(UIDraggableCamera), typeof(UIViewportEx));
 			cam.GetComponent<UIViewportEx>().sourceCamera = cam.GetComponent<Camera>();
-			GameObject items = Node(Scenes.Make("ViewUI_RANK_" + kind.ToUpperInvariant()), "Group_Items");
+			GameObject items = At(Scenes.Make("ViewUI_RANK_" + kind.ToUpperInvariant()), "Group_Items");
 			Child(items, "Offset");
 			items.AddComponent(kind == "Best" ? typeof(csGroupRankItems_Best) : typeof(csGroupRankItems_OnePlay));
 		}
@@ -435,10 +410,10 @@ public class LobbyTests : ServerTest
 		GameObject btRank = Scenes.Make("bt_rank", typeof(csBtRank));
 		GameObject popup = RankPopup();
 		GameObject reward = Popup<csPopupRankReward>("Popup_RankReward");
-		Node(reward, "bg/bt_best", typeof(UIButton));
-		Node(reward, "bg/bt_oneplay", typeof(UIButton));
-		Node(reward, "bg/Group_Best");
-		Node(reward, "bg/Group_OnePlay");
+		At(reward, "bg/bt_best", typeof(UIButton));
+		At(reward, "bg/bt_oneplay", typeof(UIButton));
+		At(reward, "bg/Group_Best");
+		At(reward, "bg/Group_OnePlay");
 		Scenes.Make("ViewUI_RANK_BEST_REWARD");
 		Scenes.Make("ViewUI_RANK_ONEPLAY_REWARD");
 		Frames(1);
@@ -491,7 +466,7 @@ public class LobbyTests : ServerTest
 		GameObject[] rooms = new GameObject[4];
 		for (int n = 1; n <= 3; ++n)
 		{
-			rooms[n] = Node(entry, "room" + n + "/bt_enter" + n);
+			rooms[n] = At(entry, "room" + n + "/bt_enter" + n);
 			Child(rooms[n], "txt", typeof(UILabel));
 			rooms[n].AddComponent<UIButton>();
 			rooms[n].AddComponent<csBtEntryRoom>();
