@@ -268,10 +268,10 @@ public class csPlayer : MonoBehaviour
 
 	private IEnumerator Co_ChipsResultDirect()
 	{
-		// 이긴 칩 = 배당(+버프), 진 칩은 딜러에게
-		decimal dcGain = 0;
-		if(m_dcGainChip_PB > 0)	dcGain += m_dcGainChip_PB;
-		if(m_dcGainChip_Tie > 0)	dcGain += m_dcGainChip_Tie;
+		// 이긴 칩 = 배당(WINNERCHIP, 커미션 뺀 값) + 버프(GAINCHIP 에서 건 칩을 뺀 만큼), 진 칩은 딜러에게
+		decimal dcGain = m_dcWinnerChip_1 + m_dcWinnerChip_2;
+		if(m_dcGainChip_PB > 0)	dcGain += m_dcGainChip_PB - m_dcBatCoin_PB_Final;
+		if(m_dcGainChip_Tie > 0)	dcGain += m_dcGainChip_Tie - m_dcBatCoin_Tie_Final;
 
 		Debug.Log("[Player] result " + csFlagDef.GetString_BatChoice(m_enChoiceResult) + " / bat " + csFlagDef.GetString_BatChoice(m_enBatChoice_Final)
 			+ " gain:" + dcGain + " (buff " + (m_dcDivRate * 100) + "%)");

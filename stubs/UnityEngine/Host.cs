@@ -18,11 +18,16 @@ namespace UnityEngine
 		public static string DeviceUniqueIdentifier = "00000000-0000-0000-0000-000000000001";
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
+		internal static Vector3 mousePosition;
+		internal static bool mouseDown;
 
 		public static bool QuitRequested { get; internal set; }
 
 		// Input.GetKeyDown(key) is true during the next frame only.
 		public static void PressKey(KeyCode key) { keysPressed.Add(key); }
+
+		// Input.mousePosition and Input.GetMouseButton(0) give these until the next call.
+		public static void SetMouse(Vector3 position, bool pressed) { mousePosition = position; mouseDown = pressed; }
 
 		public static void LoadScene(string name) { Application.LoadLevel(name); }
 
@@ -112,6 +117,8 @@ namespace UnityEngine
 			QuitRequested = false;
 			keysDown.Clear();
 			keysPressed.Clear();
+			mousePosition = Vector3.zero;
+			mouseDown = false;
 			Resources.cache.Clear();
 			UnityEngine.Advertisements.Advertisement.Clear();
 		}

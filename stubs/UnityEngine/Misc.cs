@@ -22,13 +22,13 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return Host.DeviceUniqueIdentifier; } }
 	}
 
-	// No touches, no mouse, no buttons; keys only through Host.PressKey.
+	// No touches, no buttons; the mouse only through Host.SetMouse, keys only through Host.PressKey.
 	public sealed class Input
 	{
 		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector3 mousePosition { get { return Host.mousePosition; } }
 		public static Touch GetTouch(int index) { return new Touch(); }
-		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && Host.mouseDown; }
 		public static bool GetButtonDown(string buttonName) { return false; }
 		public static bool GetButtonUp(string buttonName) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return Host.keysDown.Contains(key); }

@@ -119,6 +119,67 @@ public class InGameBonusTests : InGameTest
 		Frames(1);
 		Assert.False(csFeverGauge.FEVER_APPLY);
 	}
+	[Fact]
+	public void MyHiddenCardOpensWhenItsCoverIsSlidAway()
+	{
+		LoadInGame(csFlagDef.en_BACCARATROOM.MINI);
+		csOption.SetCardOpenType_Me(csFlagDef.en_OPT_CARD_OPEN.SLIDE);
+		WaitForBetting();
+		// deal 3: player K,8 (8) natural; banker 5,Q (5); P
+		lock (Server.State)
+			Server.State.ForcedDeals.Enqueue(3);
+		Press("bt_player");
+		Click("bt_chip_4");		// 50
+		Click("bt_ok");
+
+		// the player's 2nd card waits under the cover, face down, until it is slid away
+		GameObject cover = Find("H_Card_Cover");
+		csHiddenCard_Cover slide = cover.GetComponent<csHiddenCard_Cover>();
+		Assert.True(RunUntil(() => cover.GetComponent<UISprite>().alpha == 1f, 3000));
+		Assert.True(cover.GetComponent<BoxCollider2D>().enabled);
+		Assert.Equal(1f, Find("H_Card").GetComponent<UISprite>().alpha);
+		Assert.Equal("d0_8", Find("H_Card").GetComponent<UISprite>().spriteName);
+		Frames(30);
+		Assert.False(slide.IsOpen);
+		Assert.NotEqual("8", Find("P_Score").GetComponent<UILabel>().text);
+
+		// press, then drag sideways: the cover follows the pointer (world units, under the root's 2/640 scale) until 142 across
+		Vector3 at = new Vector3(1f, 1f, 0f);
+		Host.SetMouse(at, true);
+		cover.SendMessage("OnPress", true);
+		Frames(1);
+		for (int i = 0; i < 4; ++i)
+		{
+			at.x += 0.05f;
+			Host.SetMouse(at, true);
+			Frames(1);
+		}
+		Assert.InRange(cover.transform.localPosition.x, 63f, 65f);
+		Assert.False(slide.IsOpen);
+		for (int i = 0; i < 20 && !slide.IsOpen; ++i)
+		{
+			at.x += 0.05f;
+			Host.SetMouse(at, true);
+			Frames(1);
+		}
+		Assert.True(slide.IsOpen);
+		Assert.Equal(142f, cover.transform.localPosition.x, 3);
+		cover.SendMessage("OnPress", false);
+		Host.SetMouse(at, false);
+
+		// the card on the table turns face up, the score counts it, and the round pays the player bet
+		Assert.True(RunUntil(() => Find("P_Score").GetComponent<UILabel>().text == "8", 300));
+		Assert.Equal("d_8", Find("P_Card_2").GetComponent<UISprite>().spriteName);
+		Assert.Equal(0f, cover.GetComponent<UISprite>().alpha);
+		Assert.False(cover.GetComponent<BoxCollider2D>().enabled);
+		GameObject playerWon = Find("Result_Effects").transform.FindChild("player").gameObject;
+		Assert.True(RunUntil(() => playerWon.activeSelf, 3000));
+		Assert.Equal("5", Find("B_Score").GetComponent<UILabel>().text);
+		Assert.True(RunUntil(() => !csInGameManager.PLAYING, 3000));
+		Assert.Equal(10050m, csMyInvenData.GAMECHIP_CNT);
+		lock (Server.State)
+			Assert.Equal(10050000m, Me.GameChip);
+	}
 
 	// Built apart, then put under the root at NGUI's scale (the row rolls in world units).
 	static void UnderUiRoot(GameObject obj)
