@@ -87,7 +87,7 @@ public static class Scenes
 	}
 
 	// A popup manager reads its parent's Group_Touch_BG/touch_bg.
-	static GameObject PopupMng(Type component)
+	public static GameObject PopupMng(Type component)
 	{
 		GameObject root = new GameObject("UI_ROOT");
 		GameObject bg = new GameObject("Group_Touch_BG");

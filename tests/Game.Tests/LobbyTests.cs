@@ -369,7 +369,7 @@ public class LobbyTests : ServerTest
 	}
 
 	// The rank popup ("Rank") with both tables, their views and scroll cameras.
-	static GameObject RankPopup()
+	internal static GameObject RankPopup()
 	{
 		GameObject popup = Popup<csPopupRank>("Rank");
 		foreach (string bt in new[] { "bt_close", "bt_Season", "bt_FameHall", "bt_RankReward" })

@@ -40,36 +40,6 @@ public class ReplyParserTests : ServerTest
 			File.WriteAllText(path, body);
 	}
 
-	static GameObject Node(GameObject root, string path, params Type[] types)
-	{
-		GameObject g = root;
-		string[] parts = path.Split('/');
-		for (int i = 0; i < parts.Length; ++i)
-		{
-			Transform t = g.transform.FindChild(parts[i]);
-			g = (t != null) ? t.gameObject : Child(g, parts[i], (i == parts.Length - 1) ? types : new Type[0]);
-		}
-		return g;
-	}
-
-	static string Text(GameObject root, string path)
-	{
-		return root.transform.FindChild(path).GetComponent<UILabel>().text;
-	}
-
-	static string Text(Transform root, string path)
-	{
-		return Text(root.gameObject, path);
-	}
-
-	// The lobby's popup manager with the touch background it dims.
-	static void LobbyPopupMng()
-	{
-		GameObject root = Scenes.Make("UI_ROOT");
-		Node(root, "Group_Touch_BG/touch_bg", typeof(UISprite));
-		Child(root, "PopupMng", typeof(csPopupMng_Lobby));
-	}
-
 	static string D(DateTime t)
 	{
 		return t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
@@ -92,25 +62,11 @@ public class ReplyParserTests : ServerTest
 		Reply("Ranking/Season_Max_Ranking.asp", period + "|ranking=7,rank_range=,nick_name=Someone,max_chip=750"
 			+ "|ranking=1,rank_range=1,nick_name=Top,max_chip=2000");
 
-		LobbyPopupMng();
+		Scenes.PopupMng(typeof(csPopupMng_Lobby));
 		Scenes.Make("SEM", typeof(csSoundEffectMng));
 		GameObject btRank = Scenes.Make("bt_rank", typeof(csBtRank));
-		GameObject popup = Scenes.Make("Rank", typeof(csPopupRank));
-		foreach (string bt in new[] { "bt_close", "bt_Season", "bt_FameHall", "bt_RankReward" })
-			Node(popup, "bg/" + bt, typeof(csBtPopup));
-		GameObject periodText = Node(popup, "bg/txt_period", typeof(UILabel), typeof(csRankPeriodText));
-		foreach (string kind in new[] { "Best", "OnePlay" })
-		{
-			foreach (string txt in new[] { "txt_rank", "txt_nick", "txt_score" })
-				Node(popup, "bg/Group_" + kind + "/MyInfo/pf_Item/Info/" + txt, typeof(UILabel));
-			popup.transform.FindChild("bg/Group_" + kind + "/MyInfo/pf_Item").gameObject.AddComponent<csRankItem_MyInfo>();
-			Node(popup, "bg/Group_" + kind + "/Total/Background", typeof(BoxCollider));
-			GameObject cam = Scenes.Make("Cam_Scroll_Rank_" + kind, typeof(Camera), typeof(UIDraggableCamera), typeof(UIViewportEx));
-			cam.GetComponent<UIViewportEx>().sourceCamera = cam.GetComponent<Camera>();
-			GameObject items = Node(Scenes.Make("ViewUI_RANK_" + kind.ToUpperInvariant()), "Group_Items");
-			Child(items, "Offset");
-			items.AddComponent(kind == "Best" ? typeof(csGroupRankItems_Best) : typeof(csGroupRankItems_OnePlay));
-		}
+		GameObject popup = LobbyTests.RankPopup();
+		GameObject periodText = At(popup, "bg/txt_period", typeof(UILabel), typeof(csRankPeriodText));
 		Frames(1);
 
 		// the season through the lobby button (csBtRank's own parse)
@@ -120,13 +76,13 @@ public class ReplyParserTests : ServerTest
 		Transform best = GameObject.Find("ViewUI_RANK_BEST").transform.FindChild("Group_Items/Offset");
 		Transform onePlay = GameObject.Find("ViewUI_RANK_ONEPLAY").transform.FindChild("Group_Items/Offset");
 		Assert.Equal(new[] { "1", "2", "btmore_best" }, Enumerable.Range(0, best.childCount).Select(i => best.GetChild(i).name));
-		Assert.Equal("Bee", Text(best.FindChild("2"), "Info/txt_nick"));
-		Assert.Equal(csNumericaDef.GetCoinsToText(8000), Text(best.FindChild("2"), "Info/txt_score"));
+		Assert.Equal("Bee", Label(best.FindChild("2").gameObject, "Info/txt_nick"));
+		Assert.Equal(csNumericaDef.GetCoinsToText(8000), Label(best.FindChild("2").gameObject, "Info/txt_score"));
 		Assert.Equal(new[] { "1", "btmore_oneplay" }, Enumerable.Range(0, onePlay.childCount).Select(i => onePlay.GetChild(i).name));
-		Assert.Equal("3\n(12.5%)", Text(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
-		Assert.Equal("Player1", Text(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_nick"));
-		Assert.Equal(csNumericaDef.GetCoinsToText(4200), Text(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_score"));
-		Assert.Equal("7\n(0%)", Text(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
+		Assert.Equal("3\n(12.5%)", Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
+		Assert.Equal("Player1", Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_nick"));
+		Assert.Equal(csNumericaDef.GetCoinsToText(4200), Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_score"));
+		Assert.Equal("7\n(0%)", Label(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
 		DateTime start = new DateTime(2024, 3, 1), end = new DateTime(2024, 3, 31, 23, 59, 59);
 		string seasonText = string.Format(csLanguageMng.GetText("T_240"), 2024, 3, 1, start.ToShortTimeString(), 2024, 3, 31, end.ToShortTimeString());
 		Assert.Equal(seasonText, periodText.GetComponent<UILabel>().text);
@@ -163,10 +119,10 @@ public class ReplyParserTests : ServerTest
 		Assert.True(RunUntil(() => !btReward.activeSelf));
 		Frames(1);
 		Assert.Equal(csFlagDef.enRANK_KIND.FAMEHALL, csPopupRank.RANK_KIND);
-		Assert.Equal("5", Text(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
-		Assert.Equal("6", Text(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
-		Assert.Equal("Legend", Text(best.FindChild("1"), "Info/txt_nick"));
-		Assert.Equal("Big", Text(onePlay.FindChild("1"), "Info/txt_nick"));
+		Assert.Equal("5", Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
+		Assert.Equal("6", Label(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
+		Assert.Equal("Legend", Label(best.FindChild("1").gameObject, "Info/txt_nick"));
+		Assert.Equal("Big", Label(onePlay.FindChild("1").gameObject, "Info/txt_nick"));
 		Assert.Equal(csLanguageMng.GetText("T_318"), periodText.GetComponent<UILabel>().text);
 
 		// closed and opened again on the season: the period is still the season's
@@ -214,9 +170,9 @@ public class ReplyParserTests : ServerTest
 		Frames(1);
 		Scenes.Make("LobbyDealer", typeof(UISprite), typeof(csLobbyDealerImg));
 		GameObject btPost = Scenes.Make("bt_post", typeof(csBtPost));
-		GameObject txtCnt = Node(btPost, "bg_cnt/txt_cnt", typeof(UILabel));
+		GameObject txtCnt = At(btPost, "bg_cnt/txt_cnt", typeof(UILabel));
 		Child(Scenes.Make("Popup_Post", typeof(csPopupPost)), "bg");
-		Node(Scenes.Make("Post"), "bg/Background", typeof(BoxCollider));
+		At(Scenes.Make("Post"), "bg/Background", typeof(BoxCollider));
 		GameObject empty = Scenes.Make("post_empty");
 		GameObject cam = Scenes.Make("Cam_Scroll_Post", typeof(Camera), typeof(UIDraggableCamera), typeof(UIViewportEx));
 		cam.GetComponent<UIViewportEx>().sourceCamera = cam.GetComponent<Camera>();
@@ -224,10 +180,10 @@ public class ReplyParserTests : ServerTest
 		Child(view, "Offset");
 		view.AddComponent<csGroupPostItems>();
 		GameObject gain = Scenes.Make("PopupGainItem", typeof(csPopupGainItemInfo));
-		Node(gain, "Group_Post_GainItem/bg/touch_bg");
-		GameObject ico = Node(gain, "Group_Post_GainItem/bg/inner_bg/ico", typeof(UISprite));
-		GameObject context2 = Node(gain, "Group_Post_GainItem/bg/inner_bg/context2", typeof(UILabel));
-		GameObject btOk = Node(gain, "Group_Post_GainItem/bg/inner_bg/bt_ok", typeof(csBtOkGainItem));
+		At(gain, "Group_Post_GainItem/bg/touch_bg");
+		GameObject ico = At(gain, "Group_Post_GainItem/bg/inner_bg/ico", typeof(UISprite));
+		GameObject context2 = At(gain, "Group_Post_GainItem/bg/inner_bg/context2", typeof(UILabel));
+		GameObject btOk = At(gain, "Group_Post_GainItem/bg/inner_bg/bt_ok", typeof(csBtOkGainItem));
 		Assert.True(RunUntil(() => csMyInvenData.MAIL_COUNT >= 0));
 		Assert.Equal(7, csMyInvenData.MAIL_COUNT);
 		Frames(1);
@@ -245,14 +201,14 @@ public class ReplyParserTests : ServerTest
 		{
 			Transform row = offset.FindChild((100 + kind).ToString());
 			string count = (kind == 1) ? csNumericaDef.GetCoinsToText(5000) : (kind * 10).ToString();
-			Assert.Equal(string.Format(csLanguageMng.GetText(texts[kind - 1]), count), Text(row, "info/txt_context2"));
+			Assert.Equal(string.Format(csLanguageMng.GetText(texts[kind - 1]), count), Label(row.gameObject, "info/txt_context2"));
 			Assert.Equal(icons[kind - 1], row.FindChild("bt_reward/ico").GetComponent<UISprite>().spriteName);
 		}
-		Assert.Equal(csLanguageMng.GetText("T_186"), Text(offset.FindChild("101"), "info/txt_context1"));
-		Assert.Equal(csLanguageMng.GetText("T_192"), Text(offset.FindChild("107"), "info/txt_context1"));
+		Assert.Equal(csLanguageMng.GetText("T_186"), Label(offset.FindChild("101").gameObject, "info/txt_context1"));
+		Assert.Equal(csLanguageMng.GetText("T_192"), Label(offset.FindChild("107").gameObject, "info/txt_context1"));
 		// time left on the server's clock; a ruby mail (context 3) has no limit
-		Assert.Equal(string.Format(csLanguageMng.GetText("T_200"), "2" + csLanguageMng.GetText("T_201") + " 2" + csLanguageMng.GetText("T_202")), Text(offset.FindChild("101"), "time"));
-		Assert.Equal(string.Format(csLanguageMng.GetText("T_200"), csLanguageMng.GetText("T_330")), Text(offset.FindChild("102"), "time"));
+		Assert.Equal(string.Format(csLanguageMng.GetText("T_200"), "2" + csLanguageMng.GetText("T_201") + " 2" + csLanguageMng.GetText("T_202")), Label(offset.FindChild("101").gameObject, "time"));
+		Assert.Equal(string.Format(csLanguageMng.GetText("T_200"), csLanguageMng.GetText("T_330")), Label(offset.FindChild("102").gameObject, "time"));
 		Assert.False(empty.activeSelf);
 
 		// a ruby mail claimed: its count shown as a plain number
@@ -266,7 +222,7 @@ public class ReplyParserTests : ServerTest
 		btOk.SendMessage("OnClick");
 		Assert.True(RunUntil(() => offset.childCount == 1 && csMyInvenData.MAIL_COUNT == 1));
 		Frames(2);
-		Assert.Equal(csLanguageMng.GetText("T_334"), Text(offset.FindChild("201"), "info/txt_context1"));
+		Assert.Equal(csLanguageMng.GetText("T_334"), Label(offset.FindChild("201").gameObject, "info/txt_context1"));
 		Assert.Equal("+1", txtCnt.GetComponent<UILabel>().text);
 
 		// an empty box answers "none": no rows, the empty notice, a 0 badge
