@@ -1300,7 +1300,7 @@ public class csDealer : MonoBehaviour
     }
 
     /// <summary>
-    /// This decides whether a card the player bet on stays face-down for a manual reveal. A NORMAL
+    /// This decides whether a card the player bet on stays face-down for a manual reveal. An AUTO
     /// own-card open option never hides cards.
     /// </summary>
     public bool CheckHiddenCard(string name, int nOrder)

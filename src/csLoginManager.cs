@@ -1085,7 +1085,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             {
                 int nPos = StrArr[i].IndexOf("@");
 
-                if (StrArr[i].Contains(".") && nPos < StrArr[i].IndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToString().ToLower()))
+                if (StrArr[i].Contains(".") && nPos < StrArr[i].LastIndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToString().ToLower()))
                     m_ArrGoogleID.Add(StrArr[i].ToString().ToLower());
             }
         }

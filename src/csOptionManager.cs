@@ -14,7 +14,7 @@ public class csOptionManager : MonoBehaviour
 
 	void Start()
 	{
-		// Falls back to CONTROL only when no tab was chosen, and keeps an earlier choice.
+		// Falls back to OPTION only when no tab was chosen, and keeps an earlier choice.
 		m_enSelTap = (m_enSelTap == csFlagDef.en_CONFIG_TAP.NONE) ? csFlagDef.en_CONFIG_TAP.OPTION : m_enSelTap;
 	}
 }

@@ -200,8 +200,6 @@ public class csPlayer : MonoBehaviour
 		m_dcBatCoin_PB_Final	= m_dcBatCoin_PB;
 		m_dcBatCoin_Tie_Final	= m_dcBatCoin_Tie;
 
-		SetBuffPercent();
-
 		Debug.Log("[Player] bat ok " + csFlagDef.GetString_BatChoice(m_enBatChoice_Final) + " PB:" + m_dcBatCoin_PB_Final + " T:" + m_dcBatCoin_Tie_Final);
 
 		// 판 시작 (서버 요청 -> 카드 배분)
@@ -315,18 +313,6 @@ public class csPlayer : MonoBehaviour
 		m_enBatChoice_PB		= csFlagDef.en_BAT_CHOICE.NONE;
 		m_dcBatCoin_PB			= 0;
 		m_dcBatCoin_Tie			= 0;
-	}
-
-	// 이번 판에 적용될 버프 (서버 응답에 값이 있으면 그 값으로 바뀐다)
-	private void SetBuffPercent()
-	{
-		m_dcVIPBuff		= System.Math.Round((decimal)csNumericaDef.GetBuffVIP(csMyInvenData.VIP_LV), 2);
-		m_dcCharmBuff	= System.Math.Round((decimal)csNumericaDef.IsApplyCharmBuffPercent(csMyInvenData.BUFF_CAHRM), 2);
-		m_dcDealerBuff	= 0;
-		m_dcLiquidBuff	= 0;
-		if(0 < csMyInvenData.BUFF_LIQUID_TIME_END)
-			m_dcLiquidBuff = System.Math.Round((decimal)csNumericaDef.GetLiquidBuffApplyPercent(csMyInvenData.BUFF_LIQUID_TIME_END), 2);
-		m_dcFever		= csFeverGauge.FEVER_APPLY ? System.Math.Round((decimal)csFeverData.FEVER_PERCENT, 2) : 0;
 	}
 
 	private csFlagDef.en_BAT_CHOICE GetBatChoice_Name(string StrName)

@@ -90,6 +90,11 @@ public class csPopupMng_InGame : MonoBehaviour {
 			m_ComNowPopup = FindObjectOfType<csPopupInsurance>();
 			break;
 
+		case csFlagDef.en_INGAME_POPUP_KIND.RANKP_INTRO :
+			m_enPopup = kind;
+			m_ComNowPopup = FindObjectOfType<csPopupRankP>();
+			break;
+
 		case csFlagDef.en_INGAME_POPUP_KIND.BUFF :
 			m_enPopup = kind;
 			m_ComNowPopup = FindObjectOfType<csPopupBuff>();

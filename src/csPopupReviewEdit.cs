@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// 리뷰 작성 요청 팝업 (로비). 확인을 누르면 서버에 리뷰 작성을 알리고 닫는다. 닫기는 그냥 닫는다.
+/// 리뷰 작성 요청 팝업 (로비). 확인을 누르면 스토어 페이지를 열고 서버에 리뷰 작성을 알린 뒤 닫는다. 닫기는 그냥 닫는다.
 /// </summary>
 public class csPopupReviewEdit : csPopupBase {
 
@@ -22,6 +22,8 @@ public class csPopupReviewEdit : csPopupBase {
 		if(btname.Contains("bt_ok"))
 		{
 			m_bReq = true;
+			// 스토어 리뷰 페이지로 보낸 뒤 서버에 알린다.
+			Application.OpenURL("market://details?id=com.torsara.casinobeautygirls");
 			StartCoroutine(Co_ReqReviewEdit());
 		}
 		else if(btname.Contains("bt_close"))

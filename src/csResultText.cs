@@ -62,7 +62,7 @@ public class csResultText : MonoBehaviour
 		string StrWinLose = string.Empty;
 		if(choice != csFlagDef.en_BAT_CHOICE.NONE)
 		{
-			bool bGood = IsGoodChoice(result, choice);
+			bool bGood = FindObjectOfType<csDealer>().IsGoodChoicePlayer(result, choice);
 			ObjWinLose = bGood ? m_Child_Win : m_Child_Lose;
 			StrWinLose = bGood ? " : win" : " : lose";
 		}
@@ -93,22 +93,6 @@ public class csResultText : MonoBehaviour
 		yield return new WaitForSeconds(SHOW_TIME);
 
 		HideAll();
-	}
-
-	// 결과와 배팅 비교 (타이는 타이가 들어간 배팅 모두 성공)
-	private bool IsGoodChoice(csFlagDef.en_BAT_CHOICE result, csFlagDef.en_BAT_CHOICE choice)
-	{
-		switch(result)
-		{
-		case csFlagDef.en_BAT_CHOICE.PLAYER:
-			return (choice == csFlagDef.en_BAT_CHOICE.PLAYER || choice == csFlagDef.en_BAT_CHOICE.PLAYER_TIE);
-		case csFlagDef.en_BAT_CHOICE.BANKER:
-			return (choice == csFlagDef.en_BAT_CHOICE.BANKER || choice == csFlagDef.en_BAT_CHOICE.BANKER_TIE);
-		case csFlagDef.en_BAT_CHOICE.TIE:
-			return (choice == csFlagDef.en_BAT_CHOICE.TIE || choice == csFlagDef.en_BAT_CHOICE.PLAYER_TIE || choice == csFlagDef.en_BAT_CHOICE.BANKER_TIE);
-		}
-
-		return false;
 	}
 
 	private void HideAll()

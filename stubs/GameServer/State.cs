@@ -121,7 +121,7 @@ namespace GameServer
 		/// <summary>The json argument of every logReward call.</summary>
 		public readonly List<string> RewardClaims = new List<string>();
 		public readonly List<string> GcmTokens = new List<string>();
-		/// <summary>Big-win news "nickname,chips(display)", newest last.</summary>
+		/// <summary>Big-win news "nickname,chips" (in game_chip's unit), newest last.</summary>
 		public readonly List<string> News = new List<string> { "Lucky,1000000" };
 		public string LastBetReply;
 		/// <summary>The server's own root ("http://127.0.0.1:PORT/"), for the links it hands out.</summary>
@@ -518,8 +518,11 @@ namespace GameServer
 			Deal deal = PickDeal();
 			m.LastDeal = deal;
 			bool buff = m.BuffEnd.HasValue && m.BuffEnd.Value > DateTime.Now;
-			decimal vip = m.VipLevel * 0.01m, time = buff ? 0.1m : 0m, fever = D(f, "Fever_Value") / 100m;
-			decimal div = vip + time + fever;
+			decimal vip = (m.VipLevel >= 1 && m.VipLevel <= 6) ? m.VipLevel * 0.01m : 0m, time = buff ? 0.1m : 0m, fever = D(f, "Fever_Value") / 100m;
+			// the charm level's bonus, on a 10% roll (the client's csNumericaDef table)
+			decimal[] charmTable = { 0m, 0.01m, 0.02m, 0.03m, 0.04m, 0.05m, 0.06m, 0.07m, 0.08m, 0.09m, 0.10m, 0.12m, 0.14m, 0.17m, 0.20m, 0.24m, 0.28m, 0.33m, 0.38m, 0.44m, 0.50m };
+			decimal charm = (Rng.Next(100) < 10 && m.CharmLevel >= 1 && m.CharmLevel <= 20) ? charmTable[m.CharmLevel] : 0m;
+			decimal div = vip + charm + time + fever;
 
 			decimal[,] r = new decimal[3, 3];
 			decimal[] winner = new decimal[3];
@@ -575,7 +578,7 @@ namespace GameServer
 				m.MaxWin = Math.Max(m.MaxWin, net);
 				if (net >= 10000000m)
 				{
-					News.Add(m.NickName + "," + N(decimal.Floor(net / 1000m)));
+					News.Add(m.NickName + "," + N(net));
 				}
 			}
 
@@ -586,7 +589,7 @@ namespace GameServer
 				s.Append("|r_b_0").Append(n).Append('=').Append(N(r[n, 1]));
 				s.Append("|r_t_0").Append(n).Append('=').Append(N(r[n, 2]));
 			}
-			s.Append("|vip_buff=").Append(P(vip)).Append("|cha_buff=0|dealer_buff=0|time_buff=").Append(P(time)).Append("|fever_buff=").Append(P(fever));
+			s.Append("|vip_buff=").Append(P(vip)).Append("|cha_buff=").Append(P(charm)).Append("|dealer_buff=0|time_buff=").Append(P(time)).Append("|fever_buff=").Append(P(fever));
 			s.Append("|winner_chip_01=").Append(N(winner[1])).Append("|winner_chip_02=").Append(N(winner[2]));
 			s.Append("|total_chip=").Append(N(m.GameChip));
 			s.Append("|game_result_01=").Append(outcome[1]).Append("|game_result_02=").Append(outcome[2]);

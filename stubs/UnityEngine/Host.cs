@@ -20,13 +20,15 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
 		internal static Vector3 mousePosition;
 		internal static bool mouseDown;
+		static bool mouseWasDown;
+		internal static bool mouseWentDown, mouseWentUp;
 
 		public static bool QuitRequested { get; internal set; }
 
 		// Input.GetKeyDown(key) is true during the next frame only.
 		public static void PressKey(KeyCode key) { keysPressed.Add(key); }
 
-		// Input.mousePosition and Input.GetMouseButton(0) give these until the next call.
+		// Input.mousePosition and Input.GetMouseButton(0) give these until the next call; Fire1 goes down or up on the next frame.
 		public static void SetMouse(Vector3 position, bool pressed) { mousePosition = position; mouseDown = pressed; }
 
 		public static void LoadScene(string name) { Application.LoadLevel(name); }
@@ -39,6 +41,9 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysDown.UnionWith(keysPressed);
 			keysPressed.Clear();
+			mouseWentDown = mouseDown && !mouseWasDown;
+			mouseWentUp = !mouseDown && mouseWasDown;
+			mouseWasDown = mouseDown;
 			RunStarts();
 			Each("Update");
 			Coroutines.RunFrame();
@@ -118,7 +123,7 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysPressed.Clear();
 			mousePosition = Vector3.zero;
-			mouseDown = false;
+			mouseDown = mouseWasDown = mouseWentDown = mouseWentUp = false;
 			Resources.cache.Clear();
 			UnityEngine.Advertisements.Advertisement.Clear();
 		}

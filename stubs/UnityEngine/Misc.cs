@@ -6,8 +6,8 @@ namespace UnityEngine
 {
 	public sealed class Screen
 	{
-		public static int width { get { return 720; } }
-		public static int height { get { return 1280; } }
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
@@ -29,8 +29,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return Host.mousePosition; } }
 		public static Touch GetTouch(int index) { return new Touch(); }
 		public static bool GetMouseButton(int button) { return button == 0 && Host.mouseDown; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && Host.mouseWentDown; }
+		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && Host.mouseWentUp; }
 		public static bool GetKeyDown(KeyCode key) { return Host.keysDown.Contains(key); }
 	}
 

@@ -33,6 +33,21 @@ public class InGameBonusTests : InGameTest
 			Assert.True(Find("3D_Group_Score").activeSelf);
 			Frames(30);
 			Assert.False(view.IsOpen);		// no OK, no reveal
+			if (i == 0)
+			{
+				// the landscape screen sets the 3D view's field of view; a drag up the screen turns the card
+				Assert.Equal(56.25f, view.GetComponentInParent<Camera>().fieldOfView, 3);
+				AnimationState turn = view.transform.Find("pf_CardOpen1(Clone)").GetComponent<Animation>()["M_OPEN1"];
+				Assert.Equal(0f, turn.time);
+				for (int y = 300; y <= 340; y += 10)
+				{
+					Host.SetMouse(new Vector3(640f, y, 0f), true);
+					Frames(1);
+				}
+				Host.SetMouse(new Vector3(640f, 340f, 0f), false);
+				Frames(1);
+				Assert.InRange(turn.time, 0.3f, 1f);
+			}
 			view.ButtonClick_Child("bt_3DOK");
 		}
 

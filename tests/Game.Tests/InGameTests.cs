@@ -141,6 +141,7 @@ public abstract class InGameTest : ServerTest
 		Child(goLobby.transform.Find("bg").gameObject, "bt_ok", typeof(csBtPopup));
 		Child(Popup(UiRoot, "Popup_Buff", typeof(csPopupBuff)).transform.Find("bg").gameObject, "bt_close", typeof(csBtPopup));
 		Child(Popup(UiRoot, "Popup_Insurance", typeof(csPopupInsurance)).transform.Find("bg").gameObject, "bt_close", typeof(csBtPopup));
+		Child(Popup(UiRoot, "Popup_RankP", typeof(csPopupRankP)).transform.Find("bg").gameObject, "bt_close", typeof(csBtPopup));
 
 		GameObject news = Child(UiRoot, "BroadNews", typeof(csBroadNews));
 		Child(Child(news, "bg"), "txt_news", typeof(UILabel));
@@ -316,17 +317,42 @@ public class InGameTests : InGameTest
 		Click("bt_insurance");
 		Assert.Equal(csFlagDef.en_INGAME_POPUP_KIND.INSURANCE_INTRO, csPopupMng_InGame.POPUP_KIND);
 		Assert.True(Find("Popup_Insurance").transform.Find("bg").gameObject.activeSelf);
+		Find("Popup_Insurance").transform.Find("bg/bt_close").gameObject.SendMessage("OnClick");
+		Frames(1);
+
+		Click("bt_rankp");
+		Assert.Equal(csFlagDef.en_INGAME_POPUP_KIND.RANKP_INTRO, csPopupMng_InGame.POPUP_KIND);
+		Assert.True(Find("Popup_RankP").transform.Find("bg").gameObject.activeSelf);
+		Find("Popup_RankP").transform.Find("bg/bt_close").gameObject.SendMessage("OnClick");
+		Frames(1);
+		Assert.Equal(csFlagDef.en_INGAME_POPUP_KIND.NONE, csPopupMng_InGame.POPUP_KIND);
+		Assert.False(Find("Popup_RankP").transform.Find("bg").gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void NewsTickerShowsTheServersBigWins()
 	{
-		LoadInGame(csFlagDef.en_BACCARATROOM.MINI);
+		LoadInGame(csFlagDef.en_BACCARATROOM.LARGE, 200000);
 		Transform bg = Find("BroadNews").transform.Find("bg");
 		UILabel txt = bg.Find("txt_news").GetComponent<UILabel>();
 		Assert.True(RunUntil(() => txt.text.Length > 0, 600));
 		Assert.True(bg.gameObject.activeSelf);
 		Assert.Equal(string.Format(csLanguageMng.GetText("T_356"), "Lucky", csNumericaDef.GetCoinsToText(1000000)), txt.text);
+
+		// my win of 100000 chips makes the news, in the unit of the balances the server sends
+		WaitForBetting();
+		lock (Server.State)
+			Server.State.ForcedDeals.Enqueue(1);		// P
+		Press("bt_player");
+		Click("bt_chip_2");		// 100000 in the large room
+		Click("bt_ok");
+		Assert.True(RunUntil(() => !csInGameManager.PLAYING && csMyInvenData.GAMECHIP_CNT > 200000m, 3000));
+		decimal win;
+		lock (Server.State)
+			win = Me.MaxWin;
+		Assert.True(win >= 100000000m);
+		string mine = string.Format(csLanguageMng.GetText("T_356"), "Player1", csNumericaDef.GetCoinsToText(win));
+		Assert.True(RunUntil(() => txt.text == mine, 3000), txt.text);
 	}
 
 	[Fact]

@@ -302,6 +302,8 @@ public class LobbyMoreTests : ServerTest
 		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE));
 		Assert.True(csMyInvenData.REVIEW_EDIT);
 		Assert.False(Find(popup, "bg").activeSelf);
+		lock (m_Log)
+			Assert.Contains("[url] market://details?id=com.torsara.casinobeautygirls", m_Log);
 		lock (Server.State)
 			Assert.Equal(1, m_Member.ReviewState);
 	}

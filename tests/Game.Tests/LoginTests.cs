@@ -90,8 +90,8 @@ public class LoginTests : ServerTest
 	public void J10_PickAccountAmongSavedAndDeviceIds()
 	{
 		File.WriteAllText(Path.Combine(DataDir, "login_id.txt"), "id:saved@example.com\n");
-		Device.Account = "Second@Example.com,no-dot@host,player@example.com";
-		Member("second@example.com", "Second");
+		Device.Account = "Mina.Park@Example.com,no-dot@host,player@example.com";
+		Member("mina.park@example.com", "Second");
 		LoginScene();
 
 		Assert.True(Popup(csFlagDef.en_LOGIN_POPUP_KIND.GOOGLE_ID_SELECT));
@@ -99,10 +99,10 @@ public class LoginTests : ServerTest
 		Transform offset = GameObject.Find("View_UI/Group_ID/Offset").transform;
 		Assert.Equal(3, offset.childCount);
 		Assert.Equal("saved@example.com", offset.GetChild(0).FindChild("txt").GetComponent<UILabel>().text);
-		Assert.Equal("second@example.com", offset.GetChild(1).FindChild("txt").GetComponent<UILabel>().text);
+		Assert.Equal("mina.park@example.com", offset.GetChild(1).FindChild("txt").GetComponent<UILabel>().text);
 		Assert.Equal("player@example.com", offset.GetChild(2).FindChild("txt").GetComponent<UILabel>().text);
 		UIPopupList drop = GameObject.Find("View_UI/id_list").GetComponent<UIPopupList>();
-		Assert.Equal(new[] { "saved@example.com", "second@example.com", "player@example.com" }, drop.items.ToArray());
+		Assert.Equal(new[] { "saved@example.com", "mina.park@example.com", "player@example.com" }, drop.items.ToArray());
 		Assert.Equal(UIPopupList.Position.Below, drop.position);
 
 		Click(offset.GetChild(1).gameObject);
@@ -111,10 +111,10 @@ public class LoginTests : ServerTest
 		Assert.Equal("box_check", offset.GetChild(0).GetComponent<UIButton>().normalSprite);
 
 		Click(GameObject.Find("Popup_IDSelect/bg/bt_ok"));
-		Assert.True(RunUntil(() => csMyInvenData.MYINFO.ID == "second@example.com"));
+		Assert.True(RunUntil(() => csMyInvenData.MYINFO.ID == "mina.park@example.com"));
 		Assert.Equal(0, offset.childCount);
 		Assert.Equal("Second", csMyInvenData.MYINFO.NICK);
-		Assert.Equal("id:second@example.com", File.ReadAllText(Path.Combine(DataDir, "login_id.txt")).Trim());
+		Assert.Equal("id:mina.park@example.com", File.ReadAllText(Path.Combine(DataDir, "login_id.txt")).Trim());
 	}
 
 	[Fact]

@@ -260,6 +260,7 @@ public class PayoutBuffTests : InGameTest
 			Me.RubiesCharged = 200;		// VIP 3 on the server: 3%
 			Me.BuffStart = DateTime.Now.AddHours(-1);
 			Me.BuffEnd = DateTime.Now.AddHours(1);		// the drink: 10%
+			Me.CharmLevel = 20;		// 50% on the 10% roll
 		}
 		// a fever roll of 20% as csPopupFever leaves it
 		csFeverData.FEVER_PERCENT = 0.2;
@@ -269,7 +270,14 @@ public class PayoutBuffTests : InGameTest
 		Host.Log = s => { lock (log) log.Add(s); };
 		WaitForBetting();
 		lock (Server.State)
+		{
 			Server.State.ForcedDeals.Enqueue(4463);		// B
+			// a seed whose first roll of 100 lands in the charm's 10%
+			int seed = 0;
+			while (new System.Random(seed).Next(100) >= 10)
+				++seed;
+			Server.State.Rng = new System.Random(seed);
+		}
 
 		Press("bt_banker");
 		Click("bt_chip_3");		// 500
@@ -283,30 +291,31 @@ public class PayoutBuffTests : InGameTest
 		Assert.Equal(0.03m, Player.VIPBUFF_PERCENT);
 		Assert.Equal(0.1m, Player.LIQUIDBUFF_PERCENT);
 		Assert.Equal(0.2m, Player.FEVER_PERCENT);
-		Assert.Equal(0m, Player.CHARMBUFF_PERCENT + Player.DEALERBUFF_PERCENT);
-		Assert.Equal(0.33m, Player.DIVRATE_PERCENT);
+		Assert.Equal(0.5m, Player.CHARMBUFF_PERCENT);
+		Assert.Equal(0m, Player.DEALERBUFF_PERCENT);
+		Assert.Equal(0.83m, Player.DIVRATE_PERCENT);
 		string reply;
 		lock (Server.State)
 			reply = Server.State.LastBetReply;
 		decimal serverWin = decimal.Parse(reply.Split('|').First(f => f.StartsWith("winner_chip_01=")).Split('=')[1], CultureInfo.InvariantCulture) / 1000m;
-		// banker 500 less 5% is 475 on both sides; 33% of the stake (165) on top; the tie 50 lost
+		// banker 500 less 5% is 475 on both sides; 83% of the stake (415) on top; the tie 50 lost
 		Assert.Equal(475m, serverWin);
 		Assert.Equal(serverWin, Player.WINNERCHIP_1);
-		Assert.Equal(665m, Player.GAINCHIP_PB);
+		Assert.Equal(915m, Player.GAINCHIP_PB);
 		Assert.Equal(-50m, Player.GAINCHIP_TIE);
 
 		Assert.True(RunUntil(() => !csInGameManager.PLAYING, 3000));
 		decimal serverChips;
 		lock (Server.State)
 			serverChips = Me.GameChip / 1000m;
-		Assert.Equal(10000m + 475m + 165m - 50m, serverChips);
+		Assert.Equal(10000m + 475m + 415m - 50m, serverChips);
 		Assert.Equal(serverChips, csMyInvenData.GAMECHIP_CNT);
 		Frames(1);
 		Assert.Equal(csNumericaDef.GetCoinsToText(serverChips * 1000m) + csLanguageMng.GetText("T_178"), chips.text);
-		// the gain the chips show is what the won bet brought: 475 + 165
+		// the gain the chips show is what the won bet brought: 475 + 415
 		string result;
 		lock (log)
 			result = log.Single(l => l.StartsWith("[Player] result "));
-		Assert.Contains(" gain:640.00 ", result);
+		Assert.Contains(" gain:890.00 ", result);
 	}
 }
