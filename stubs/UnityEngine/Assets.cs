@@ -391,7 +391,9 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return done; } }
+		// as in Unity, a request is seen done from the next frame on, never within the call that made it
+		readonly int madeInFrame = Time.frame;
+		public bool isDone { get { return done && Time.frame > madeInFrame; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public string text { get { return done ? TextAsset.Decode(data) : string.Empty; } }

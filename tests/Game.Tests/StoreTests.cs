@@ -186,10 +186,9 @@ public class StoreTests : ServerTest
 		bt.SendMessage("OnClick");
 		Assert.Equal(string.Format(csLanguageMng.GetText("T_284"), 50), SceneUi.Label(req, "bg/inner_bg/txt"));
 		SceneUi.Click(req, "bg/bt_ok");
-		Frames(30);
+		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.NONE));
 		Assert.Contains(Device.Calls, c => c.Contains("InAppBuyItem_U(ruby_2)"));
 		Assert.Contains("InAppBuyItem Cancel", log);
-		Assert.Equal(csFlagDef.en_STORE_POPUP_KIND.NONE, csPopupMng_Store.POPUP_KIND);
 		lock (Server.State)
 			Assert.Equal(100, m_Member.Rubies);
 
