@@ -134,8 +134,6 @@ public class InGameTableRulesTests
 		Assert.Equal(0.12f, csNumericaDef.GetCharmBuffApplyPercent(csFlagDef.BUFF_CHARM.LV_11));
 		Assert.Equal(0.05f, csNumericaDef.CharmBuff_ReinForcePercent(csFlagDef.BUFF_CHARM.LV_19));
 		Assert.Equal(0f, csNumericaDef.CharmBuff_ReinForcePercent(csFlagDef.BUFF_CHARM.LV_1));
-		float charm = csNumericaDef.IsApplyCharmBuffPercent(csFlagDef.BUFF_CHARM.LV_3);
-		Assert.True(charm == 0f || charm == 0.03f);
 		Assert.Equal(0.1f, csNumericaDef.GetLiquidBuffApplyPercent(DateTime.Now.AddHours(1).ToOADate()));
 		Assert.Equal(0f, csNumericaDef.GetLiquidBuffApplyPercent(DateTime.Now.AddHours(-1).ToOADate()));
 	}

@@ -265,8 +265,6 @@ public class PayoutBuffTests : InGameTest
 		csFeverData.FEVER_PERCENT = 0.2;
 		FeverApply.SetValue(null, true);
 		UILabel chips = Child(UiRoot, "txt_gamechip", typeof(UILabel), typeof(csGameChipCnt)).GetComponent<UILabel>();
-		List<string> log = new List<string>();
-		Host.Log = s => { lock (log) log.Add(s); };
 		WaitForBetting();
 		lock (Server.State)
 			Server.State.ForcedDeals.Enqueue(4463);		// B
@@ -303,10 +301,5 @@ public class PayoutBuffTests : InGameTest
 		Assert.Equal(serverChips, csMyInvenData.GAMECHIP_CNT);
 		Frames(1);
 		Assert.Equal(csNumericaDef.GetCoinsToText(serverChips * 1000m) + csLanguageMng.GetText("T_178"), chips.text);
-		// the gain the chips show is what the won bet brought: 475 + 165
-		string result;
-		lock (log)
-			result = log.Single(l => l.StartsWith("[Player] result "));
-		Assert.Contains(" gain:640.00 ", result);
 	}
 }

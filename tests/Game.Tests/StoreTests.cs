@@ -124,9 +124,12 @@ public class StoreTests : ServerTest
 		Frames(2);
 		Assert.False(bt.GetComponent<UIButton>().isEnabled);
 
-		// asked anyway, the server refuses: no gain popup, nothing owned or spent
+		// asked anyway, the server refuses: the purchase stops there (no further request, no gain popup), nothing owned or spent
 		UnityEngine.Object.FindObjectOfType<csStoreManager>().PurchaseDealer(3);
-		Frames(60);
+		Assert.True(RunUntil(() => csWWWiki.RECV));
+		Frames(2);
+		Assert.True(csWWWiki.RECV);
+		Assert.Equal("Buying_Result=fail", csWWWiki.RECV_VAL);
 		Assert.Equal(csFlagDef.en_STORE_POPUP_KIND.NONE, csPopupMng_Store.POPUP_KIND);
 		lock (Server.State)
 		{

@@ -35,6 +35,20 @@ public class TieMiniGameTests : InGameTest
 		Child(cont.transform.Find("bg").gameObject, "bt_continue", typeof(UIButton), typeof(csBtPopup), typeof(csBtPopupMGContinue));
 	}
 
+	// Opens closed boxes one at a time (the kind in each is drawn at the click) until the continue is
+	// offered (true) or the game is over and its chips are shown (false).
+	bool OpenBoxes(Transform boxes, GameObject ment)
+	{
+		while (true)
+		{
+			Assert.True(RunUntil(() => ment.activeInHierarchy || csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE
+				|| boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 1200));
+			if (ment.activeInHierarchy || csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE)
+				return !ment.activeInHierarchy;
+			Enumerable.Range(0, 12).Select(i => boxes.GetChild(i)).First(b => b.GetComponent<csMGBox>() == null || !b.GetComponent<csMGBox>().IsOpened).SendMessage("OnClick");
+		}
+	}
+
 	[Fact]
 	public void TieOpensTheMiniGameAndContinueAndEndAreSettledOnTheServer()
 	{
@@ -43,44 +57,58 @@ public class TieMiniGameTests : InGameTest
 			Me.Rubies = 20;
 		csMyInvenData.RubyNowCnt = 20;
 		BuildTieMiniGame();
-		WaitForBetting();
-		lock (Server.State)
-			Server.State.ForcedDeals.Enqueue(9049);		// a tie
-		Press("bt_player");
-		Frames(2);
-		Click("bt_chip_4");		// 50
-		Press("bt_tie");
-		Frames(2);
-		Click("bt_chip_3");		// 10 (the mini room's tie limit)
-		Frames(2);
-		Assert.Equal(10m, Player.BATCOIN_TIE);
-		Click("bt_ok");
-
-		Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.TIE_EVENT_REQ, 3000));
-		Assert.Equal(csFlagDef.en_BAT_CHOICE.TIE, csHistoryData.Get(0));
-		decimal afterRound = csMyInvenData.GAMECHIP_CNT;
-		Assert.True(afterRound > 10000m);		// the tie bet paid
-		decimal serverAfterRound;
-		lock (Server.State)
-			serverAfterRound = Me.GameChip;
-		Find("Popup_TieEventReq").transform.Find("bg/bt_ok").gameObject.SendMessage("OnClick");
-		Assert.True(csPopupTieEventReq.m_Event_On);
-
-		// started on the server: the boxes come up with the game's id
 		csTieMiniGame mg = Find("TieMGMng").GetComponent<csTieMiniGame>();
 		Transform tieMg = UiRoot.transform.Find("Group_TieMG");
 		Transform boxes = tieMg.Find("boxes");
-		Assert.True(RunUntil(() => mg.SERV_MINIGAME_ID.Length > 0 && boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 600));
-		lock (Server.State)
-			Assert.Equal(mg.SERV_MINIGAME_ID, Me.MiniGameId);
-		Assert.Equal(60m, mg.BatCoins);
-		Assert.True(tieMg.Find("bg").gameObject.activeInHierarchy);
+		GameObject ment = tieMg.Find("give_chip_ment").gameObject;
+		decimal chips, serverChips;
+		// a gauge filled within the first ten boxes ends the game without the continue: the tie is played again
+		for (int game = 1; ; ++game)
+		{
+			Assert.True(game <= 10, "no game offered the continue");
+			WaitForBetting();
+			chips = csMyInvenData.GAMECHIP_CNT;
+			lock (Server.State)
+			{
+				serverChips = Me.GameChip;
+				Server.State.ForcedDeals.Enqueue(9049);		// a tie
+			}
+			Press("bt_player");
+			Frames(2);
+			Click("bt_chip_4");		// 50
+			Press("bt_tie");
+			Frames(2);
+			Click("bt_chip_3");		// 10 (the mini room's tie limit)
+			Frames(2);
+			Assert.Equal(10m, Player.BATCOIN_TIE);
+			Click("bt_ok");
 
-		// the tenth box ends the round and offers the paid continue
-		typeof(csTieMiniGame).GetField("m_nOpenCnt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(mg, 9);
-		boxes.GetChild(0).gameObject.SendMessage("OnClick");
-		Assert.NotNull(boxes.GetChild(0).GetComponent<csMGBox>());
-		Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE, 600));
+			Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.TIE_EVENT_REQ, 3000));
+			Assert.Equal(csFlagDef.en_BAT_CHOICE.TIE, csHistoryData.Get(0));
+			// the player bet's 50 comes back and the tie's 10 wins 80, on the server and shown
+			chips += 80m;
+			serverChips += 80000m;
+			Assert.Equal(chips, csMyInvenData.GAMECHIP_CNT);
+			lock (Server.State)
+				Assert.Equal(serverChips, Me.GameChip);
+			Find("Popup_TieEventReq").transform.Find("bg/bt_ok").gameObject.SendMessage("OnClick");
+			Assert.True(csPopupTieEventReq.m_Event_On);
+
+			// started on the server: the boxes come up with the game's id
+			Assert.True(RunUntil(() => mg.SERV_MINIGAME_ID.Length > 0 && boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 600));
+			lock (Server.State)
+				Assert.Equal(mg.SERV_MINIGAME_ID, Me.MiniGameId);
+			Assert.Equal(60m, mg.BatCoins);
+			Assert.True(tieMg.Find("bg").gameObject.activeInHierarchy);
+			// the prize of a full gauge is a charm card: the chips are the boxes' alone
+			csTieMiniGame.CLEAR_TIE_GAIN_ITEM_IDX = 1;
+			if (OpenBoxes(boxes, ment))
+				break;
+			ment.transform.Find("bt_ok").gameObject.SendMessage("OnClick");
+			Assert.True(RunUntil(() => !mg.IsPlaying && !csInGameManager.PLAYING, 3000));
+		}
+
+		// the tenth box or an ink balloon ended the round: every box is shown and the paid continue offered
 		Assert.True(Enumerable.Range(0, 12).All(i => boxes.GetChild(i).GetComponent<csMGBox>() != null));
 		Assert.True(Find("bt_continue").GetComponent<UIButton>().isEnabled);
 		Find("bt_continue").SendMessage("OnClick");
@@ -89,26 +117,18 @@ public class TieMiniGameTests : InGameTest
 			Assert.Equal(10, Me.Rubies);
 		Assert.Equal(10, csMyInvenData.RubyNowCnt);
 
-		// after the shuffle the boxes are opened until an ink balloon or a full gauge ends it
-		GameObject ment = tieMg.Find("give_chip_ment").gameObject;
-		for (int n = 0; n < 12 && !ment.activeInHierarchy; ++n)
-		{
-			Assert.True(RunUntil(() => ment.activeInHierarchy || boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 1200));
-			if (ment.activeInHierarchy)
-				break;
-			Transform box = Enumerable.Range(0, 12).Select(i => boxes.GetChild(i)).First(b => b.GetComponent<csMGBox>() == null || !b.GetComponent<csMGBox>().IsOpened);
-			box.gameObject.SendMessage("OnClick");
-			Frames(1);
-		}
-		Assert.True(RunUntil(() => ment.activeInHierarchy, 1200));
+		// after the shuffle the boxes are opened until an ink balloon or a full gauge ends the game
+		Assert.False(OpenBoxes(boxes, ment));
 		lock (Server.State)
 			Assert.Equal(string.Empty, Me.MiniGameId);
+		// one of the first three boxes always holds chips: the game's win is paid on the server and shown
 		decimal won = mg.TotalAccrueCoins;
+		Assert.True(won > 0m);
 		ment.transform.Find("bt_ok").gameObject.SendMessage("OnClick");
-		Assert.True(RunUntil(() => !mg.IsPlaying && !csInGameManager.PLAYING, 3000), mg.IsPlaying + " " + csInGameManager.PLAYING + " " + csPopupMng_InGame.POPUP_KIND + " " + won);
+		Assert.True(RunUntil(() => !mg.IsPlaying && !csInGameManager.PLAYING, 3000));
 		Assert.False(tieMg.gameObject.activeSelf);
 		lock (Server.State)
-			Assert.True(Me.GameChip >= serverAfterRound + won * 1000m, Me.GameChip + " " + serverAfterRound + " " + won);
-		Assert.True(csMyInvenData.GAMECHIP_CNT >= afterRound + won);
+			Assert.Equal(serverChips + won * 1000m, Me.GameChip);
+		Assert.Equal(chips + won, csMyInvenData.GAMECHIP_CNT);
 	}
 }
