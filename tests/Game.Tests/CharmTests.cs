@@ -18,7 +18,7 @@ public class CharmTests : ServerTest
 
 	GameObject OpenCharmScene(double dice)
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		m_Member = LogIn();
 		lock (Server.State)
 		{
@@ -38,10 +38,10 @@ public class CharmTests : ServerTest
 		m_Fail = Child(rfc, "RFC_Fail");
 		Scenes.Make("Group_Movie", typeof(csCharmRFCMovie));
 		m_Back = Scenes.Make("bt_back");
-		GameObject bt = SceneUi.At(m_Default, "bt_normal", typeof(UIButton), typeof(csBtCharmRFC_Normal));
+		GameObject bt = At(m_Default, "bt_normal", typeof(UIButton), typeof(csBtCharmRFC_Normal));
 		Scenes.Load("Scene_CharmRFC");
-		SceneUi.Popup(typeof(csPopupCharmRFC_UseCard_Normal));
-		SceneUi.Popup(typeof(csPopupNetError));
+		Popup<csPopupCharmRFC_UseCard_Normal>("csPopupCharmRFC_UseCard_Normal");
+		Popup<csPopupNetError>("csPopupNetError");
 		Frames(2);
 		return bt;
 	}
@@ -54,7 +54,7 @@ public class CharmTests : ServerTest
 		bt.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_CHARMRFC_POPUP_KIND.USE_NORMAL_CARD, csPopupMng_CharmRFC.POPUP_KIND);
 		GameObject popup = UnityEngine.Object.FindObjectOfType<csPopupCharmRFC_UseCard_Normal>().gameObject;
-		SceneUi.Click(popup, "bg/bt_ok");
+		Click(popup, "bg/bt_ok");
 		Frames(2);
 		Assert.Equal(csFlagDef.en_CHARM_RFC_SCENE_STATE.TRY, csCharmRFCMng.SCENE_STATE);
 		Assert.True(m_Try.activeSelf);
@@ -140,7 +140,7 @@ public class CharmRulesTests : ServerTest
 	[Fact]
 	public void AdvanceCardAlwaysSucceedsAndACardTheServerLacksFails()
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		GameServer.Member m = LogIn();
 		lock (Server.State)
 		{

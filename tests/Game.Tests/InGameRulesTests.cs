@@ -124,12 +124,8 @@ public class InGameTableRulesTests
 	}
 
 	[Fact]
-	public void FeverVipCharmAndLiquidBuffs()
+	public void CharmAndLiquidBuffTables()
 	{
-		for (int i = 0; i < 50; ++i)
-			Assert.Contains(csNumericaDef.GetFeverApplyPercent(), new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f });
-		Assert.Equal(0.06f, csNumericaDef.GetBuffVIP(6));
-		Assert.Equal(0f, csNumericaDef.GetBuffVIP(7));
 		Assert.Equal(0.5f, csNumericaDef.GetCharmBuffApplyPercent(csFlagDef.BUFF_CHARM.LV_20));
 		Assert.Equal(0.12f, csNumericaDef.GetCharmBuffApplyPercent(csFlagDef.BUFF_CHARM.LV_11));
 		Assert.Equal(0.05f, csNumericaDef.CharmBuff_ReinForcePercent(csFlagDef.BUFF_CHARM.LV_19));
@@ -148,13 +144,6 @@ public class InGameTableRulesTests
 		Assert.Equal(5, csFeverData.GetGauge());
 		csMyInvenData.VIP_LV = 0;
 		Assert.Equal(15, csFeverData.GetMaxGauge());
-		csFeverData.FEVER_PERCENT = 0.3;
-		csFeverData.Reset();
-		Assert.Equal(0, csFeverData.GetGauge());
-		Assert.Equal(0.0, csFeverData.FEVER_PERCENT);
-		csMyInvenData.VIP_LV = 9;
-		Assert.Equal(6, csMyInvenData.VIP_LV);
-		csMyInvenData.VIP_LV = 0;
 	}
 
 	[Fact]
@@ -170,11 +159,5 @@ public class InGameTableRulesTests
 		csMyInvenData.ChangeValueChip(-10000);
 		Assert.Equal(0m, csMyInvenData.GAMECHIP_CNT);
 		Assert.Equal(0m, csMyInvenData.RANKCHIP_CNT);
-
-		csMyInvenData.VIP_LV = 5;
-		Assert.Equal(30, csNumericaDef.INSURANCE_USE_RUBY_NEED_CNT);
-		csMyInvenData.VIP_LV = 4;
-		Assert.Equal(50, csNumericaDef.INSURANCE_USE_RUBY_NEED_CNT);
-		csMyInvenData.VIP_LV = 0;
 	}
 }

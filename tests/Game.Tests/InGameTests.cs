@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,18 +8,6 @@ public abstract class InGameTest : ServerTest
 {
 	protected GameServer.Member Me;
 	protected GameObject UiRoot;
-
-	// The server's bundle written where csABLoadManager reads it and registered as the patch scene leaves it.
-	protected void Bundle(string name)
-	{
-		File.WriteAllBytes(Path.Combine(DataDir, "ingame_" + name + ".unity3d"), Server.Files[GameServer.Server.PatchDir + name + ".unity3d"]);
-		st_PatchInfo info = new st_PatchInfo();
-		info.SetInfo(name, 1, Server.Url + GameServer.Server.PatchDir + name + ".unity3d", ".unity3d", PATCHINFO_KIND.INGAME);
-		if (csUpdateInfo.GetHashTablePatchRes().ContainsKey(name))
-			csUpdateInfo.ReplaceAssetBundle_Info(info);
-		else
-			csUpdateInfo.SetAssetBundle_Info(info);
-	}
 
 	// r_data lines loaded as the patch scene does (an index already loaded stays).
 	// the deal table as the patch scene loads it from the server's r_data (a new app starts with it empty)
@@ -70,8 +57,7 @@ public abstract class InGameTest : ServerTest
 		// a request another test left in flight holds csWWWiki.REQ (the news ticker waits on it)
 		typeof(csWWWiki).GetField("m_bReq", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		LoadRData();
-		foreach (string b in new[] { "dealer_a", "card", "snd_effect", "snd_bgm", csFlagDef.GetName_SND_MENT((int)csOption.DEALER_MENT) })
-			Bundle(b);
+		Bundle(Server, PATCHINFO_KIND.INGAME, "dealer_a", "card", "snd_effect", "snd_bgm", csFlagDef.GetName_SND_MENT((int)csOption.DEALER_MENT));
 
 		// SEM and BGM as the patch scene leaves them; the line-tip popup is up before the manager's Start shows it
 		GameObject sem = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/Prefabs/SEM"));

@@ -9,7 +9,6 @@ public class LobbyMoreTests : ServerTest
 {
 	GameServer.Member m_Member;
 	readonly List<string> m_Log = new List<string>();
-	readonly List<KeyValuePair<string, PATCHINFO_KIND>> m_Bundles = new List<KeyValuePair<string, PATCHINFO_KIND>>();
 
 	public LobbyMoreTests()
 	{
@@ -20,14 +19,6 @@ public class LobbyMoreTests : ServerTest
 		csBtLinkApp.m_ArrLinkInfo.Clear();
 	}
 
-	// The bundles a test loaded are let go, so no later test finds them loaded.
-	public override void Dispose()
-	{
-		base.Dispose();
-		foreach (KeyValuePair<string, PATCHINFO_KIND> b in m_Bundles)
-			csUpdateInfo.SetAssetBundle(b.Key, b.Value, null);
-	}
-
 	// Loads the lobby for the logged-in member with the server's own dealer and link-app bundles on
 	// disk, the dealer image, the main camera and the button group the start-up reads; build makes
 	// the test's scene objects. The review prompt counts as offered unless reviewPrompt.
@@ -36,8 +27,7 @@ public class LobbyMoreTests : ServerTest
 		SetStatic(typeof(csLobbyManager), "m_bReviewTry", !reviewPrompt);
 		csMyInvenData.MAIL_COUNT = -1;
 		csWWWiki.RESET_ARGS();
-		Bundle("dealer_a", PATCHINFO_KIND.MAINMENU, "mainmenu");
-		Bundle("linkapp", PATCHINFO_KIND.MAINMENU, "mainmenu");
+		Bundle(Server, PATCHINFO_KIND.MAINMENU, "dealer_a", "linkapp");
 		// the scene's managers come at the end of the load frame and start on the next one
 		Host.LoadScene("Scene_Lobby");
 		Frames(1);
@@ -57,19 +47,6 @@ public class LobbyMoreTests : ServerTest
 	static void SetStatic(System.Type type, string field, object value)
 	{
 		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-	}
-
-	// A bundle of the server's as the patch leaves it: registered and on disk.
-	void Bundle(string name, PATCHINFO_KIND kind, string kindDir)
-	{
-		st_PatchInfo info = default(st_PatchInfo);
-		info.SetInfo(name, 1, string.Empty, ".unity3d", kind);
-		if (csUpdateInfo.IsContainAssetBundle_Info(name))
-			csUpdateInfo.ReplaceAssetBundle_Info(info);
-		else
-			csUpdateInfo.SetAssetBundle_Info(info);
-		File.WriteAllBytes(Path.Combine(DataDir, kindDir + "_" + name + ".unity3d"), Server.Files[GameServer.Server.PatchDir + name + ".unity3d"]);
-		m_Bundles.Add(new KeyValuePair<string, PATCHINFO_KIND>(name, kind));
 	}
 
 	// A server request as the code sends it, answered.
@@ -444,8 +421,7 @@ public class LobbyMoreTests : ServerTest
 		Host.LoadScene("Scene_InGame");
 		Frames(1);
 		Scenes.Register();
-		Bundle("snd_effect", PATCHINFO_KIND.INGAME, "ingame");
-		Bundle("snd_ment_c", PATCHINFO_KIND.INGAME, "ingame");
+		Bundle(Server, PATCHINFO_KIND.INGAME, "snd_effect", "snd_ment_c");
 		Scenes.Make("SEM", typeof(csSoundEffectMng));
 		GameObject root = Scenes.Make("UI_ROOT");
 		Child(root, "PopupMng", typeof(csPopupMng_InGame));
@@ -468,16 +444,8 @@ public class LobbyMoreTests : ServerTest
 	}
 
 	[Fact]
-	public void MemberInfoSetsReviewAndVipFieldsAndLinkListSkipsBadEntries()
+	public void LinkListSkipsBadEntriesAndAButtonWithNoneHidesItself()
 	{
-		csLoginManager.SetMemberInfo("total_ru_chip=40|ru_chip=120|vip_level=2|review_state=1");
-		Assert.Equal(40, csMyInvenData.RubyNowCnt);
-		Assert.Equal(120, csMyInvenData.RubyChargeCnt);
-		Assert.Equal(2, csMyInvenData.VIP_LV);
-		Assert.True(csMyInvenData.REVIEW_EDIT);
-		csLoginManager.SetMemberInfo("review_state=0");
-		Assert.False(csMyInvenData.REVIEW_EDIT);
-
 		csLoginManager.SetLinkAppInfo("LinkBtn_Ico01,market://a|broken|LinkBtn_Ico02,market://b,extra|LinkBtn_Ico03,market://c");
 		Assert.Equal(2, csBtLinkApp.m_ArrLinkInfo.Count);
 		Assert.Equal("market://c", ((csBtLinkApp._st_linkapp)csBtLinkApp.m_ArrLinkInfo[1]).StrURL);

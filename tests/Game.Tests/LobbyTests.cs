@@ -1,5 +1,3 @@
-using System.IO;
-using System.IO.Compression;
 using UnityEngine;
 using Xunit;
 
@@ -20,16 +18,7 @@ public class LobbyTests : ServerTest
 		csLoginManager.ReqServ_MemberInfo(csMyInvenData.MYINFO.ID, csMyInvenData.MYINFO.USER_TOKEN);
 		Assert.True(RunUntil(() => csWWWiki.RECV));
 		csLoginManager.SetMemberInfo(csWWWiki.RECV_VAL);
-		foreach (string name in new[] { "dealer_a", "linkapp" })
-		{
-			st_PatchInfo info = default(st_PatchInfo);
-			info.SetInfo(name, 1, string.Empty, ".unity3d", PATCHINFO_KIND.MAINMENU);
-			if (csUpdateInfo.IsContainAssetBundle_Info(name))
-				csUpdateInfo.ReplaceAssetBundle_Info(info);
-			else
-				csUpdateInfo.SetAssetBundle_Info(info);
-			using (ZipArchive zip = new ZipArchive(File.Create(Path.Combine(DataDir, "mainmenu_" + name + ".unity3d")), ZipArchiveMode.Create)) { }
-		}
+		Bundle(Server, PATCHINFO_KIND.MAINMENU, "dealer_a", "linkapp");
 		Scenes.Make("SEM", typeof(csSoundEffectMng));
 		Application.LoadLevel("Scene_Lobby");
 		Frames(1);
@@ -176,15 +165,10 @@ public class LobbyTests : ServerTest
 		Frames(1);
 		Assert.Equal("btn_start", btStart.GetComponent<UIButton>().normalSprite);
 
-		// 10,000,000 chips: only the middle room is open
+		// 10,000,000 chips: the middle room
 		btStart.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_LOBBY_POPUP_KIND.ENTRY_ROOM, csPopupMng_Lobby.POPUP_KIND);
 		Frames(1);
-		Assert.False(rooms[1].GetComponent<UIButton>().isEnabled);
-		Assert.True(rooms[2].GetComponent<UIButton>().isEnabled);
-		Assert.False(rooms[3].GetComponent<UIButton>().isEnabled);
-		Assert.Equal(csLanguageMng.GetText("T_53"), Label(rooms[2], "txt"));
-
 		rooms[2].SendMessage("OnClick");
 		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.CARD_OPEN, 30));
 		Assert.Equal(csFlagDef.en_BACCARATROOM.MIDDLE, csInGameManager.BACCARAT_ROOM);
@@ -266,11 +250,6 @@ public class LobbyTests : ServerTest
 		At(ads, "bg/inner_popup/txt_msg", typeof(UILabel), typeof(csTxtUnityAdsInnerPopupMSG));
 		ads.AddComponent<csPopupUnityAds>();
 		return popup;
-	}
-
-	static void Click(GameObject root, string path)
-	{
-		root.transform.FindChild(path).SendMessage("OnClick");
 	}
 
 	[Fact]

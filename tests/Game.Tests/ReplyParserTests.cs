@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -144,16 +143,7 @@ public class ReplyParserTests : ServerTest
 		((System.Collections.Queue)typeof(csLobbyManager).GetField("m_QPopup", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		csGroupPostItems.ClearAndAdd(new System.Collections.ArrayList());
 		csMyInvenData.MYDEALER_INFO.SelectedDealer(1);
-		foreach (string name in new[] { "dealer_a", "linkapp" })
-		{
-			st_PatchInfo info = default(st_PatchInfo);
-			info.SetInfo(name, 1, string.Empty, ".unity3d", PATCHINFO_KIND.MAINMENU);
-			if (csUpdateInfo.IsContainAssetBundle_Info(name))
-				csUpdateInfo.ReplaceAssetBundle_Info(info);
-			else
-				csUpdateInfo.SetAssetBundle_Info(info);
-			using (ZipArchive zip = new ZipArchive(File.Create(Path.Combine(DataDir, "mainmenu_" + name + ".unity3d")), ZipArchiveMode.Create)) { }
-		}
+		Bundle(Server, PATCHINFO_KIND.MAINMENU, "dealer_a", "linkapp");
 
 		// the server's clock runs a day ahead of the phone's
 		DateTime now = DateTime.Now, serv = now.AddDays(1);

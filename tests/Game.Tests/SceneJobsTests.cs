@@ -8,53 +8,38 @@ public class GalleryTests : ServerTest
 {
 	GameServer.Member m_Member;
 
-	// The gallery bundles in the data dir, as the patch scene leaves them, and registered.
-	void GalleryBundles()
-	{
-		foreach (string name in new[] { "gallery_mvlist", "gallery_dealers" })
-		{
-			File.WriteAllBytes(Path.Combine(DataDir, "mainmenu_" + name + ".unity3d"), Server.Files[GameServer.Server.PatchDir + name + ".unity3d"]);
-			st_PatchInfo info = new st_PatchInfo();
-			info.SetInfo(name, 1, Server.Url + GameServer.Server.PatchDir + name + ".unity3d", ".unity3d", PATCHINFO_KIND.MAINMENU);
-			if (csUpdateInfo.IsContainAssetBundle_Info(name))
-				csUpdateInfo.ReplaceAssetBundle_Info(info);
-			else
-				csUpdateInfo.SetAssetBundle_Info(info);
-		}
-	}
-
 	GameObject OpenGallery(int keys)
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		m_Member = LogIn();
 		lock (Server.State)
 			m_Member.Keys = keys;
 		csMyInvenData.DEALERKEY_CNT = keys;
-		GalleryBundles();
+		Bundle(Server, PATCHINFO_KIND.MAINMENU, "gallery_mvlist", "gallery_dealers");
 		Scenes.Load("Scene_Gallery");
-		SceneUi.Popup(typeof(csPopupResourceLoading));
-		SceneUi.Popup(typeof(csPopupNetError));
-		SceneUi.Popup(typeof(csPopupPurchase));
-		SceneUi.Popup(typeof(csPopupNoHaveUnLockGallery));
-		GameObject unlock = SceneUi.Popup(typeof(csPopupUnLockGallery));
-		SceneUi.At(unlock, "bg/bt_ok", typeof(csBtPopupOK_Unlock));
+		Popup<csPopupResourceLoading>("csPopupResourceLoading");
+		Popup<csPopupNetError>("csPopupNetError");
+		Popup<csPopupPurchase>("csPopupPurchase");
+		Popup<csPopupNoHaveUnLockGallery>("csPopupNoHaveUnLockGallery");
+		GameObject unlock = Popup<csPopupUnLockGallery>("csPopupUnLockGallery");
+		At(unlock, "bg/bt_ok", typeof(csBtPopupOK_Unlock));
 		Scenes.Make("Cam_Scroll");
 		for (int d = 1; d <= 2; ++d)
-			SceneUi.At(Scenes.Make("bt_dealer_" + d, typeof(UIButton), typeof(csBtGalleryDealerMenu)), "lock");
+			At(Scenes.Make("bt_dealer_" + d, typeof(UIButton), typeof(csBtGalleryDealerMenu)), "lock");
 		return unlock;
 	}
 
 	static GameObject GalleryItem(int n)
 	{
 		GameObject item = Scenes.Make("Item_" + n, typeof(UIButton), typeof(csBtGalleryDealerItem));
-		SceneUi.At(item, "ico", typeof(UISprite));
-		SceneUi.At(item, "state", typeof(UISprite));
+		At(item, "ico", typeof(UISprite));
+		At(item, "state", typeof(UISprite));
 		return item;
 	}
 
 	static string State(GameObject item)
 	{
-		return SceneUi.At(item, "state").GetComponent<UISprite>().spriteName;
+		return At(item, "state").GetComponent<UISprite>().spriteName;
 	}
 
 	[Fact]
@@ -69,7 +54,7 @@ public class GalleryTests : ServerTest
 
 		item1.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.UNLOCK, csPopupMng_Gallery.POPUP_KIND);
-		SceneUi.At(unlock, "bg/bt_ok").SendMessage("OnClick");
+		At(unlock, "bg/bt_ok").SendMessage("OnClick");
 		Assert.True(RunUntil(() => csPopupMng_Gallery.POPUP_KIND == csFlagDef.en_GALLERY_POPUP_KIND.NONE));
 		Frames(2);
 		Assert.Equal("btn_gallery_play", State(item1));
@@ -83,7 +68,7 @@ public class GalleryTests : ServerTest
 		// no key left: the second clip asks for one
 		item2.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.NOHAVE_UNLOCK, csPopupMng_Gallery.POPUP_KIND);
-		SceneUi.Click(UnityEngine.Object.FindObjectOfType<csPopupNoHaveUnLockGallery>().gameObject, "bg/bt_close");
+		Click(UnityEngine.Object.FindObjectOfType<csPopupNoHaveUnLockGallery>().gameObject, "bg/bt_close");
 		Frames(2);
 		Assert.Equal("box_CardOpen", item2.GetComponent<UIButton>().normalSprite);
 		Assert.Equal("box_CardOpen02", item1.GetComponent<UIButton>().normalSprite);
@@ -107,10 +92,10 @@ public class GalleryTests : ServerTest
 			m_Member.Dealers[1].Add(1);
 		csMyInvenData.MYDEALER_INFO.UpdateClearDealer(1, 0);
 		GameObject item1 = GalleryItem(1);
-		GameObject req = SceneUi.Popup(typeof(csPopupMovieGalleryDownLoad_Request));
-		GameObject down = SceneUi.Popup(typeof(csPopupMovieGalleryDownLoad), "bg/txt_state_part");
-		SceneUi.At(down, "bg/bg_progress/progress", typeof(UIProgressBar));
-		SceneUi.Popup(typeof(csPopupMovieGallery));
+		GameObject req = Popup<csPopupMovieGalleryDownLoad_Request>("csPopupMovieGalleryDownLoad_Request");
+		GameObject down = Popup<csPopupMovieGalleryDownLoad>("csPopupMovieGalleryDownLoad", "bg/txt_state_part");
+		At(down, "bg/bg_progress/progress", typeof(UIProgressBar));
+		Popup<csPopupMovieGallery>("csPopupMovieGallery");
 		Scenes.Make("2_Cam_Movie", typeof(Camera));
 		Scenes.Make("Cam_Default", typeof(Camera));
 		Scenes.Make("VideoManager", typeof(MediaPlayerCtrl));
@@ -121,11 +106,11 @@ public class GalleryTests : ServerTest
 
 		item1.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.MOVIE_DOWNLOAD_REQUEST, csPopupMng_Gallery.POPUP_KIND);
-		SceneUi.Click(req, "bg/bt_ok");
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Gallery.POPUP_KIND == csFlagDef.en_GALLERY_POPUP_KIND.MOVIE));
 		string file = Path.Combine(DataDir, "ingame_mv_gal_a_bikini_1.mp4");
 		Assert.True(File.Exists(file));
-		Assert.Equal("DownLoading(100%)", SceneUi.Label(down, "bg/txt_state_part"));
+		Assert.Equal("DownLoading(100%)", Label(down, "bg/txt_state_part"));
 		Assert.Contains("mv_gal_a_bikini_1_code_version:1", File.ReadAllText(Path.Combine(DataDir, "gallery_mvlist.txt")));
 
 		MediaPlayerCtrl player = GameObject.Find("VideoManager").GetComponent<MediaPlayerCtrl>();
@@ -140,7 +125,7 @@ public class GalleryTests : ServerTest
 		Assert.True(play.GetComponent<UIButton>().isEnabled);
 
 		// the clip kept in the data dir plays again without a download
-		SceneUi.Click(UnityEngine.Object.FindObjectOfType<csPopupMovieGallery>().gameObject, "bg/bt_close");
+		Click(UnityEngine.Object.FindObjectOfType<csPopupMovieGallery>().gameObject, "bg/bt_close");
 		Frames(2);
 		item1.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.MOVIE, csPopupMng_Gallery.POPUP_KIND);
@@ -152,26 +137,26 @@ public class DealerChangeTests : ServerTest
 	static GameObject DealerItem(int n)
 	{
 		GameObject item = Scenes.Make("Item_" + n, typeof(csBtDealer_MPlay));
-		SceneUi.At(item, "bg", typeof(UISprite));
-		SceneUi.At(item, "ico", typeof(UISprite));
-		GameObject bt = SceneUi.At(item, "bt_sel", typeof(UIButton), typeof(UISprite), typeof(csDealerState));
-		SceneUi.At(bt, "lb_state", typeof(UILabel));
-		SceneUi.At(bt, "check", typeof(UISprite));
+		At(item, "bg", typeof(UISprite));
+		At(item, "ico", typeof(UISprite));
+		GameObject bt = At(item, "bt_sel", typeof(UIButton), typeof(UISprite), typeof(csDealerState));
+		At(bt, "lb_state", typeof(UILabel));
+		At(bt, "check", typeof(UISprite));
 		return bt;
 	}
 
 	[Fact]
 	public void DealerChangeSelectsAnOwnedDealerAndPreviewsAnother()
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		PluginCalls.Log.Clear();
 		GameServer.Member m = LogIn();
 		lock (Server.State)
 			m.Dealers[2] = new System.Collections.Generic.SortedSet<int>();
 		csMyInvenData.MYDEALER_INFO.PurchaseDealer(2);
 		Scenes.Load("Scene_DealerChange");
-		SceneUi.Popup(typeof(csPopupPurchase));
-		SceneUi.Popup(typeof(csPopupNetError));
+		Popup<csPopupPurchase>("csPopupPurchase");
+		Popup<csPopupNetError>("csPopupNetError");
 		Scenes.Make("VideoManager", typeof(MediaPlayerCtrl));
 		Scenes.Make("Cam_Default", typeof(Camera));
 		Scenes.Make("Cam_Movie", typeof(Camera));
@@ -180,17 +165,17 @@ public class DealerChangeTests : ServerTest
 		Frames(2);
 		string dir = "file://" + DataDir + "/";
 		Assert.Contains("MediaPlayerCtrl.Load(" + dir + "ingame_mv_a_seliddle.mp4)", PluginCalls.Log);
-		Assert.Equal(csLanguageMng.GetText("T_130"), SceneUi.Label(bt2, "lb_state"));
-		Assert.Equal(csLanguageMng.GetText("T_308"), SceneUi.Label(bt3, "lb_state"));
+		Assert.Equal(csLanguageMng.GetText("T_130"), Label(bt2, "lb_state"));
+		Assert.Equal(csLanguageMng.GetText("T_308"), Label(bt3, "lb_state"));
 
 		bt2.SendMessage("OnClick");
 		Assert.True(RunUntil(() => csMyInvenData.MYDEALER_INFO.SELECT_DEALER_IDX == 2));
 		Frames(1);
 		lock (Server.State)
 			Assert.Equal(2, m.SelectedDealer);
-		Assert.Equal(csLanguageMng.GetText("T_129"), SceneUi.Label(bt2, "lb_state"));
+		Assert.Equal(csLanguageMng.GetText("T_129"), Label(bt2, "lb_state"));
 		Assert.False(bt2.GetComponent<UIButton>().isEnabled);
-		Assert.Equal("box_CardOpen", SceneUi.At(bt2.transform.parent.gameObject, "bg").GetComponent<UISprite>().spriteName);
+		Assert.Equal("box_CardOpen", At(bt2.transform.parent.gameObject, "bg").GetComponent<UISprite>().spriteName);
 		// the new dealer's select movie plays once, then her idle movie loops
 		Assert.True(RunUntil(() => PluginCalls.Log.Contains("MediaPlayerCtrl.Load(" + dir + "ingame_mv_b_seliddle.mp4)"), 200));
 		Assert.Contains("MediaPlayerCtrl.Play(" + dir + "ingame_mv_b_sel.mp4)", PluginCalls.Log);

@@ -1,61 +1,6 @@
 using System;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
-
-// The few scene objects the store, gallery and other scenes' code looks up by name.
-static class SceneUi
-{
-	// An object at a '/'-separated path under root (made where missing); the last part gets the components.
-	public static GameObject At(GameObject root, string path, params Type[] components)
-	{
-		Transform t = root.transform;
-		string[] parts = path.Split('/');
-		for (int i = 0; i < parts.Length; ++i)
-		{
-			Transform c = t.FindChild(parts[i]);
-			if (c == null)
-			{
-				GameObject o = new GameObject(parts[i]);
-				o.transform.parent = t;
-				c = o.transform;
-			}
-			t = c;
-		}
-		foreach (Type ty in components)
-			if (t.gameObject.GetComponent(ty) == null)
-				t.gameObject.AddComponent(ty);
-		return t.gameObject;
-	}
-
-	// A popup with its "bg" and the named children it reads (labels and sprites).
-	public static GameObject Popup(Type popup, params string[] widgets)
-	{
-		GameObject obj = Scenes.Make(popup.Name, popup);
-		At(obj, "bg");
-		foreach (string w in widgets)
-			At(obj, w, typeof(UILabel), typeof(UISprite));
-		return obj;
-	}
-
-	public static string Label(GameObject root, string path)
-	{
-		return At(root, path).GetComponent<UILabel>().text;
-	}
-
-	public static void Click(GameObject root, string path)
-	{
-		At(root, path, typeof(csBtPopup)).SendMessage("OnClick");
-	}
-
-	// Static game state a test starts from.
-	public static void ResetStatics()
-	{
-		typeof(csMyInvenData).GetField("m_MyDealerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new csMyInvenData.csMyDealerInfo());
-		csLanguageMng.LoadFile();
-	}
-}
 
 public class StoreTests : ServerTest
 {
@@ -63,7 +8,7 @@ public class StoreTests : ServerTest
 
 	void OpenStore(int rubies)
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		m_Member = LogIn();
 		lock (Server.State)
 			m_Member.Rubies = rubies;
@@ -75,9 +20,9 @@ public class StoreTests : ServerTest
 	static GameObject StoreItem(Type button, int idx, int price)
 	{
 		GameObject item = Scenes.Make("Item_" + idx);
-		SceneUi.At(item, "inner_bg/txt_state", typeof(UILabel));
-		GameObject bt = SceneUi.At(item, "bt_buy", typeof(UIButton), button);
-		SceneUi.At(bt, "lb_cnt", typeof(UILabel)).GetComponent<UILabel>().text = price.ToString();
+		At(item, "inner_bg/txt_state", typeof(UILabel));
+		GameObject bt = At(item, "bt_buy", typeof(UIButton), button);
+		At(bt, "lb_cnt", typeof(UILabel)).GetComponent<UILabel>().text = price.ToString();
 		return bt;
 	}
 
@@ -86,19 +31,19 @@ public class StoreTests : ServerTest
 	{
 		OpenStore(100);
 		GameObject bt = StoreItem(typeof(csBtPurDealer), 2, 100);
-		GameObject req = SceneUi.Popup(typeof(csPopupReqItem_Dealer), "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
-		GameObject gain = SceneUi.Popup(typeof(csPopupGainItem_Dealer), "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
-		SceneUi.Popup(typeof(csPopupNetError));
+		GameObject req = Popup<csPopupReqItem_Dealer>("csPopupReqItem_Dealer", "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
+		GameObject gain = Popup<csPopupGainItem_Dealer>("csPopupGainItem_Dealer", "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
+		Popup<csPopupNetError>("csPopupNetError");
 		Frames(2);
 		Assert.True(bt.GetComponent<UIButton>().isEnabled);
 
 		bt.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_STORE_POPUP_KIND.REQ_ITEM_DEALER, csPopupMng_Store.POPUP_KIND);
-		Assert.Equal(csLanguageMng.GetText("T_2002"), SceneUi.Label(req, "bg/inner_bg/ico/txt_name"));
+		Assert.Equal(csLanguageMng.GetText("T_2002"), Label(req, "bg/inner_bg/ico/txt_name"));
 
-		SceneUi.Click(req, "bg/bt_ok");
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.GAIN_ITEM_DEALER));
-		Assert.Equal("btn_Deller2_01", SceneUi.At(gain, "bg/inner_bg/ico").GetComponent<UISprite>().spriteName);
+		Assert.Equal("btn_Deller2_01", At(gain, "bg/inner_bg/ico").GetComponent<UISprite>().spriteName);
 		lock (Server.State)
 		{
 			Assert.True(m_Member.Dealers.ContainsKey(2));
@@ -109,10 +54,10 @@ public class StoreTests : ServerTest
 		Assert.Equal(2, csMyInvenData.MYDEALER_INFO.SELECT_DEALER_IDX);
 
 		// closing the gain popup leaves the bought dealer's button off, marked purchased
-		SceneUi.Click(gain, "bg/bt_close");
+		Click(gain, "bg/bt_close");
 		Frames(3);
 		Assert.False(bt.GetComponent<UIButton>().isEnabled);
-		Assert.Equal(csLanguageMng.GetText("T_331"), SceneUi.Label(bt.transform.parent.gameObject, "inner_bg/txt_state"));
+		Assert.Equal(csLanguageMng.GetText("T_331"), Label(bt.transform.parent.gameObject, "inner_bg/txt_state"));
 	}
 
 	[Fact]
@@ -120,7 +65,7 @@ public class StoreTests : ServerTest
 	{
 		OpenStore(50);
 		GameObject bt = StoreItem(typeof(csBtPurDealer), 3, 150);
-		SceneUi.Popup(typeof(csPopupGainItem_Dealer), "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
+		Popup<csPopupGainItem_Dealer>("csPopupGainItem_Dealer", "bg/inner_bg/ico", "bg/inner_bg/ico/txt_name", "bg/inner_bg/txt");
 		Frames(2);
 		Assert.False(bt.GetComponent<UIButton>().isEnabled);
 
@@ -144,26 +89,26 @@ public class StoreTests : ServerTest
 		OpenStore(100);
 		GameObject card = StoreItem(typeof(csBtPurCharmCard), 1, 10);
 		GameObject liquid = StoreItem(typeof(csBtPurLiquid), 2, 5);
-		GameObject req = SceneUi.Popup(typeof(csPopupReqItem_Functional), "bg/inner_bg/ico", "bg/inner_bg/txt");
-		GameObject gain = SceneUi.Popup(typeof(csPopupGainItem_Functional), "bg/inner_bg/ico", "bg/inner_bg/txt");
-		SceneUi.Popup(typeof(csPopupNetError));
+		GameObject req = Popup<csPopupReqItem_Functional>("csPopupReqItem_Functional", "bg/inner_bg/ico", "bg/inner_bg/txt");
+		GameObject gain = Popup<csPopupGainItem_Functional>("csPopupGainItem_Functional", "bg/inner_bg/ico", "bg/inner_bg/txt");
+		Popup<csPopupNetError>("csPopupNetError");
 		Frames(2);
 
 		card.SendMessage("OnClick");
-		Assert.Equal(csLanguageMng.GetText("T_281"), SceneUi.Label(req, "bg/inner_bg/txt"));
-		SceneUi.Click(req, "bg/bt_ok");
+		Assert.Equal(csLanguageMng.GetText("T_281"), Label(req, "bg/inner_bg/txt"));
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.GAIN_ITEM_FUNCTIONAL));
-		Assert.Equal(csLanguageMng.GetText("T_276"), SceneUi.Label(gain, "bg/inner_bg/txt"));
+		Assert.Equal(csLanguageMng.GetText("T_276"), Label(gain, "bg/inner_bg/txt"));
 		Assert.Equal(2, csMyInvenData.CharmCardCnt);
-		SceneUi.Click(gain, "bg/bt_close");
+		Click(gain, "bg/bt_close");
 		Frames(2);
 
 		// liquid Item_2 is the one-hour buff, buy code 7
 		liquid.SendMessage("OnClick");
-		Assert.Equal("shoplist_potion", SceneUi.At(req, "bg/inner_bg/ico").GetComponent<UISprite>().spriteName);
-		SceneUi.Click(req, "bg/bt_ok");
+		Assert.Equal("shoplist_potion", At(req, "bg/inner_bg/ico").GetComponent<UISprite>().spriteName);
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.GAIN_ITEM_FUNCTIONAL));
-		Assert.Equal(string.Format(csLanguageMng.GetText("T_277"), 1), SceneUi.Label(gain, "bg/inner_bg/txt"));
+		Assert.Equal(string.Format(csLanguageMng.GetText("T_277"), 1), Label(gain, "bg/inner_bg/txt"));
 		lock (Server.State)
 		{
 			Assert.Equal(2, m_Member.CharmCards);
@@ -180,15 +125,15 @@ public class StoreTests : ServerTest
 		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
 		Host.Log = log.Add;
 		Scenes.Make("AndroidManager", typeof(AndroidManager));
-		GameObject bt = SceneUi.At(Scenes.Make("Item_2"), "bt_buy", typeof(csBtPurRuby));
-		GameObject req = SceneUi.Popup(typeof(csPopupReqItem_Ruby), "bg/inner_bg/ico", "bg/inner_bg/txt");
-		GameObject gain = SceneUi.Popup(typeof(csPopupGainItem_Ruby), "bg/inner_bg/ico", "bg/inner_bg/txt");
-		SceneUi.Popup(typeof(csPopupNetError));
+		GameObject bt = At(Scenes.Make("Item_2"), "bt_buy", typeof(csBtPurRuby));
+		GameObject req = Popup<csPopupReqItem_Ruby>("csPopupReqItem_Ruby", "bg/inner_bg/ico", "bg/inner_bg/txt");
+		GameObject gain = Popup<csPopupGainItem_Ruby>("csPopupGainItem_Ruby", "bg/inner_bg/ico", "bg/inner_bg/txt");
+		Popup<csPopupNetError>("csPopupNetError");
 		Frames(2);
 
 		bt.SendMessage("OnClick");
-		Assert.Equal(string.Format(csLanguageMng.GetText("T_284"), 50), SceneUi.Label(req, "bg/inner_bg/txt"));
-		SceneUi.Click(req, "bg/bt_ok");
+		Assert.Equal(string.Format(csLanguageMng.GetText("T_284"), 50), Label(req, "bg/inner_bg/txt"));
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.NONE));
 		Assert.Contains(Device.Calls, c => c.Contains("InAppBuyItem_U(ruby_2)"));
 		Assert.Contains("InAppBuyItem Cancel", log);
@@ -198,9 +143,9 @@ public class StoreTests : ServerTest
 		// paid: the receipt goes to Inapp/Game002_inapp.php and the rubies arrive
 		Device.SetPurchaseResult(null, "sig");
 		bt.SendMessage("OnClick");
-		SceneUi.Click(req, "bg/bt_ok");
+		Click(req, "bg/bt_ok");
 		Assert.True(RunUntil(() => csPopupMng_Store.POPUP_KIND == csFlagDef.en_STORE_POPUP_KIND.GAIN_ITEM_RUBY));
-		Assert.Equal(string.Format(csLanguageMng.GetText("T_279"), 50), SceneUi.Label(gain, "bg/inner_bg/txt"));
+		Assert.Equal(string.Format(csLanguageMng.GetText("T_279"), 50), Label(gain, "bg/inner_bg/txt"));
 		lock (Server.State)
 		{
 			Assert.Equal(150, m_Member.Rubies);

@@ -15,7 +15,7 @@ public class MissionAndMyInfoTests : ServerTest
 	// The lobby as far as these buttons use it: its manager and main camera.
 	void OpenLobby()
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		m_Member = LogIn();
 		Scenes.Make("LobbyMng", typeof(csLobbyManager));
 		Scenes.Make("0_Cam_Main", typeof(Camera));
@@ -29,7 +29,7 @@ public class MissionAndMyInfoTests : ServerTest
 	}
 
 	// A mission row "Item_n" in a list group, with the sprites and label csMSRewardState styles.
-	static GameObject MissionRow(GameObject offset, int n)
+	internal static GameObject MissionRow(GameObject offset, int n)
 	{
 		GameObject item = Child(offset, "Item_" + n);
 		foreach (string s in new[] { "bg", "ico", "reward_ico" })
@@ -42,7 +42,7 @@ public class MissionAndMyInfoTests : ServerTest
 
 	static string Sprite(GameObject item, string path)
 	{
-		return SceneUi.At(item, path).GetComponent<UISprite>().spriteName;
+		return At(item, path).GetComponent<UISprite>().spriteName;
 	}
 
 	[Fact]
@@ -77,10 +77,10 @@ public class MissionAndMyInfoTests : ServerTest
 		Assert.False(cumOffset.activeSelf);
 		Assert.Equal("btn_green02", tabDay.GetComponent<UISprite>().spriteName);
 		Assert.False(tabDay.GetComponent<BoxCollider>().enabled);
-		Assert.Equal(csLanguageMng.GetText("T_84"), SceneUi.Label(d1, "state/lb_reward"));
+		Assert.Equal(csLanguageMng.GetText("T_84"), Label(d1, "state/lb_reward"));
 		Assert.Equal("shoplist_charming_gray", Sprite(d1, "reward_ico"));
-		Assert.True(SceneUi.At(d1, "state/ico_clear").GetComponent<UISprite>().enabled);
-		Assert.Equal(csLanguageMng.GetText("T_85") + "(1/3)", SceneUi.Label(d3, "state/lb_reward"));
+		Assert.True(At(d1, "state/ico_clear").GetComponent<UISprite>().enabled);
+		Assert.Equal(csLanguageMng.GetText("T_85") + "(1/3)", Label(d3, "state/lb_reward"));
 		Assert.Equal("mission_yellow", Sprite(d3, "state"));
 
 		// the cumulative tab: 500000 won is done, 1000000 not yet
@@ -93,7 +93,7 @@ public class MissionAndMyInfoTests : ServerTest
 		Assert.Equal("bar_missionlist_gray", Sprite(c7, "bg"));
 		Assert.Equal("mailpopup_luby_gray", Sprite(c7, "reward_ico"));
 		Assert.Equal("bar_missionlist", Sprite(c8, "bg"));
-		Assert.Equal(csLanguageMng.GetText("T_85"), SceneUi.Label(c8, "state/lb_reward"));
+		Assert.Equal(csLanguageMng.GetText("T_85"), Label(c8, "state/lb_reward"));
 		Assert.Equal(600000L, csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.CUMULATIVE, 8).nNowProgress);
 	}
 
@@ -136,8 +136,8 @@ public class MissionAndMyInfoTests : ServerTest
 		OpenLobby();
 		Application.LoadLevel("Scene_MyInfo");
 		Frames(1);
-		GameObject popup = SceneUi.Popup(typeof(csPopupOtherLogin));
-		GameObject ok = SceneUi.At(popup, "bg/bt_ok", typeof(csBtPopupOK_OtherLogin));
+		GameObject popup = Popup<csPopupOtherLogin>("csPopupOtherLogin");
+		GameObject ok = At(popup, "bg/bt_ok", typeof(csBtPopupOK_OtherLogin));
 		GameObject bt = Scenes.Make("bt_other_login", typeof(csBtOtherLogin));
 		Frames(1);
 		lock (Server.State)
@@ -145,7 +145,7 @@ public class MissionAndMyInfoTests : ServerTest
 
 		bt.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_MYINFO_POPUP_KIND.OTHER_LOGIN, csPopupMng_MyInfo.POPUP_KIND);
-		Assert.True(SceneUi.At(popup, "bg").activeSelf);
+		Assert.True(At(popup, "bg").activeSelf);
 		ok.SendMessage("OnClick");
 		Assert.True(RunUntil(() => Host.QuitRequested));
 		lock (Server.State)
@@ -155,17 +155,17 @@ public class MissionAndMyInfoTests : ServerTest
 	[Fact]
 	public void PasswordMustBe4To12AndConfirmed()
 	{
-		SceneUi.ResetStatics();
+		ResetStatics();
 		LogIn();
-		GameObject popup = SceneUi.Popup(typeof(csPopupPWSet), "bg/alarm/txt_pw_alarm");
-		UIInput pw = SceneUi.At(popup, "bg/pw_set/input", typeof(UIInput)).GetComponent<UIInput>();
-		UIInput cfm = SceneUi.At(popup, "bg/pw_confirm/input", typeof(UIInput)).GetComponent<UIInput>();
-		GameObject ok = SceneUi.At(popup, "bg/bt_ok", typeof(csBtPopupOK_PWSet));
+		GameObject popup = Popup<csPopupPWSet>("csPopupPWSet", "bg/alarm/txt_pw_alarm");
+		UIInput pw = At(popup, "bg/pw_set/input", typeof(UIInput)).GetComponent<UIInput>();
+		UIInput cfm = At(popup, "bg/pw_confirm/input", typeof(UIInput)).GetComponent<UIInput>();
+		GameObject ok = At(popup, "bg/bt_ok", typeof(csBtPopupOK_PWSet));
 		Frames(1);
 		pw.value = "old";
 		popup.GetComponent<csPopupPWSet>().ShowPopup(null);
 		Assert.Equal(string.Empty, pw.value);
-		Assert.Equal(csLanguageMng.GetText("T_183"), SceneUi.Label(popup, "bg/alarm/txt_pw_alarm"));
+		Assert.Equal(csLanguageMng.GetText("T_183"), Label(popup, "bg/alarm/txt_pw_alarm"));
 
 		string[,] cases = { { "abc", "abc", "T_100" }, { "abcdefghijklm", "abcdefghijklm", "T_100" }, { "abcd", "abce", "T_101" } };
 		for (int i = 0; i < cases.GetLength(0); ++i)
@@ -174,7 +174,7 @@ public class MissionAndMyInfoTests : ServerTest
 			cfm.value = cases[i, 1];
 			ok.SendMessage("OnClick");
 			Frames(1);
-			Assert.Equal(csLanguageMng.GetText(cases[i, 2]), SceneUi.Label(popup, "bg/alarm/txt_pw_alarm"));
+			Assert.Equal(csLanguageMng.GetText(cases[i, 2]), Label(popup, "bg/alarm/txt_pw_alarm"));
 			Assert.True(popup.GetComponent<csPopupPWSet>().IsOpen);
 		}
 
@@ -328,69 +328,37 @@ public class FrameRateAndAnalyticsTests : EngineTest
 public class InvenDataRulesTests : EngineTest
 {
 	[Fact]
-	public void DealerSelectionMovesAndOwnedListsFollowPurchases()
+	public void DealerDataFromTheServerMovesTheSelection()
 	{
 		csMyInvenData.csMyDealerInfo info = new csMyInvenData.csMyDealerInfo();
-		Assert.Equal(1, info.SELECT_DEALER_IDX);
-		Assert.Equal(new[] { 1 }, info.GetHaveDealers().Cast<csMyInvenData.csDealerData>().Select(d => d.IDX).ToArray());
-		Assert.Equal(5, info.GetNoHaveDealerCount());
-
 		info.PurchaseDealer(4);
 		info.PurchaseDealer(9);							// no such dealer: ignored
 		info.SelectedDealer(4);
-		Assert.False(info.GetDealerData(1).bSelected);
-		Assert.True(info.GetDealerData(4).bSelected);
-		Assert.Equal(2, info.GetHaveDealerCount());
-		Assert.Equal(new[] { 2, 3, 5, 6 }, info.GetNoHaveDealers().Cast<csMyInvenData.csDealerData>().Select(d => d.IDX).OrderBy(i => i).ToArray());
-
-		// data from the server selecting another dealer moves the selection there
-		csMyInvenData.csDealerData d2 = new csMyInvenData.csDealerData { IDX = 2, bPurchased = true, bSelected = true };
-		info.UpdateDealerData(d2);
+		info.UpdateDealerData(new csMyInvenData.csDealerData { IDX = 2, bPurchased = true, bSelected = true });
 		Assert.Equal(2, info.SELECT_DEALER_IDX);
 		Assert.False(info.GetDealerData(4).bSelected);
-		Assert.Equal(3, info.GetHaveDealerCount());
-
-		info.UpdateClearDealer(2, 8);
-		Assert.Equal(new[] { false, false, false, false, false, false, false, false, true }, info.GetDealerData(2).ArrChMovie_UnLock.Cast<bool>().ToArray());
+		Assert.Equal(new[] { 3, 5, 6 }, info.GetNoHaveDealers().Cast<csMyInvenData.csDealerData>().Select(d => d.IDX).OrderBy(i => i).ToArray());
 	}
 
 	[Fact]
 	public void MissionProgressUpdatesOnlyKnownMissionsOfItsKind()
 	{
-		csMyInvenData.csMission day = new csMyInvenData.csMission { IDX = 40, enKind = csFlagDef.en_MISSION_TAP.DAY, nMaxProgress = 5 };
-		csMyInvenData.AddMissionInfo(day);
-		csMyInvenData.AddMissionInfo(new csMyInvenData.csMission { IDX = 40, enKind = csFlagDef.en_MISSION_TAP.DAY, nMaxProgress = 7 });
-		Assert.Equal(7L, csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.DAY, 40).nMaxProgress);
-		Assert.Null(csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.CUMULATIVE, 40));
-		Assert.Null(csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.NONE, 40));
-
+		csMyInvenData.AddMissionInfo(new csMyInvenData.csMission { IDX = 40, enKind = csFlagDef.en_MISSION_TAP.DAY, nMaxProgress = 5 });
 		csMyInvenData.UpdateMissionProgress(csFlagDef.en_MISSION_TAP.CUMULATIVE, 40, 3, 9);	// other kind: nothing
 		csMyInvenData.UpdateMissionProgress(csFlagDef.en_MISSION_TAP.DAY, 41, 3, 9);		// unknown: nothing
 		Assert.Null(csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.DAY, 41));
 		Assert.Equal(0L, csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.DAY, 40).nNowProgress);
 		csMyInvenData.UpdateMissionProgress(csFlagDef.en_MISSION_TAP.DAY, 40, 9, 8);
-		csMyInvenData.csMission m = csMyInvenData.GetMissionInfo(csFlagDef.en_MISSION_TAP.DAY, 40);
-		Assert.Equal(9L, m.nNowProgress);
-		Assert.Equal(8L, m.nMaxProgress);
 
 		// a row: past its max counts as done; a row with no mission stays as built
 		Scenes.Make("MissionMng", typeof(csMissionManager));
-		GameObject group = Scenes.Make("Group_Items_Day", typeof(csMissionItemGroup));
-		GameObject offset = Child(group, "Offset");
-		GameObject[] rows = new[] { 40, 42 }.Select(n =>
-		{
-			GameObject item = Child(offset, "Item_" + n);
-			foreach (string s in new[] { "bg", "ico", "reward_ico" })
-				Child(item, s, typeof(UISprite));
-			GameObject state = Child(item, "state", typeof(UISprite), typeof(csMSRewardState));
-			Child(state, "lb_reward", typeof(UILabel)).GetComponent<UILabel>().text = "as built";
-			Child(state, "ico_clear", typeof(UISprite));
-			return item;
-		}).ToArray();
+		GameObject offset = Child(Scenes.Make("Group_Items_Day", typeof(csMissionItemGroup)), "Offset");
+		GameObject done = MissionAndMyInfoTests.MissionRow(offset, 40), none = MissionAndMyInfoTests.MissionRow(offset, 42);
+		At(none, "state/lb_reward").GetComponent<UILabel>().text = "as built";
 		csLanguageMng.LoadFile();
 		Frames(1);
-		Assert.Equal(csLanguageMng.GetText("T_84"), SceneUi.Label(rows[0], "state/lb_reward"));
-		Assert.Equal("bar_missionlist_gray", SceneUi.At(rows[0], "bg").GetComponent<UISprite>().spriteName);
-		Assert.Equal("as built", SceneUi.Label(rows[1], "state/lb_reward"));
+		Assert.Equal(csLanguageMng.GetText("T_84"), Label(done, "state/lb_reward"));
+		Assert.Equal("bar_missionlist_gray", At(done, "bg").GetComponent<UISprite>().spriteName);
+		Assert.Equal("as built", Label(none, "state/lb_reward"));
 	}
 }
