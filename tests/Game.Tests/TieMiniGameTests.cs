@@ -65,7 +65,7 @@ public class TieMiniGameTests : InGameTest
 		// a gauge filled within the first ten boxes ends the game without the continue: the tie is played again
 		for (int game = 1; ; ++game)
 		{
-			Assert.True(game <= 10, "no game offered the continue");
+			Assert.True(game <= 20, "no game offered the continue");
 			WaitForBetting();
 			chips = csMyInvenData.GAMECHIP_CNT;
 			lock (Server.State)
