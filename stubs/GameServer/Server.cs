@@ -16,7 +16,7 @@ namespace GameServer
 	/// Usable in-process: <c>var s = new Server(); s.Start(0); ... s.Url ... s.State ...; s.Stop();</c>
 	/// Paths (case-insensitive):
 	///   GET / or any path ending in urlmgr / urlmgr.php      URL manager JSON
-	///   GET center/{findReserve|logReward|createInvitation}.php?json={...}   center server JSON
+	///   GET center/{findReserve|logReward}.php?json={...}   center server JSON
 	///   POST/GET {endpoint}.asp / .php                         game server (GameState.Handle)
 	///   GET game_patch/{any folder}/update_version.zip         bundle holding TextAsset update_version
 	///   GET game_patch/files/{bundle}.unity3d, {movie}.mp4      (the URLs update_version and gallery_mvlist give)

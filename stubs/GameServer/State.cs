@@ -35,7 +35,6 @@ namespace GameServer
 		public string EmailId;
 		public string NickName;
 		public string UniId;
-		public string Phone;
 		public string UserToken;
 		public decimal GameChip;
 		public decimal RankChip;
@@ -67,7 +66,6 @@ namespace GameServer
 		/// <summary>Bets on player and banker: count, win, lose, tie(push). Bets on tie: count, win, lose.</summary>
 		public int[] BetP = new int[4], BetB = new int[4], BetT = new int[3];
 		public string MiniGameId = string.Empty;
-		public Deal LastDeal;
 
 		public int VipLevel
 		{
@@ -157,13 +155,12 @@ namespace GameServer
 			return (email != null && Members.TryGetValue(email.Trim(), out m)) ? m : null;
 		}
 
-		public Member AddMember(string email, string nick, string uniId, string phone)
+		public Member AddMember(string email, string nick, string uniId)
 		{
 			Member m = new Member();
 			m.EmailId = email.Trim().ToLowerInvariant();
 			m.NickName = nick;
 			m.UniId = uniId ?? string.Empty;
-			m.Phone = phone ?? string.Empty;
 			m.UserToken = "T" + Rng.Next(100000000, 999999999).ToString(CultureInfo.InvariantCulture);
 			m.GameChip = StartChips * 1000m;
 			m.InsMoney = StartInsurance * 1000m;
@@ -340,8 +337,6 @@ namespace GameServer
 				}
 				return "{\"errCode\":\"200\",\"errMsg\":\"ok\"}";
 			}
-			case "createinvitation":
-				return "{\"errCode\":\"200\",\"errMsg\":\"ok\",\"url\":\"" + BaseUrl + "invite\"}";
 			}
 			return null;
 		}
@@ -363,7 +358,7 @@ namespace GameServer
 			{
 				return "Member_Join=false|N_Name=false";
 			}
-			AddMember(email, nick, F(f, "Uni_ID"), F(f, "Phone_No"));
+			AddMember(email, nick, F(f, "Uni_ID"));
 			return "Member_Join=true";
 		}
 
@@ -516,7 +511,6 @@ namespace GameServer
 			}
 
 			Deal deal = PickDeal();
-			m.LastDeal = deal;
 			bool buff = m.BuffEnd.HasValue && m.BuffEnd.Value > DateTime.Now;
 			decimal vip = m.VipLevel * 0.01m, time = buff ? 0.1m : 0m, fever = D(f, "Fever_Value") / 100m;
 			decimal div = vip + time + fever;

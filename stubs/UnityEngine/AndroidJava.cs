@@ -34,11 +34,16 @@ namespace UnityEngine
 		/// The next InAppBuyItem_U is paid, once: AndroidManager.InAppConsumeResult_J gets
 		/// {"Result":0,"OrderId":..,"Sku":<the item bought>,"purchaseData":purchaseData,"signature":signature}.
 		/// A null purchaseData becomes {"orderId":..,"productId":<the item>,"purchaseState":0}.
-		/// Without it a purchase answers InAppBuyItemResult_J("-1005"), a user cancel.
+		/// Without it a purchase answers InAppBuyItemResult_J("-1005"), a user cancel. Host.Reset drops an unused one.
 		/// </summary>
 		public static void SetPurchaseResult(string purchaseData, string signature)
 		{
 			sPaid = true; sPurchaseData = purchaseData; sSignature = signature ?? string.Empty;
+		}
+
+		internal static void ClearPurchase()
+		{
+			sPaid = false; sPurchaseData = null; sSignature = null;
 		}
 
 		internal static void Record(string className, string method, object[] args)

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 
@@ -121,6 +120,7 @@ namespace UnityEngine
 			mouseDown = false;
 			Resources.cache.Clear();
 			UnityEngine.Advertisements.Advertisement.Clear();
+			Device.ClearPurchase();
 		}
 	}
 
@@ -129,13 +129,10 @@ namespace UnityEngine
 		internal static double exact;
 		internal static int frame;
 		internal static float dt;
-		static readonly Stopwatch clock = Stopwatch.StartNew();
 
 		public static float time { get { return (float)exact; } }
 		public static float deltaTime { get { return dt; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-		public static int frameCount { get { return frame; } }
 	}
 
 	public class YieldInstruction
@@ -338,10 +335,7 @@ namespace UnityEngine
 
 		public static void Log(object message) { Host.Log?.Invoke(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Host.Log?.Invoke("WARNING: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Host.Log?.Invoke("ERROR: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { LogError(exception); }
 	}
 }

@@ -233,16 +233,6 @@ namespace UnityEngine
 			m_Type2 = requiredComponent3;
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
-	{
-	}
 }
 
 namespace UnityEngine.Advertisements

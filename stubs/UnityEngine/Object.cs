@@ -99,12 +99,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.Instantiate(original, true, position, rotation); }
 	}
 
-	public enum SendMessageOptions
-	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1,
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> comps = new List<Component>();
@@ -203,19 +197,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in comps)
-			{
-				if (c is T)
-				{
-					list.Add((T)(object)c);
-				}
-			}
-			return list.ToArray();
-		}
-
 		public Component GetComponentInChildren(Type type)
 		{
 			if (!activeInHierarchy)
@@ -240,13 +221,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			Scene.Collect(this, includeInactive, list);
-			return list.ToArray();
-		}
-
 		public Component GetComponentInParent(Type type)
 		{
 			for (Transform t = tr; (object)t != null; t = t.up)
@@ -265,10 +239,8 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-		public void SendMessage(string methodName) { Scene.Send(this, methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Scene.Send(this, methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Scene.Send(this, methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Scene.Send(this, methodName, null, options); }
+		public void SendMessage(string methodName) { Scene.Send(this, methodName, null); }
+		public void SendMessage(string methodName, object value) { Scene.Send(this, methodName, value); }
 
 		public static GameObject Find(string name)
 		{
@@ -326,19 +298,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Collect<T>(GameObject go, bool inactive, List<T> list)
-		{
-			if (!inactive && !go.activeInHierarchy)
-			{
-				return;
-			}
-			list.AddRange(go.GetComponents<T>());
-			foreach (Transform child in go.tr.kids)
-			{
-				Collect(child.go, inactive, list);
-			}
-		}
-
 		// The parameterless method of that name, most derived first, whatever its access.
 		internal static MethodInfo Message(Type type, string name)
 		{
@@ -391,7 +350,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
+		internal static void Send(GameObject go, string name, object value)
 		{
 			bool received = false;
 			if (go.activeInHierarchy)
@@ -404,7 +363,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 			{
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 			}
@@ -696,7 +655,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		// Copies what a prefab would carry: public and [SerializeField] fields; containers are
+		// Copies what a prefab would carry: public fields; containers are
 		// copied, and references into the cloned tree point at the clones.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
@@ -704,7 +663,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(All))
 				{
-					if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic)
 					{
 						continue;
 					}

@@ -402,7 +402,7 @@ public class LobbyTests : ServerTest
 			m_Member.MaxWin = 750 * 1000m;
 			for (int i = 1; i <= 13; ++i)
 			{
-				GameServer.Member o = Server.State.AddMember("other" + i + "@example.com", "Other" + i, "d" + i, string.Empty);
+				GameServer.Member o = Server.State.AddMember("other" + i + "@example.com", "Other" + i, "d" + i);
 				o.RankChip = i * 1000 * 1000m;
 				o.MaxWin = i * 100 * 1000m;
 			}

@@ -33,7 +33,7 @@ public abstract class ServerTest : EngineTest
 	{
 		GameServer.Member m;
 		lock (Server.State)
-			m = Server.State.AddMember(email, nick, Device.DeviceId, Device.PhoneNo);
+			m = Server.State.AddMember(email, nick, Device.DeviceId);
 		csMyInvenData.MYINFO.SetInfo(nick, m.EmailId, string.Empty, Device.DeviceId, Device.PhoneNo, m.UserToken);
 		return m;
 	}
