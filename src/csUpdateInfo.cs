@@ -9,7 +9,7 @@ public class csUpdateInfo : MonoBehaviour
 {
     #region 업데이트 에셋번들
     // 업데이트 용 에셋번들
-    public static string URL_UPDATE_VERSION_XML { get { return csFlagDef.ROOT_URL + "game_patch/casinobeautygirls/update_version.zip"; } }
+    public static readonly string URL_UPDATE_VERSION_XML = csFlagDef.ROOT_URL + "game_patch/casinobeautygirls/update_version.zip";
 
     // IOS 패치를 위한 글로벌 버전
     public static string VALUE_TOTAL_VERSION = "3.9.0.1";

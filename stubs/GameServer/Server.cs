@@ -47,6 +47,7 @@ namespace GameServer
 		/// <summary>One line a request; set to null to keep quiet.</summary>
 		public Action<string> Log = Console.WriteLine;
 
+		readonly int m_nSeed;
 		TcpListener m_Listener;
 		Thread m_Thread;
 		volatile bool m_bRunning;
@@ -111,6 +112,7 @@ namespace GameServer
 		/// <summary>rDataPath: the deal table (default r_data.txt beside the program); seed: the server's random picks.</summary>
 		public Server(string rDataPath = null, int seed = 1)
 		{
+			m_nSeed = seed;
 			State = new GameState(seed);
 			string path = rDataPath ?? Path.Combine(AppContext.BaseDirectory, "r_data.txt");
 			if (!File.Exists(path))
@@ -131,6 +133,15 @@ namespace GameServer
 			m_bRunning = true;
 			m_Thread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer" };
 			m_Thread.Start();
+		}
+
+		/// <summary>A new state, as a new server starts with (members, settings, random picks), on the same deals, port and patch files.</summary>
+		public void Reset()
+		{
+			GameState state = new GameState(m_nSeed);
+			state.Deals.AddRange(State.Deals);
+			state.BaseUrl = State.BaseUrl;
+			State = state;
 		}
 
 		public void Stop()
@@ -337,15 +348,16 @@ namespace GameServer
 						shown = "error: " + e.Message;
 						reply = Encoding.UTF8.GetBytes(shown);
 					}
-					string reason = (status == 200) ? " OK" : (status == 404) ? " Not Found" : " Internal Server Error";
-					Write(ns, Encoding.ASCII.GetBytes("HTTP/1.1 " + status + reason + "\r\nContent-Type: " + ctype
-						+ "\r\nContent-Length: " + reply.Length + "\r\nConnection: close\r\n\r\n"));
-					Write(ns, reply);
+					// logged before the answer goes out: whoever has the answer finds its line
 					if (Log != null)
 					{
 						string fields = string.Join(" ", form.Select(kv => kv.Key + "=" + Cut(kv.Value, 40)));
 						Log("[server] " + line[0] + " /" + path + (fields.Length > 0 ? " " + fields : string.Empty) + " -> " + status + " " + Cut(shown, 160));
 					}
+					string reason = (status == 200) ? " OK" : (status == 404) ? " Not Found" : " Internal Server Error";
+					Write(ns, Encoding.ASCII.GetBytes("HTTP/1.1 " + status + reason + "\r\nContent-Type: " + ctype
+						+ "\r\nContent-Length: " + reply.Length + "\r\nConnection: close\r\n\r\n"));
+					Write(ns, reply);
 				}
 				catch (Exception e)
 				{

@@ -93,17 +93,24 @@ namespace UnityEngine
 				}
 				Frame(deltaTime);
 				// the network answers between frames: a request in flight is waited for, up to the WWW timeout
-				DateTime start = DateTime.UtcNow;
-				while (WWW.pending > 0 && (DateTime.UtcNow - start).TotalSeconds < WWWTimeoutSeconds)
-				{
-					Thread.Sleep(1);
-				}
+				AwaitNetwork();
 			}
 			return cond();
 		}
 
+		static void AwaitNetwork()
+		{
+			DateTime start = DateTime.UtcNow;
+			while (WWW.pending > 0 && (DateTime.UtcNow - start).TotalSeconds < WWWTimeoutSeconds)
+			{
+				Thread.Sleep(1);
+			}
+		}
+
 		public static void Reset()
 		{
+			// no answer to a request made before the reset comes after it
+			AwaitNetwork();
 			Coroutines.list.Clear();
 			Scene.Clear();
 			Coroutines.list.Clear();

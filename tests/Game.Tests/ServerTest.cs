@@ -1,17 +1,29 @@
-// Test helpers: the server stand-in on a free loopback port, the game pointed at it, and a logged-in member.
+// Test helpers: the server stand-in on a free loopback port, one for the run with a new state for each test, the game pointed at it, and a logged-in member.
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public abstract class ServerTest : EngineTest
 {
+	static readonly GameServer.Server Shared = StartShared();
 	protected readonly GameServer.Server Server;
 	protected readonly string DataDir;
 
+	// csUpdateInfo.URL_UPDATE_VERSION_XML reads ROOT_URL once, at the type's first use: this server's, from the start.
+	static GameServer.Server StartShared()
+	{
+		GameServer.Server server = new GameServer.Server();
+		server.Start(0);
+		csFlagDef.ROOT_URL = server.Url;
+		RuntimeHelpers.RunClassConstructor(typeof(csUpdateInfo).TypeHandle);
+		return server;
+	}
+
 	protected ServerTest()
 	{
-		Server = new GameServer.Server();
+		Server = Shared;
 		Server.Log = null;
-		Server.Start(0);
+		Server.Reset();
 		csFlagDef.PRIDERIA_URL = Server.Url;
 		csFlagDef.ROOT_URL = Server.Url;
 		csFlagDef.CENTER_SERV_ROOT_URL = Server.Url + GameServer.Server.CenterDir;
@@ -24,7 +36,6 @@ public abstract class ServerTest : EngineTest
 	public override void Dispose()
 	{
 		base.Dispose();
-		Server.Dispose();
 		try { Directory.Delete(DataDir, true); } catch (IOException) { }
 	}
 
