@@ -359,6 +359,7 @@ namespace UnityEngine
 		readonly CancellationTokenSource cts;
 		volatile bool done;
 		volatile bool disposed;
+		readonly int frame = Time.frame;
 		string err;
 		byte[] data = new byte[0];
 		AssetBundle bundle;
@@ -386,17 +387,18 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return done; } }
-		public string error { get { return done ? err : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
-		public string text { get { return done ? TextAsset.Decode(data) : string.Empty; } }
-		public float progress { get { return done ? 1f : 0f; } }
+		// the network answers between frames: never in the frame the request was made
+		public bool isDone { get { return done && Time.frame > frame; } }
+		public string error { get { return isDone ? err : null; } }
+		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
+		public string text { get { return isDone ? TextAsset.Decode(data) : string.Empty; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public AssetBundle assetBundle
 		{
 			get
 			{
-				if (!done || err != null)
+				if (!isDone || err != null)
 				{
 					return null;
 				}
