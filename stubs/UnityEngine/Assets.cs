@@ -332,7 +332,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data
 		{
@@ -360,6 +359,7 @@ namespace UnityEngine
 		readonly CancellationTokenSource cts;
 		volatile bool done;
 		volatile bool disposed;
+		readonly int frame = Time.frame;
 		string err;
 		byte[] data = new byte[0];
 		AssetBundle bundle;
@@ -370,10 +370,6 @@ namespace UnityEngine
 		}
 
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers)
-		{
-		}
-
-		public WWW(string url, byte[] postData) : this(url, postData, null)
 		{
 		}
 
@@ -391,19 +387,18 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		// as in Unity, a request is seen done from the next frame on, never within the call that made it
-		readonly int madeInFrame = Time.frame;
-		public bool isDone { get { return done && Time.frame > madeInFrame; } }
-		public string error { get { return done ? err : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
-		public string text { get { return done ? TextAsset.Decode(data) : string.Empty; } }
-		public float progress { get { return done ? 1f : 0f; } }
+		// the network answers between frames: never in the frame the request was made
+		public bool isDone { get { return done && Time.frame > frame; } }
+		public string error { get { return isDone ? err : null; } }
+		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
+		public string text { get { return isDone ? TextAsset.Decode(data) : string.Empty; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public AssetBundle assetBundle
 		{
 			get
 			{
-				if (!done || err != null)
+				if (!isDone || err != null)
 				{
 					return null;
 				}

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 
@@ -99,17 +98,24 @@ namespace UnityEngine
 				}
 				Frame(deltaTime);
 				// the network answers between frames: a request in flight is waited for, up to the WWW timeout
-				DateTime start = DateTime.UtcNow;
-				while (WWW.pending > 0 && (DateTime.UtcNow - start).TotalSeconds < WWWTimeoutSeconds)
-				{
-					Thread.Sleep(1);
-				}
+				AwaitNetwork();
 			}
 			return cond();
 		}
 
+		static void AwaitNetwork()
+		{
+			DateTime start = DateTime.UtcNow;
+			while (WWW.pending > 0 && (DateTime.UtcNow - start).TotalSeconds < WWWTimeoutSeconds)
+			{
+				Thread.Sleep(1);
+			}
+		}
+
 		public static void Reset()
 		{
+			// no answer to a request made before the reset comes after it
+			AwaitNetwork();
 			Coroutines.list.Clear();
 			Scene.Clear();
 			Coroutines.list.Clear();
@@ -126,6 +132,7 @@ namespace UnityEngine
 			mouseDown = mouseWasDown = mouseWentDown = mouseWentUp = false;
 			Resources.cache.Clear();
 			UnityEngine.Advertisements.Advertisement.Clear();
+			Device.ClearPurchase();
 		}
 	}
 
@@ -134,13 +141,10 @@ namespace UnityEngine
 		internal static double exact;
 		internal static int frame;
 		internal static float dt;
-		static readonly Stopwatch clock = Stopwatch.StartNew();
 
 		public static float time { get { return (float)exact; } }
 		public static float deltaTime { get { return dt; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-		public static int frameCount { get { return frame; } }
 	}
 
 	public class YieldInstruction
@@ -343,10 +347,7 @@ namespace UnityEngine
 
 		public static void Log(object message) { Host.Log?.Invoke(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Host.Log?.Invoke("WARNING: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Host.Log?.Invoke("ERROR: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { LogError(exception); }
 	}
 }

@@ -16,11 +16,9 @@ public abstract class EngineTest : IDisposable
 		Scenes.Register();
 	}
 
-	// The bundles a test loaded are let go with it: the next test starts as a new app does.
 	public virtual void Dispose()
 	{
 		Host.Reset();
-		csUpdateInfo.GetHashTablePatchRes().Clear();
 	}
 
 	protected static void Frames(int n)
