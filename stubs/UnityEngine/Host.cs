@@ -130,6 +130,7 @@ namespace UnityEngine
 			keysPressed.Clear();
 			mousePosition = Vector3.zero;
 			mouseDown = mouseWasDown = mouseWentDown = mouseWentUp = false;
+			Random.rng = new System.Random(1);
 			Resources.cache.Clear();
 			UnityEngine.Advertisements.Advertisement.Clear();
 			Device.ClearPurchase();

@@ -297,7 +297,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		// Host.Reset seeds it again: a clean engine draws the same numbers each time
+		internal static System.Random rng = new System.Random();
 
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

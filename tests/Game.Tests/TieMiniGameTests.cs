@@ -62,7 +62,7 @@ public class TieMiniGameTests : InGameTest
 		Transform boxes = tieMg.Find("boxes");
 		GameObject ment = tieMg.Find("give_chip_ment").gameObject;
 		decimal chips, serverChips;
-		// a gauge filled within the first ten boxes ends the game without the continue: the tie is played again
+		// a gauge filled within the first ten boxes ends the game without the continue: the tie is played again (the engine draws the same boxes each run)
 		for (int game = 1; ; ++game)
 		{
 			Assert.True(game <= 20, "no game offered the continue");
