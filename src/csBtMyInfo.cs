@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class csBtMyInfo : csButtonBase
 {
@@ -93,7 +94,7 @@ public class csBtMyInfo : csButtonBase
 							nP_Bat_Win = int.Parse(val2[1]);
 							nP_Bat_Lose = int.Parse(val2[2]);
 							nP_Bat_Tie = int.Parse(val2[3]);
-							fP_Bat_Rate = float.Parse(val2[4]);
+							fP_Bat_Rate = float.Parse(val2[4], CultureInfo.InvariantCulture);
 						}
 					}
 					else if(val[0].ToLower ().Contains("b_his"))
@@ -105,7 +106,7 @@ public class csBtMyInfo : csButtonBase
 							nB_Bat_Win = int.Parse(val2[1]);
 							nB_Bat_Lose = int.Parse(val2[2]);
 							nB_Bat_Tie = int.Parse(val2[3]);
-							fB_Bat_Rate = float.Parse(val2[4]);
+							fB_Bat_Rate = float.Parse(val2[4], CultureInfo.InvariantCulture);
 						}
 					}
 					else if(val[0].ToLower ().Contains("t_his"))
@@ -118,7 +119,7 @@ public class csBtMyInfo : csButtonBase
 							nT_Bat_Cnt = int.Parse(val2[0]);
 							nT_Bat_Win = int.Parse(val2[1]);
 							nT_Bat_Lose = int.Parse(val2[2]);
-							fT_Bat_Rate = float.Parse(val2[3]);
+							fT_Bat_Rate = float.Parse(val2[3], CultureInfo.InvariantCulture);
 						}
 					}
 				}

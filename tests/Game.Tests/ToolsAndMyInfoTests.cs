@@ -131,6 +131,29 @@ public class MissionAndMyInfoTests : ServerTest
 	}
 
 	[Fact]
+	public void MyInfoReadsADottedWinRateOnACommaDecimalDevice()
+	{
+		OpenLobby();
+		// the server writes 66.7; a device set to German writes decimals with a comma
+		Server.Files["Ranking/member_game_count.asp"] = System.Text.Encoding.UTF8.GetBytes("P_His=3,2,1,0,66.7");
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			GameObject bt = Scenes.Make("bt_myinfo", typeof(csBtMyInfo));
+			Frames(1);
+			bt.SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "Scene_MyInfo"));
+			Assert.Equal(67, csMyInvenData.CAREER_INFO.PLAYER_BAT_WIN_RATE);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+			Server.Files.Remove("Ranking/member_game_count.asp");
+		}
+	}
+
+	[Fact]
 	public void OtherDeviceLoginResetsTheBindingAndQuits()
 	{
 		OpenLobby();
