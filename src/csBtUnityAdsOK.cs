@@ -15,10 +15,12 @@ public class csBtUnityAdsOK : csBtPopup
 
     void OnEnable()
     {
-        // With a count of zero the loop is not started, so the button keeps whatever state it
-        // already had.
+        // With a count of zero the loop is not started, and the button is turned off.
         if (csMyInvenData.MovieNowCnt == 0)
+        {
+            GetComponent<UIButton>().isEnabled = false;
             return;
+        }
 
         // Stopping first keeps repeated enables from running two loops at once.
         StopCoroutine("Co_RemainTime");

@@ -316,6 +316,21 @@ public class LobbyTests : ServerTest
 	}
 
 	[Fact]
+	public void RewardedVideoButtonIsOffWithNoViewsLeft()
+	{
+		OpenLobby();
+		csMyInvenData.MovieNowCnt = 0;
+		GameObject btFreeRuby = Scenes.Make("bt_freeruby", typeof(csBtFreeRuby));
+		GameObject popup = FreeRubyPopup();
+		Frames(1);
+
+		btFreeRuby.SendMessage("OnClick");
+		Click(popup, "bg/bt_unityads");
+		Frames(1);
+		Assert.False(popup.transform.FindChild("inner_popup_unityads/bg/bt_ok").GetComponent<UIButton>().isEnabled);
+	}
+
+	[Fact]
 	public void FriendInviteSharesTheReferrerLink()
 	{
 		Device.InstalledApps = "com.kakao.talk";
