@@ -141,7 +141,6 @@ public class csNewsUniWeb : MonoBehaviour {
 
     bool OnWebViewShouldClose(UniWebView webView)
     {
-        Application.Quit();
         if (webView == _webView) 
 		{
             _webView = null;
