@@ -49,6 +49,7 @@ public class csBtLinkApp : MonoBehaviour
 			{
 				pfEff.GetComponent<UISprite>().alpha = 0.0f;
 				yield return new WaitForSeconds(2.0f);
+				nIDX = 1;
 			}
 		}
 	}
