@@ -14,6 +14,8 @@ public class csBtPopupOK_OtherLogin : csButtonBase {
 	void OnClick()
 	{
 		base.OnClick();
+		if(this.bReqServ)
+			return;
 		this.bReqServ = true;
 		StartCoroutine(Co_SendParent_ReqOtherLogin());
 	}
@@ -38,9 +40,11 @@ public class csBtPopupOK_OtherLogin : csButtonBase {
 				break;
 			}
 		}
-		// If all three tries fail it just stops; the app stays open and nothing is shown.
+		// If all three tries fail it just stops; the app stays open and nothing is shown, and the
+		// button can be pressed again.
 		if(!bSuccess)
 		{
+			this.bReqServ = false;
 			yield break;
 		}
 		Application.Quit();
