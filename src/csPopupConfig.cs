@@ -11,6 +11,8 @@ public class csPopupConfig : csPopupBase
 
 	csFlagDef.en_CONFIG_TAP m_enSelTapConfig = csFlagDef.en_CONFIG_TAP.OPTION;	
     csFlagDef.en_OPT_DEALER_MENT m_enPrevDM;
+    // True while the ment bundle reloads before closing; further close presses are ignored.
+    bool m_bRebuildAB;
 
     public csFlagDef.en_CONFIG_TAP SELTAP_CONFIG { get { return m_enSelTapConfig; } }
     public override void ShowPopup(GameObject objRcv)
@@ -38,6 +40,8 @@ public class csPopupConfig : csPopupBase
         // popup.
         if (btname.Contains("bt_close"))
         {
+            if (m_bRebuildAB)
+                return;
             csPatchManager.SaveConfigInfo();
 
             bool bRebuildAB = false;
@@ -54,6 +58,7 @@ public class csPopupConfig : csPopupBase
 
             if(bRebuildAB)
             {
+                m_bRebuildAB = true;
                 StartCoroutine(Co_DealerMentTypeChange());
             }
             else
@@ -83,6 +88,7 @@ public class csPopupConfig : csPopupBase
         while (!csABLoadManager.Instance().IsLoaded)
             yield return null;
 
+        m_bRebuildAB = false;
         ClosePopup();
     }
 }
