@@ -52,6 +52,7 @@ public class csPopupFreeRubyCharge : csPopupBase
             // since rewards may have arrived as mail.
             if (m_bShowFree)
             {
+                m_bReq = true;
                 StartCoroutine(Co_ClosePopup());
             }
             else
