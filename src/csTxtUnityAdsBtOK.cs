@@ -10,7 +10,10 @@ public class csTxtUnityAdsBtOK : MonoBehaviour
     void OnEnable()
     {
         if (csMyInvenData.MovieNowCnt == 0)
+        {
+            GetComponent<UILabel>().text = csLanguageMng.GetText("T_372");
             return;
+        }
 
         // Restarts the loop so that repeated enables do not stack.
         StopCoroutine("Co_RemainTime");
