@@ -293,8 +293,9 @@ public class csNumericaDef
         decimal dCompareCoins = dcCoins;
 
         // Korean groups digits in fours (만, 억, 조, 경, 해, 자, 양). Each branch puts the high part
-        // before its unit, then up to two 4-digit groups with their units, then the remainder;
-        // zero groups are dropped. Example: 123456789 gives "1억2345만6789"; 100000000 gives "1억".
+        // before its unit, then up to two 4-digit groups with their units, then the remainder (from
+        // 경 up, in this same form); zero groups are dropped. Example: 123456789 gives
+        // "1억2345만6789"; 100000000 gives "1억".
         if (csOption.LANGUAGE == csFlagDef.en_LANG_KIND.KOR) {
             #region 한국어
 
@@ -311,9 +312,9 @@ public class csNumericaDef
                 str_Coin_2 = int.Parse(str_Coin_2) == 0 ? string.Empty : int.Parse(str_Coin_2) + ("해");
                 i_front_idx += 4;
                 string str_Coin_3 = strCoins.Substring(i_front_idx);
-                // The last 8-digit tail fits an int; in these branches zero groups print nothing,
-                // not "0".
-                str_Coin_3 = int.Parse(str_Coin_3) == 0 ? string.Empty : int.Parse(str_Coin_3).ToString();
+                // The tail goes through this method again, so its groups get their units too; a zero
+                // tail prints nothing, not "0".
+                str_Coin_3 = decimal.Parse(str_Coin_3) == 0 ? string.Empty : GetCoinsToText(decimal.Parse(str_Coin_3));
                 strChangeCoin = str_Coin_0 + str_Coin_1 +   str_Coin_2 +   str_Coin_3;
             } else if (dcCoins >= 1000000000000000000000000m) {
                 int i_front_idx = strCoins.Length - 24 - 0;
@@ -325,7 +326,7 @@ public class csNumericaDef
                 str_Coin_2 = int.Parse(str_Coin_2) == 0 ? string.Empty : int.Parse(str_Coin_2) + ("경");
                 i_front_idx += 4;
                 string str_Coin_3 = strCoins.Substring(i_front_idx);
-                str_Coin_3 = int.Parse(str_Coin_3) == 0 ? string.Empty : int.Parse(str_Coin_3).ToString();
+                str_Coin_3 = decimal.Parse(str_Coin_3) == 0 ? string.Empty : GetCoinsToText(decimal.Parse(str_Coin_3));
                 strChangeCoin = str_Coin_0 + str_Coin_1 +   str_Coin_2 +   str_Coin_3;
             } else if (dcCoins >= 100000000000000000000m) {
                 int i_front_idx = strCoins.Length - 20 - 0;
@@ -337,7 +338,7 @@ public class csNumericaDef
                 str_Coin_2 = int.Parse(str_Coin_2) == 0 ? string.Empty : int.Parse(str_Coin_2) + ("조");
                 i_front_idx += 4;
                 string str_Coin_3 = strCoins.Substring(i_front_idx);
-                str_Coin_3 = int.Parse(str_Coin_3) == 0 ? string.Empty : int.Parse(str_Coin_3).ToString();
+                str_Coin_3 = decimal.Parse(str_Coin_3) == 0 ? string.Empty : GetCoinsToText(decimal.Parse(str_Coin_3));
                 strChangeCoin = str_Coin_0 + str_Coin_1 +   str_Coin_2 +   str_Coin_3;
             } else if (dcCoins >= 10000000000000000m) {
                 int i_front_idx = strCoins.Length - 16 - 0;
@@ -349,7 +350,7 @@ public class csNumericaDef
                 str_Coin_2 = int.Parse(str_Coin_2) == 0 ? string.Empty : int.Parse(str_Coin_2) + ("억");
                 i_front_idx += 4;
                 string str_Coin_3 = strCoins.Substring(i_front_idx);
-                str_Coin_3 = int.Parse(str_Coin_3) == 0 ? string.Empty : int.Parse(str_Coin_3).ToString();
+                str_Coin_3 = decimal.Parse(str_Coin_3) == 0 ? string.Empty : GetCoinsToText(decimal.Parse(str_Coin_3));
                 strChangeCoin = str_Coin_0 + str_Coin_1 +   str_Coin_2 +   str_Coin_3;
             } else if (dcCoins >= 1000000000000m) {
                 int i_front_idx = strCoins.Length - 12 - 0;

@@ -230,6 +230,16 @@ public class LaunchTests : ServerTest
 	}
 
 	[Fact]
+	public void KoreanCoinsGetAUnitOnEveryGroupOfFourDigits()
+	{
+		Assert.Equal("1경2345조6789억123만4567", csNumericaDef.GetCoinsToText(12345678901234567m));
+		Assert.Equal("1해2345경6789조123억4567만8901", csNumericaDef.GetCoinsToText(123456789012345678901m));
+		Assert.Equal("1해5", csNumericaDef.GetCoinsToText(100000000000000000005m));
+		Assert.Equal("1자2345해6789경123조4567억8901만2345", csNumericaDef.GetCoinsToText(1234567890123456789012345m));
+		Assert.Equal("1양2345자6789해123경4567조8901억2345만6789", csNumericaDef.GetCoinsToText(12345678901234567890123456789m));
+	}
+
+	[Fact]
 	public void OptionsAreKeptBetweenRuns()
 	{
 		csOption.BG_SOUND = false;
