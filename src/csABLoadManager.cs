@@ -184,12 +184,11 @@ public class csABLoadManager : MonoBehaviour
                     bundle.Unload(true);
                     bundle = null;
                     csUpdateInfo.SetAssetBundle(info.NAME, info.KIND, null);
-                    m_ArrList.Remove(i);
+                    m_ArrList.RemoveAt(i);
                     break;
                 }
             }
         }
-        m_ArrList.Clear();
     }
 
     /// <summary>

@@ -119,9 +119,7 @@ public class csUpdateInfo : MonoBehaviour
     // 이미 할당된 정보가 있나 체크
     public static bool IsContainAssetBundle_Info(string name)
     {
-        // This check does not lower the name, so a mixed-case name can miss an entry the other
-        // methods would find.
-        return m_HtPatchRes.ContainsKey(name);
+        return m_HtPatchRes.ContainsKey(name.ToLower());
     }
     #endregion
 }

@@ -339,6 +339,23 @@ public class LaunchTests : ServerTest
 		Assert.Null(card.Load("front", typeof(AudioClip)));
 		Assert.Null(csUpdateInfo.GetAssetBundle("snd_bgm", PATCHINFO_KIND.INGAME));
 		Assert.Null(csUpdateInfo.GetAssetBundle("card", PATCHINFO_KIND.STORE));
+		Assert.True(csUpdateInfo.IsContainAssetBundle_Info("CARD"));
+	}
+
+	[Fact]
+	public void UnLoadingOneBundleLeavesTheOthersToUnLoadAll()
+	{
+		Bundle(Server, PATCHINFO_KIND.INGAME, "card", "snd_bgm");
+		csABLoadManager.Instance().Add("card", PATCHINFO_KIND.INGAME);
+		csABLoadManager.Instance().Add("snd_bgm", PATCHINFO_KIND.INGAME);
+		csABLoadManager.Instance().Load();
+		Assert.True(RunUntil(() => csABLoadManager.Instance().IsLoaded, 100));
+
+		csABLoadManager.Instance().UnLoad("card", PATCHINFO_KIND.INGAME);
+		Assert.Null(csUpdateInfo.GetAssetBundle("card", PATCHINFO_KIND.INGAME));
+		Assert.NotNull(csUpdateInfo.GetAssetBundle("snd_bgm", PATCHINFO_KIND.INGAME));
+		csABLoadManager.Instance().UnLoadAll();
+		Assert.Null(csUpdateInfo.GetAssetBundle("snd_bgm", PATCHINFO_KIND.INGAME));
 	}
 
 	[Fact]
