@@ -120,9 +120,9 @@ public class csBGM : MonoBehaviour
     {
         while (true)
         {
-            // These yields only pause one frame and then fall through, so the scene check below
-            // can still run before the pack is loaded; SoundPlay then gets a null clip.
-            if (m_bAB_Loaded == false)
+            // Waits for the pack, so SoundPlay never records a kind with a null clip; the level
+            // load wait below only pauses one frame and then falls through.
+            while (m_bAB_Loaded == false)
             {
                 yield return null;
             }

@@ -55,11 +55,11 @@ public class csSoundEffect : MonoBehaviour
 
         m_SND_Full_Path = GetSoundFullPath(m_SND_Name);
 
-        // An empty name removes the object at once without playing.
-        if (m_SND_Full_Path.Length > 0)
+        // An empty name, or a name the pack does not have, removes the object at once without
+        // playing.
+        if (m_SND_Full_Path.Length > 0 && GetAudioClip(m_SND_Full_Path) != null)
         {
             audio.clip = GetAudioClip(m_SND_Full_Path);
-            // Throws if no clip was assigned before Start.
             audio.clip.name = m_SND_Name;
             audio.loop = m_bLoop;
 
@@ -82,7 +82,8 @@ public class csSoundEffect : MonoBehaviour
 
         bool bPlay = false;
 
-        // Retries Play until the source reports playing, waiting on decoding after each attempt.
+        // Retries Play once a frame until the source reports playing, waiting on decoding after
+        // each attempt.
         while (true)
         {
             if (bPlay == false)
@@ -120,6 +121,9 @@ public class csSoundEffect : MonoBehaviour
 
             if (audio.isPlaying == true)
                 break;
+
+            // 재생이 안 되면 다음 프레임에 다시 시도
+            yield return null;
         }
 
         // Looping sounds stay alive; the caller must destroy them.

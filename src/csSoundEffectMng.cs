@@ -143,9 +143,8 @@ public class csSoundEffectMng : MonoBehaviour
         if (csOption.EFFECT_SOUND == false)
             return null;
 
-        // Only the effect bundle is checked; a voice sound before the voice pack loads throws on
-        // m_ab_snd_ment.
-        if (m_ab_snd_effect == null)
+        // Nothing is spawned before its pack has loaded; a voice sound also needs the voice pack.
+        if (m_ab_snd_effect == null || (kind != csFlagDef.en_SOUND_KIND.EFFECT && m_ab_snd_ment == null))
             return null;
 
         GameObject go = (GameObject)Instantiate(m_pfSNDEff, Vector3.zero, Quaternion.identity);
@@ -164,7 +163,9 @@ public class csSoundEffectMng : MonoBehaviour
         if (csOption.EFFECT_SOUND == false)
             return null;
 
-        // Unlike the first overload this does not check that the bundle is loaded.
+        if (m_ab_snd_effect == null || (kind != csFlagDef.en_SOUND_KIND.EFFECT && m_ab_snd_ment == null))
+            return null;
+
         GameObject go  = (GameObject)Instantiate(m_pfSNDEff, Vector3.zero, Quaternion.identity);
         go.GetComponent<csSoundEffect>().AUDIO_CLIP = (kind == csFlagDef.en_SOUND_KIND.EFFECT) ? m_ab_snd_effect.Load(name) as AudioClip : m_ab_snd_ment.Load(name) as AudioClip;
         go.GetComponent<csSoundEffect>().SND_NAME = name;
@@ -178,6 +179,9 @@ public class csSoundEffectMng : MonoBehaviour
     public GameObject PlaySound(string name, csFlagDef.en_SOUND_KIND kind, bool bLoop)
     {
         if (csOption.EFFECT_SOUND == false)
+            return null;
+
+        if (m_ab_snd_effect == null || (kind != csFlagDef.en_SOUND_KIND.EFFECT && m_ab_snd_ment == null))
             return null;
 
         GameObject go = (GameObject)Instantiate(m_pfSNDEff, Vector3.zero, Quaternion.identity);

@@ -371,4 +371,20 @@ public class InGameTests : InGameTest
 		csOption.EFFECT_SOUND = false;
 		Assert.Null(UnityEngine.Object.FindObjectOfType<csSoundEffectMng>().PlaySound("EFF_bt_click", csFlagDef.en_SOUND_KIND.EFFECT));
 	}
+
+	[Fact]
+	public void SoundsWaitForTheirPackAndANameThePackLacksIsDropped()
+	{
+		csOption.EFFECT_SOUND = true;
+		Bundle(Server, PATCHINFO_KIND.INGAME, "snd_effect");
+		csSoundEffectMng sem = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/Prefabs/SEM"))).GetComponent<csSoundEffectMng>();
+		Assert.Null(sem.PlaySound("EFF_bt_click", csFlagDef.en_SOUND_KIND.EFFECT, 1));
+		Assert.Null(sem.PlaySound("EFF_bt_click", csFlagDef.en_SOUND_KIND.EFFECT, true));
+		Assert.True(RunUntil(() => sem.IS_AB_LOADED, 100));
+		// only the effect pack loads at start
+		Assert.Null(sem.PlaySound("MNT_act_1", csFlagDef.en_SOUND_KIND.MENT));
+		Assert.NotNull(sem.PlaySound("EFF_none", csFlagDef.en_SOUND_KIND.EFFECT));
+		Frames(1);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<csSoundEffect>());
+	}
 }
