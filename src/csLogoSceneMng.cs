@@ -40,8 +40,9 @@ public class csLogoSceneMng : MonoBehaviour
 		{
 			yield return 0;
 		}
-		// If the reply is not S_OK, m_bPRIDERIA stays false and every later coroutine waits
-		// forever, so the scene never changes.
+		// Set whatever the reply, so startup goes on with the addresses csFlagDef already holds
+		// when the request fails; the reply below is read before any later coroutine runs.
+		this.m_bPRIDERIA		= true;
 		if(csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK)
 		{
 			if(csWWWiki.RECV_VAL.Length > 0)
@@ -72,7 +73,6 @@ public class csLogoSceneMng : MonoBehaviour
 					csFlagDef.GCM_SERV_ROOT_URL	= jData[StrKey].ToString();
 				}
 			}
-			this.m_bPRIDERIA		= true;
 		}
 	}
 

@@ -93,6 +93,16 @@ public class LaunchTests : ServerTest
 	}
 
 	[Fact]
+	public void LogoGoesOnWithTheAddressesItHasWhenTheUrlManagerFails()
+	{
+		csFlagDef.PRIDERIA_URL = Server.Url + "down";
+		Host.LoadScene("Scene_Logo");
+
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Scene_GameLvLogo"));
+		Assert.Equal(Server.Url, csFlagDef.ROOT_URL);
+	}
+
+	[Fact]
 	public void LogoClaimsTheReferralAndTheReservationRewards()
 	{
 		lock (Server.State)
