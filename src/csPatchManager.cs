@@ -1085,8 +1085,8 @@ public class csPatchManager : MonoBehaviour
 							string[] arr_ver = total_ver.Split( '.' );
 							string[] arr_local_ver = csUpdateInfo.VALUE_TOTAL_VERSION.Split( '.' );
 
-							int nTotalVer		= int.Parse( csUpdateInfo.VALUE_TOTAL_VERSION.Replace( ".", string.Empty ) );
-							int nTotalFileVer	= int.Parse( total_ver.Replace( ".", string.Empty ) );
+							System.Version nTotalVer		= new System.Version( csUpdateInfo.VALUE_TOTAL_VERSION );
+							System.Version nTotalFileVer	= new System.Version( total_ver );
 
 							//클라이언트총버전과 서버총버전이 변동이 있는 경우에는 Gcenter로 이동.
 							if( ( arr_ver[0] != arr_local_ver[0] ) || ( arr_ver[1] != arr_local_ver[1] ) )

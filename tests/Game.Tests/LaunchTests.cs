@@ -185,6 +185,13 @@ public class LaunchTests : ServerTest
 		close.SendMessage("OnClick");
 		Assert.True(Host.QuitRequested);
 		Assert.False(Requested("game_patch/files/"));
+
+		// a device with a two-digit third part is still behind 1.1
+		Host.Reset();
+		NewProcess();
+		Device.BundleVersion = "1.0.10.0";
+		StartPatchScene();
+		Assert.True(RunUntil(() => csPopupMng_Patch.POPUP_KIND == csFlagDef.en_PATCH_POPUP_KIND.REQ_UPDATE));
 	}
 
 	[Fact]
