@@ -21,13 +21,13 @@ public class csStoreManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Both branches map DEALER to PACKAGE, so the store never opens on the dealer tab; the
-		// only difference is that the else branch also hides the package tab.
+		// With packages on, DEALER opens as PACKAGE; with them off, the package tab is hidden and
+		// PACKAGE opens as DEALER.
 		if( csStoreTap.PACKAGE_STATE == true )
 			m_enSelTap = (m_enSelTap == csFlagDef.en_STORE_TAP.DEALER) ? csFlagDef.en_STORE_TAP.PACKAGE : m_enSelTap;
 		else
 		{
-			m_enSelTap = (m_enSelTap == csFlagDef.en_STORE_TAP.DEALER) ? csFlagDef.en_STORE_TAP.PACKAGE : m_enSelTap;
+			m_enSelTap = (m_enSelTap == csFlagDef.en_STORE_TAP.PACKAGE) ? csFlagDef.en_STORE_TAP.DEALER : m_enSelTap;
 		
 			// 패키지 기능 비활성화
 			DisablePackageTap();

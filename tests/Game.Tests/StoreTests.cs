@@ -185,5 +185,13 @@ public class StoreTests : ServerTest
 		Scenes.Make("StoreMng2", typeof(csStoreManager));
 		Frames(1);
 		Assert.Equal(csFlagDef.en_STORE_TAP.PACKAGE, csStoreManager.SELECTED_TAP);
+
+		// with packages off the package tab is hidden and the store opens on the dealer tab
+		csStoreTap.PACKAGE_STATE = false;
+		Scenes.Make("StoreMng3", typeof(csStoreManager));
+		Frames(1);
+		csStoreTap.PACKAGE_STATE = true;
+		Assert.False(taps[3].activeSelf);
+		Assert.Equal(csFlagDef.en_STORE_TAP.DEALER, csStoreManager.SELECTED_TAP);
 	}
 }
