@@ -72,6 +72,9 @@ public class csGalleryManager : MonoBehaviour {
 		{
 				// Local Saved MV List
 				m_HtLocalMVList = csPatchManager.LoadGalleryMVList ();
+
+				// Server MV List: read again on each reload of the bundles
+				m_ArrSvrMVList.Clear();
 				
 				// Needs the bundle loaded by Co_LoadAssetBundle; it runs only after IsLoaded is
 				// true.
@@ -89,8 +92,6 @@ public class csGalleryManager : MonoBehaviour {
 								//저장될 맵 이름
 								string StrName = node.Attributes["name"].InnerText.ToLower();
 								
-								// Entries are only added, so each reload of the bundles adds the
-								// server entries again to the same list.
 								m_ArrSvrMVList.Add(node);
 						}
 				}

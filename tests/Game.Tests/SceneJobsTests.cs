@@ -51,6 +51,7 @@ public class GalleryTests : ServerTest
 		Assert.True(RunUntil(() => mng.AB_LOADED && csPopupMng_Gallery.POPUP_KIND == csFlagDef.en_GALLERY_POPUP_KIND.NONE && !string.IsNullOrEmpty(State(item1))));
 		Assert.Equal("btn_lock", State(item1));
 		Assert.Equal("box_CardOpen", item1.GetComponent<UIButton>().normalSprite);
+		int nClips = mng.ARR_SRV_MVLIST.Count;
 
 		item1.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.UNLOCK, csPopupMng_Gallery.POPUP_KIND);
@@ -81,6 +82,8 @@ public class GalleryTests : ServerTest
 		Assert.True(RunUntil(() => mng.AB_LOADED && csPopupMng_Gallery.POPUP_KIND == csFlagDef.en_GALLERY_POPUP_KIND.NONE));
 		Frames(2);
 		Assert.Equal("btn_Deller2_01", tab2.GetComponent<UIButton>().normalSprite);
+		// the reload reads the server clip list again, not on top of the first
+		Assert.Equal(nClips, mng.ARR_SRV_MVLIST.Count);
 		item1.SendMessage("OnClick");
 		Assert.Equal(csFlagDef.en_GALLERY_POPUP_KIND.PURCHASE, csPopupMng_Gallery.POPUP_KIND);
 	}
