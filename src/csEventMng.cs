@@ -22,9 +22,10 @@ public class csEventMng : MonoBehaviour
         return g_Inst;        
     }
 
-    void Start()
+    void Awake()
     {
-        // Start runs a frame after creation, so events added before it are wiped.
+        // Awake runs inside AddComponent, so the table is cleared when the holder is made,
+        // before the caller can add an event.
         m_HtEvent.Clear();
     }
 
