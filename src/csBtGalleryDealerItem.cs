@@ -301,14 +301,13 @@ public class csBtGalleryDealerItem : csButtonBase
 										
 										break;
 								}
-								
-								// The inner break only leaves the code loop; this flag also ends
-								// the outer file loop. The check sits inside the inner loop, so it
-								// runs only after a match.
-								if(bCheck)
-								{
-										break;
-								}
+						}
+						
+						// The inner break only leaves the code loop; this flag also ends
+						// the outer file loop.
+						if(bCheck)
+						{
+								break;
 						}
 				}
 
@@ -325,11 +324,11 @@ public class csBtGalleryDealerItem : csButtonBase
 				string  StrDir = string.Empty;
 				StrDir = Application.persistentDataPath;
 				
-				System.IO.FileStream file = new System.IO.FileStream(StrDir + "/" + fileName, System.IO.FileMode.Create);
-				file.Seek (0, System.IO.SeekOrigin.Begin);
-				file.Write(byteData, 0, byteData.Length);
-				
-				file.Close();
+				using(System.IO.FileStream file = new System.IO.FileStream(StrDir + "/" + fileName, System.IO.FileMode.Create))
+				{
+						file.Seek (0, System.IO.SeekOrigin.Begin);
+						file.Write(byteData, 0, byteData.Length);
+				}
 		}
 
 }
