@@ -145,8 +145,8 @@ public class csPopupUnLockGallery : csPopupBase
 												// 네트워크 실패
 												ClosePopup ();
 												
-												csPopupMng_Login popmng = GameObject.FindObjectOfType<csPopupMng_Login>();
-												popmng.ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR, null);
+												csPopupMng_Gallery popmng = GameObject.FindObjectOfType<csPopupMng_Gallery>();
+												popmng.ShowPopup(csFlagDef.en_GALLERY_POPUP_KIND.NET_ERROR, null);
 												
 												while( csPopupMng_Gallery.POPUP_KIND == csFlagDef.en_GALLERY_POPUP_KIND.NET_ERROR)
 												{
