@@ -524,7 +524,7 @@ public class csPatchManager : MonoBehaviour
 							Debug.Log( "5.news page" );
 							System.DateTime dtNow_Serv = store_page.m_dtTime_Now;
 							Debug.Log( "6.news page" );
-							if( dtNow_Serv.Day == page.m_dtTime_Now.Day )
+							if( dtNow_Serv.Date == page.m_dtTime_Now.Date )
 							{
 								Debug.Log( "7.news page" );
 								store_page.m_bTodayClose = true;
@@ -1363,8 +1363,8 @@ public class csPatchManager : MonoBehaviour
 
 				int nNowCnt = m_nNowPatchCnt + 1;
 				
-				m_StrTotalState	 = string.Format( csLanguageMng.GetText( "T_1201" ), nNowCnt.ToString() + "/" + m_UpdatePatchList.Count.ToString() );
-				m_fTotalProgress = (float)nNowCnt / (float)m_UpdatePatchList.Count;
+				m_StrTotalState	 = string.Format( csLanguageMng.GetText( "T_1201" ), ( m_nNowListIDX + 1 ).ToString() + "/" + m_UpdatePatchList.Count.ToString() );
+				m_fTotalProgress = (float)m_nNowListIDX / (float)m_UpdatePatchList.Count;
 				m_StrPartState	 = Mathf.RoundToInt( (float)System.Math.Round( (double)m_fPartProgress, 2 ) * 100 ).ToString() + "%(" + nNowCnt.ToString() + "/" + m_nTotalPatchCnt.ToString() + ")";
 
 				yield return null;
@@ -1391,10 +1391,11 @@ public class csPatchManager : MonoBehaviour
 				throw new ArgumentException( "Invalid file name: " + fileName, "fileName" );
 			}
 
-			FileStream fStream = new FileStream( StrFullPath, FileMode.Create );
-			fStream.Seek( 0, SeekOrigin.Begin );
-			fStream.Write( byteData, 0, byteData.Length );
-			fStream.Close();
+			using( FileStream fStream = new FileStream( StrFullPath, FileMode.Create ) )
+			{
+				fStream.Seek( 0, SeekOrigin.Begin );
+				fStream.Write( byteData, 0, byteData.Length );
+			}
 		}
 
 	#endregion
