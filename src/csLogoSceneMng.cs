@@ -117,6 +117,9 @@ public class csLogoSceneMng : MonoBehaviour
 		{
 			yield return 0;
 		}
+		// Set whatever the reply, so startup goes on even when the lookup fails or its reply
+		// does not parse; the reply below is read before any later coroutine runs.
+		this.m_bFindReserve		= true;
 		if(csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK)
 		{
 			if(csWWWiki.RECV_VAL.Length > 0)
@@ -144,9 +147,6 @@ public class csLogoSceneMng : MonoBehaviour
 			}
 		}
 		StrState = "1.errCode="+StrErrCode+",errorMsg="+StrErrMSG;
-
-		// Set whatever the reply, so startup goes on even when the lookup fails.
-		this.m_bFindReserve		= true;
 	}
 
 	IEnumerator Co_SendLogReward()
