@@ -524,7 +524,7 @@ public class csPatchManager : MonoBehaviour
 							Debug.Log( "5.news page" );
 							System.DateTime dtNow_Serv = store_page.m_dtTime_Now;
 							Debug.Log( "6.news page" );
-							if( dtNow_Serv.Day == page.m_dtTime_Now.Day )
+							if( dtNow_Serv.Date == page.m_dtTime_Now.Date )
 							{
 								Debug.Log( "7.news page" );
 								store_page.m_bTodayClose = true;
@@ -1085,8 +1085,8 @@ public class csPatchManager : MonoBehaviour
 							string[] arr_ver = total_ver.Split( '.' );
 							string[] arr_local_ver = csUpdateInfo.VALUE_TOTAL_VERSION.Split( '.' );
 
-							int nTotalVer		= int.Parse( csUpdateInfo.VALUE_TOTAL_VERSION.Replace( ".", string.Empty ) );
-							int nTotalFileVer	= int.Parse( total_ver.Replace( ".", string.Empty ) );
+							System.Version nTotalVer		= new System.Version( csUpdateInfo.VALUE_TOTAL_VERSION );
+							System.Version nTotalFileVer	= new System.Version( total_ver );
 
 							//클라이언트총버전과 서버총버전이 변동이 있는 경우에는 Gcenter로 이동.
 							if( ( arr_ver[0] != arr_local_ver[0] ) || ( arr_ver[1] != arr_local_ver[1] ) )
@@ -1363,8 +1363,8 @@ public class csPatchManager : MonoBehaviour
 
 				int nNowCnt = m_nNowPatchCnt + 1;
 				
-				m_StrTotalState	 = string.Format( csLanguageMng.GetText( "T_1201" ), nNowCnt.ToString() + "/" + m_UpdatePatchList.Count.ToString() );
-				m_fTotalProgress = (float)nNowCnt / (float)m_UpdatePatchList.Count;
+				m_StrTotalState	 = string.Format( csLanguageMng.GetText( "T_1201" ), ( m_nNowListIDX + 1 ).ToString() + "/" + m_UpdatePatchList.Count.ToString() );
+				m_fTotalProgress = (float)m_nNowListIDX / (float)m_UpdatePatchList.Count;
 				m_StrPartState	 = Mathf.RoundToInt( (float)System.Math.Round( (double)m_fPartProgress, 2 ) * 100 ).ToString() + "%(" + nNowCnt.ToString() + "/" + m_nTotalPatchCnt.ToString() + ")";
 
 				yield return null;
@@ -1391,10 +1391,11 @@ public class csPatchManager : MonoBehaviour
 				throw new ArgumentException( "Invalid file name: " + fileName, "fileName" );
 			}
 
-			FileStream fStream = new FileStream( StrFullPath, FileMode.Create );
-			fStream.Seek( 0, SeekOrigin.Begin );
-			fStream.Write( byteData, 0, byteData.Length );
-			fStream.Close();
+			using( FileStream fStream = new FileStream( StrFullPath, FileMode.Create ) )
+			{
+				fStream.Seek( 0, SeekOrigin.Begin );
+				fStream.Write( byteData, 0, byteData.Length );
+			}
 		}
 
 	#endregion

@@ -93,6 +93,16 @@ public class LaunchTests : ServerTest
 	}
 
 	[Fact]
+	public void LogoGoesOnWithTheAddressesItHasWhenTheUrlManagerFails()
+	{
+		csFlagDef.PRIDERIA_URL = Server.Url + "down";
+		Host.LoadScene("Scene_Logo");
+
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Scene_GameLvLogo"));
+		Assert.Equal(Server.Url, csFlagDef.ROOT_URL);
+	}
+
+	[Fact]
 	public void LogoClaimsTheReferralAndTheReservationRewards()
 	{
 		lock (Server.State)
@@ -175,6 +185,13 @@ public class LaunchTests : ServerTest
 		close.SendMessage("OnClick");
 		Assert.True(Host.QuitRequested);
 		Assert.False(Requested("game_patch/files/"));
+
+		// a device with a two-digit third part is still behind 1.1
+		Host.Reset();
+		NewProcess();
+		Device.BundleVersion = "1.0.10.0";
+		StartPatchScene();
+		Assert.True(RunUntil(() => csPopupMng_Patch.POPUP_KIND == csFlagDef.en_PATCH_POPUP_KIND.REQ_UPDATE));
 	}
 
 	[Fact]
