@@ -120,6 +120,8 @@ public class csPopupRoulette : csPopupBase
 				// spin.
 				if( m_bRewardGain )
 				{
+					// Blocks a second tap until the collection is done.
+					m_bRouletteStart = true;
 					StartCoroutine(Co_RewardGain());
 				}
 				else
@@ -184,6 +186,7 @@ public class csPopupRoulette : csPopupBase
 		// 룰렛 보상 완료
 		DestroyGainEffect();
 		m_bRewardGain = false;
+		m_bRouletteStart = false;
 		m_Child_Inner_Circle.gameObject.SetActive(true);
 		m_Child_Group_Start_Info.gameObject.SetActive(true);
 		m_Child_ICO_Reward.gameObject.SetActive(false);
@@ -417,8 +420,10 @@ public class csPopupRoulette : csPopupBase
             }			
 		}
 
-		// Also reached when the spin fails, so the button works again with no reward.
+		// Also reached when the spin fails, so the button and the close button work again with no
+		// reward.
 		m_bRouletteStart = false;
+		m_Child_Close.gameObject.SetActive(true);
 		yield return null;
 	}
 

@@ -113,6 +113,23 @@ public class LobbyTests : ServerTest
 		Assert.Equal(1, csMyInvenData.FreeRouletteCnt);
 		Assert.True(btStart.transform.FindChild("group_start_info/group_free").gameObject.activeSelf);
 
+		// a spin the server refuses (no free spin or rubies left there) gives the close button back
+		int rubiesAtStart = Rubies();
+		lock (Server.State)
+		{
+			m_Member.RouletteCount = 0;
+			m_Member.Rubies = 0;
+		}
+		btStart.SendMessage("OnClick");
+		csPopupRoulette roulette = popup.GetComponent<csPopupRoulette>();
+		Assert.True(RunUntil(() => !roulette.ROULETTE_START && btStart.GetComponent<csBtRoulletStart>().IsEnableStart));
+		Assert.True(popup.transform.FindChild("bg/bt_close").gameObject.activeSelf);
+		lock (Server.State)
+		{
+			m_Member.RouletteCount = 1;
+			m_Member.Rubies = rubiesAtStart;
+		}
+
 		int slot = new System.Random(7).Next(1, 8);
 		decimal chips = Chips();
 		int rubies = Rubies();
@@ -130,9 +147,14 @@ public class LobbyTests : ServerTest
 		Assert.Equal(rubies + rubyPrize[slot], Rubies());
 		Assert.Equal(Chips() / 1000m, csMyInvenData.GAMECHIP_CNT);
 
-		// collecting: the wheel is back and the free spin is gone, so the ruby price shows
+		// collecting, tapped twice: one collection, so the member info is read once; the wheel is
+		// back and the free spin is gone, so the ruby price shows
+		int infoReads = 0;
+		Server.Log = s => { if (s.ToLowerInvariant().Contains("/member_info.asp")) System.Threading.Interlocked.Increment(ref infoReads); };
 		btStart.SendMessage("OnClick");
-		Assert.True(RunUntil(() => !icon.activeSelf));
+		btStart.SendMessage("OnClick");
+		Assert.True(RunUntil(() => !icon.activeSelf && csWWWiki.RECV));
+		Assert.Equal(1, infoReads);
 		Assert.Equal(0, csMyInvenData.FreeRouletteCnt);
 		Assert.True(btStart.transform.FindChild("group_start_info/group_ruby").gameObject.activeSelf);
 	}
