@@ -46,8 +46,8 @@ public class csArrowRoulette : MonoBehaviour
 		{
 			transform.Rotate( Vector3.forward * fSpeed_Arrow );
 			// Going forward from 345 passes 360 and wraps to a small angle; the range test catches
-			// any value still on the 180..360 side and snaps to 0.
-			if( ( transform.eulerAngles.z <= 360f && transform.eulerAngles.z > 180 ) || 
+			// the wrapped value, or one just under 360, and snaps to 0.
+			if( ( transform.eulerAngles.z >= 0f && transform.eulerAngles.z < 180 ) || 
 				( transform.eulerAngles.z >= 358 && transform.eulerAngles.z <= 359.9f ) )
 			{
 				transform.eulerAngles = new Vector3( 0,0,0 );

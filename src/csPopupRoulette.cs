@@ -378,7 +378,8 @@ public class csPopupRoulette : csPopupBase
 					// 화살표 사운
 					int nNow_SND_Angle = (int)(m_ChildCircle.eulerAngles.z/60 * 60) % 360;
 					if( nNow_SND_Angle == 0 ) nNow_SND_Angle = 359;
-					if( nNext_SND_Angle <= nNow_SND_Angle )
+					// Only within one slot, so a mark that wrapped past 360 waits for the wheel to wrap too.
+					if( nNext_SND_Angle <= nNow_SND_Angle && nNow_SND_Angle - nNext_SND_Angle < 60 )
 					{
 						nNext_SND_Angle = (int)((m_ChildCircle.eulerAngles.z/60 + 1) * 60) % 360;
 
