@@ -24,6 +24,8 @@ public class csGroupRankItems_Best : MonoBehaviour {
 
 	void OnEnable()
 	{        
+		// Disabling stops Co_ReqServ before it clears the flag.
+		m_bReqServ = false;
 		ReflashData();
 	}
 

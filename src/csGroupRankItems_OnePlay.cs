@@ -22,6 +22,8 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 
 	void OnEnable()
 	{
+		// Disabling stops Co_ReqServ before it clears the flag.
+		m_bReqServ = false;
 		ReflashData();
 	}
 
@@ -29,7 +31,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 	public void ReqAndAddMoreData()
 	{
 		// Guards against a second page request while one is still waiting for csWWWiki.RECV. The
-		// flag is cleared only at the end of Co_ReqServ.
+		// flag is cleared at the end of Co_ReqServ, or on the next enable.
 		if(m_bReqServ) return;	
 		m_bReqServ = true;
 

@@ -34,7 +34,9 @@ public class csPopupRankReward : csPopupBase
 	{
 		base.ShowPopupEx(objRcv, false);
 
-		// Opening always shows the best tab and leaves the button states as they were last set.
+		// Opening always shows the best tab, with its button disabled to mark it.
+		m_Child_BtBest.GetComponent<UIButton>().isEnabled = false;
+		m_Child_BtOnePlay.GetComponent<UIButton>().isEnabled = true;
 		m_Child_GroupBest.SetActive(true);
 		objViewUI_RANK_BEST_REWARD.SetActive(true);
 		m_Child_GroupOnePlay.SetActive(false);

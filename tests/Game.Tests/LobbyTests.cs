@@ -442,11 +442,24 @@ public class LobbyTests : ServerTest
 		Frames(1);
 		Assert.Equal("14", Label(best.FindChild("14").gameObject, "Info/txt_rank"));
 
-		// the reward popup opens over the ranking on its best tab
+		// one-play more, the popup closed before the reply: once it is open again, more pages in
+		onePlay.FindChild("btmore_oneplay/bt_more").SendMessage("OnClick");
+		Click(popup, "bg/bt_close");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE));
+		btRank.SendMessage("OnClick");
+		Assert.True(RunUntil(() => onePlay.childCount == 11));
+		onePlay.FindChild("btmore_oneplay/bt_more").SendMessage("OnClick");
+		Assert.True(RunUntil(() => onePlay.childCount == 15));
+
+		// the reward popup opens over the ranking on its best tab, also after closing on the one-play tab
 		Click(popup, "bg/bt_RankReward");
 		Assert.True(reward.GetComponent<csPopupRankReward>().IsOpen);
+		reward.GetComponent<csPopupRankReward>().ClickButton("bt_oneplay");
+		reward.GetComponent<csPopupRankReward>().ClickButton("bt_close");
+		Click(popup, "bg/bt_RankReward");
 		Assert.True(reward.transform.FindChild("bg/Group_Best").gameObject.activeSelf);
 		Assert.False(reward.transform.FindChild("bg/bt_best").GetComponent<UIButton>().isEnabled);
+		Assert.True(reward.transform.FindChild("bg/bt_oneplay").GetComponent<UIButton>().isEnabled);
 		reward.GetComponent<csPopupRankReward>().ClickButton("bt_close");
 
 		// hall of fame: no period, no reward button
