@@ -171,8 +171,8 @@ public class csBtRank : csButtonBase
 			}
 		}
 
-		// The second request runs only when the first succeeded; otherwise the error path below is
-		// taken.
+		// The second request runs only when the first succeeded; its own failure shows the error
+		// popup below.
 		if(bSuccess)
 		{
 			csLoginManager.ReqServ_RankRead_SEASON_Max(csMyInvenData.MYINFO.ID, csMyInvenData.MYINFO.USER_TOKEN, "1");
@@ -292,15 +292,15 @@ public class csBtRank : csButtonBase
 
 				bSuccess = true;
 			}
-		}
-		else
-		{
-			csPopupMng_Lobby pop_lobby = FindObjectOfType<csPopupMng_Lobby>();
-			pop_lobby.ShowPopup(csFlagDef.en_LOBBY_POPUP_KIND.NET_ERROR);
-
-			while (csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NET_ERROR)
+			else
 			{
-				yield return null;
+				csPopupMng_Lobby pop_lobby = FindObjectOfType<csPopupMng_Lobby>();
+				pop_lobby.ShowPopup(csFlagDef.en_LOBBY_POPUP_KIND.NET_ERROR);
+
+				while (csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NET_ERROR)
+				{
+					yield return null;
+				}
 			}
 		}
 		

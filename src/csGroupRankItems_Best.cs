@@ -242,8 +242,8 @@ public class csGroupRankItems_Best : MonoBehaviour {
 	{
         Transform _Offset = transform.FindChild("Offset");
 
-		// Runs before the new rows are added, so it uses the old count.
-		GameObject.Find("Rank").transform.FindChild("bg").FindChild("Group_Best").FindChild("Total").FindChild("Background").GetComponent<BoxCollider>().enabled = m_ArrRanks.Count>4 ? true:false;
+		// Runs before the new rows are added, so they are counted in here.
+		GameObject.Find("Rank").transform.FindChild("bg").FindChild("Group_Best").FindChild("Total").FindChild("Background").GetComponent<BoxCollider>().enabled = m_ArrRanks.Count+arr.Count>4 ? true:false;
 		// ÏïÑÏù¥ÌÖú ÏÉùÏÑ±.
 		GameObject pfItem = (GameObject)Resources.Load("Rank/Prefabs/pf_Item");
 		// New rows continue from the existing count; example: 20 cached plus 10 new gives

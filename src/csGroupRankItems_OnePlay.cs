@@ -260,8 +260,8 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 		Transform pfTrans = GameObject.Find("Rank").transform.FindChild("bg").FindChild("Group_OnePlay");
 		Transform tranBack = pfTrans.FindChild("Total").FindChild("Background");
 		BoxCollider backCollider = tranBack.GetComponent<BoxCollider>();
-		// This reads the count from before the new rows are appended.
-		backCollider.enabled = m_ArrRanks.Count > 4 ? true : false;
+		// The new rows are not appended yet, so they are counted in here.
+		backCollider.enabled = m_ArrRanks.Count + arr.Count > 4 ? true : false;
 
 		// 생성된 oneplay 순위 정보 셋팅
 		UnityEngine.Object objPf = Resources.Load("Rank/Prefabs/pf_Item");
