@@ -72,6 +72,10 @@ public class csPopupRank : csPopupBase
 		base.ClosePopupEx(false);
 		m_enKind = csFlagDef.enRANK_KIND.NONE;
 
+		// A tab fetch still waiting is dropped, as its groups are hidden below; opening loads again.
+		StopAllCoroutines();
+		m_bReqServ = false;
+
 		// The groups are cleared by message and then hidden. Their static row lists are emptied so
 		// that stale rows are not redrawn on the next enable.
 		objViewUIRank_Best.transform.FindChild("Group_Items").SendMessage("RemoveAllItems");

@@ -470,6 +470,15 @@ public class LobbyTests : ServerTest
 		Assert.Equal("9", Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
 		Assert.Equal("7", Label(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
 		Assert.Equal(11, best.childCount);
+
+		// a tab closed before its reply: once the popup is open again, the tabs still load
+		Click(popup, "bg/bt_Season");
+		Click(popup, "bg/bt_close");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE));
+		btRank.SendMessage("OnClick");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.RANK));
+		Click(popup, "bg/bt_FameHall");
+		Assert.True(RunUntil(() => !btReward.activeSelf));
 	}
 
 	[Fact]
