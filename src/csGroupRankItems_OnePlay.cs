@@ -22,6 +22,8 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 
 	void OnEnable()
 	{
+		// Disabling stops Co_ReqServ before it clears the flag.
+		m_bReqServ = false;
 		ReflashData();
 	}
 
@@ -29,7 +31,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 	public void ReqAndAddMoreData()
 	{
 		// Guards against a second page request while one is still waiting for csWWWiki.RECV. The
-		// flag is cleared only at the end of Co_ReqServ.
+		// flag is cleared at the end of Co_ReqServ, or on the next enable.
 		if(m_bReqServ) return;	
 		m_bReqServ = true;
 
@@ -258,8 +260,8 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 		Transform pfTrans = GameObject.Find("Rank").transform.FindChild("bg").FindChild("Group_OnePlay");
 		Transform tranBack = pfTrans.FindChild("Total").FindChild("Background");
 		BoxCollider backCollider = tranBack.GetComponent<BoxCollider>();
-		// This reads the count from before the new rows are appended.
-		backCollider.enabled = m_ArrRanks.Count > 4 ? true : false;
+		// The new rows are not appended yet, so they are counted in here.
+		backCollider.enabled = m_ArrRanks.Count + arr.Count > 4 ? true : false;
 
 		// 생성된 oneplay 순위 정보 셋팅
 		UnityEngine.Object objPf = Resources.Load("Rank/Prefabs/pf_Item");

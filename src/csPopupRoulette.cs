@@ -120,6 +120,8 @@ public class csPopupRoulette : csPopupBase
 				// spin.
 				if( m_bRewardGain )
 				{
+					// Blocks a second tap until the collection is done.
+					m_bRouletteStart = true;
 					StartCoroutine(Co_RewardGain());
 				}
 				else
@@ -184,6 +186,7 @@ public class csPopupRoulette : csPopupBase
 		// 룰렛 보상 완료
 		DestroyGainEffect();
 		m_bRewardGain = false;
+		m_bRouletteStart = false;
 		m_Child_Inner_Circle.gameObject.SetActive(true);
 		m_Child_Group_Start_Info.gameObject.SetActive(true);
 		m_Child_ICO_Reward.gameObject.SetActive(false);
@@ -375,7 +378,8 @@ public class csPopupRoulette : csPopupBase
 					// 화살표 사운
 					int nNow_SND_Angle = (int)(m_ChildCircle.eulerAngles.z/60 * 60) % 360;
 					if( nNow_SND_Angle == 0 ) nNow_SND_Angle = 359;
-					if( nNext_SND_Angle <= nNow_SND_Angle )
+					// Only within one slot, so a mark that wrapped past 360 waits for the wheel to wrap too.
+					if( nNext_SND_Angle <= nNow_SND_Angle && nNow_SND_Angle - nNext_SND_Angle < 60 )
 					{
 						nNext_SND_Angle = (int)((m_ChildCircle.eulerAngles.z/60 + 1) * 60) % 360;
 
@@ -417,8 +421,10 @@ public class csPopupRoulette : csPopupBase
             }			
 		}
 
-		// Also reached when the spin fails, so the button works again with no reward.
+		// Also reached when the spin fails, so the button and the close button work again with no
+		// reward.
 		m_bRouletteStart = false;
+		m_Child_Close.gameObject.SetActive(true);
 		yield return null;
 	}
 

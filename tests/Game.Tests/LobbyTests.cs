@@ -113,6 +113,23 @@ public class LobbyTests : ServerTest
 		Assert.Equal(1, csMyInvenData.FreeRouletteCnt);
 		Assert.True(btStart.transform.FindChild("group_start_info/group_free").gameObject.activeSelf);
 
+		// a spin the server refuses (no free spin or rubies left there) gives the close button back
+		int rubiesAtStart = Rubies();
+		lock (Server.State)
+		{
+			m_Member.RouletteCount = 0;
+			m_Member.Rubies = 0;
+		}
+		btStart.SendMessage("OnClick");
+		csPopupRoulette roulette = popup.GetComponent<csPopupRoulette>();
+		Assert.True(RunUntil(() => !roulette.ROULETTE_START && btStart.GetComponent<csBtRoulletStart>().IsEnableStart));
+		Assert.True(popup.transform.FindChild("bg/bt_close").gameObject.activeSelf);
+		lock (Server.State)
+		{
+			m_Member.RouletteCount = 1;
+			m_Member.Rubies = rubiesAtStart;
+		}
+
 		int slot = new System.Random(7).Next(1, 8);
 		decimal chips = Chips();
 		int rubies = Rubies();
@@ -130,9 +147,14 @@ public class LobbyTests : ServerTest
 		Assert.Equal(rubies + rubyPrize[slot], Rubies());
 		Assert.Equal(Chips() / 1000m, csMyInvenData.GAMECHIP_CNT);
 
-		// collecting: the wheel is back and the free spin is gone, so the ruby price shows
+		// collecting, tapped twice: one collection, so the member info is read once; the wheel is
+		// back and the free spin is gone, so the ruby price shows
+		int infoReads = 0;
+		Server.Log = s => { if (s.ToLowerInvariant().Contains("/member_info.asp")) System.Threading.Interlocked.Increment(ref infoReads); };
 		btStart.SendMessage("OnClick");
-		Assert.True(RunUntil(() => !icon.activeSelf));
+		btStart.SendMessage("OnClick");
+		Assert.True(RunUntil(() => !icon.activeSelf && csWWWiki.RECV));
+		Assert.Equal(1, infoReads);
 		Assert.Equal(0, csMyInvenData.FreeRouletteCnt);
 		Assert.True(btStart.transform.FindChild("group_start_info/group_ruby").gameObject.activeSelf);
 	}
@@ -435,11 +457,24 @@ public class LobbyTests : ServerTest
 		Frames(1);
 		Assert.Equal("14", Label(best.FindChild("14").gameObject, "Info/txt_rank"));
 
-		// the reward popup opens over the ranking on its best tab
+		// one-play more, the popup closed before the reply: once it is open again, more pages in
+		onePlay.FindChild("btmore_oneplay/bt_more").SendMessage("OnClick");
+		Click(popup, "bg/bt_close");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE));
+		btRank.SendMessage("OnClick");
+		Assert.True(RunUntil(() => onePlay.childCount == 11));
+		onePlay.FindChild("btmore_oneplay/bt_more").SendMessage("OnClick");
+		Assert.True(RunUntil(() => onePlay.childCount == 15));
+
+		// the reward popup opens over the ranking on its best tab, also after closing on the one-play tab
 		Click(popup, "bg/bt_RankReward");
 		Assert.True(reward.GetComponent<csPopupRankReward>().IsOpen);
+		reward.GetComponent<csPopupRankReward>().ClickButton("bt_oneplay");
+		reward.GetComponent<csPopupRankReward>().ClickButton("bt_close");
+		Click(popup, "bg/bt_RankReward");
 		Assert.True(reward.transform.FindChild("bg/Group_Best").gameObject.activeSelf);
 		Assert.False(reward.transform.FindChild("bg/bt_best").GetComponent<UIButton>().isEnabled);
+		Assert.True(reward.transform.FindChild("bg/bt_oneplay").GetComponent<UIButton>().isEnabled);
 		reward.GetComponent<csPopupRankReward>().ClickButton("bt_close");
 
 		// hall of fame: no period, no reward button
@@ -450,6 +485,15 @@ public class LobbyTests : ServerTest
 		Assert.Equal("9", Label(popup, "bg/Group_Best/MyInfo/pf_Item/Info/txt_rank"));
 		Assert.Equal("7", Label(popup, "bg/Group_OnePlay/MyInfo/pf_Item/Info/txt_rank"));
 		Assert.Equal(11, best.childCount);
+
+		// a tab closed before its reply: once the popup is open again, the tabs still load
+		Click(popup, "bg/bt_Season");
+		Click(popup, "bg/bt_close");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE));
+		btRank.SendMessage("OnClick");
+		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.RANK));
+		Click(popup, "bg/bt_FameHall");
+		Assert.True(RunUntil(() => !btReward.activeSelf));
 	}
 
 	[Fact]
