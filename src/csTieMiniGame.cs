@@ -242,6 +242,15 @@ public class csTieMiniGame : MonoBehaviour {
 			else
 				FindObjectOfType<csPopupMng_InGame>().ShowPopup(csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR);	
 		}
+
+		// 시작 실패: 에러 팝업이 닫히면 미니게임을 접는다
+		if(m_StrServMiniGameID.Length == 0) {
+			while(csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR)
+				yield return null;
+			m_bBGM_MG = false;
+			m_Obj_Group_TieMG.SetActive(false);
+			Reset();
+		}
 	}
 	
 	IEnumerator Co_End() {
@@ -295,6 +304,12 @@ public class csTieMiniGame : MonoBehaviour {
 			FindObjectOfType<csPopupMng_InGame>().ShowPopup(csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR);				
 			while(csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR)
 				yield return null;
+
+			// 종료 실패: 화면을 접고 상태를 돌려놓는다 (칩은 서버의 회원 정보로 맞춰진다)
+			ShowMGView(false);
+			m_bBGM_MG = false;
+			m_Obj_Group_TieMG.SetActive(false);
+			Reset();
 		}
 		else {
 			if(m_nGauge == 100) dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;

@@ -131,4 +131,56 @@ public class TieMiniGameTests : InGameTest
 			Assert.Equal(serverChips + won * 1000m, Me.GameChip);
 		Assert.Equal(chips + won, csMyInvenData.GAMECHIP_CNT);
 	}
+
+	[Fact]
+	public void RefusedStartOrEndClosesTheMiniGameAndTheRoundGoesOn()
+	{
+		LoadInGame(csFlagDef.en_BACCARATROOM.MINI);
+		BuildTieMiniGame();
+		csPopupNetError netError = Popup<csPopupNetError>("Popup_NetError").GetComponent<csPopupNetError>();
+		csTieMiniGame mg = Find("TieMGMng").GetComponent<csTieMiniGame>();
+		GameObject tieMg = UiRoot.transform.Find("Group_TieMG").gameObject;
+		Transform boxes = tieMg.transform.Find("boxes");
+		// the server refuses the start in the first game and the end in the second (it no longer knows the member)
+		for (int game = 0; game < 2; ++game)
+		{
+			WaitForBetting();
+			lock (Server.State)
+				Server.State.ForcedDeals.Enqueue(9049);		// a tie
+			Press("bt_tie");
+			Frames(2);
+			Click("bt_chip_3");
+			Click("bt_ok");
+			Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.TIE_EVENT_REQ, 3000));
+			if (game == 0)
+				lock (Server.State)
+					Server.State.Members.Remove(Me.EmailId);
+			Find("Popup_TieEventReq").transform.Find("bg/bt_ok").gameObject.SendMessage("OnClick");
+			if (game == 1)
+			{
+				Assert.True(RunUntil(() => mg.SERV_MINIGAME_ID.Length > 0 && boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 600));
+				lock (Server.State)
+					Server.State.Members.Remove(Me.EmailId);
+				// boxes are opened, and the continue declined, until the end is asked
+				while (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR)
+				{
+					Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE || csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR || boxes.GetChild(0).GetComponent<BoxCollider2D>().enabled, 1200));
+					if (csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.MG_CONTINUE)
+					{
+						Find("Popup_MGContinue").GetComponent<csPopupMGContinue>().ClickButton("bt_exit");
+						break;
+					}
+					if (csPopupMng_InGame.POPUP_KIND != csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR)
+						Enumerable.Range(0, 12).Select(i => boxes.GetChild(i)).First(b => b.GetComponent<csMGBox>() == null || !b.GetComponent<csMGBox>().IsOpened).SendMessage("OnClick");
+				}
+			}
+			Assert.True(RunUntil(() => csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NET_ERROR, 600));
+			lock (Server.State)
+				Server.State.Members[Me.EmailId] = Me;
+			netError.ClickButton("bt_close");
+			Assert.True(RunUntil(() => !mg.IsPlaying && !csInGameManager.PLAYING, 3000));
+			Assert.False(tieMg.activeSelf);
+			Assert.False(csTieMiniGame.IS_BGM_MG);
+		}
+	}
 }
