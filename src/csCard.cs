@@ -101,6 +101,7 @@ public abstract class csCard : MonoBehaviour
 		m_nOrder = 0;
 		m_bMoveing = false;
 		m_bOpening = false;
+		m_bSelected = false;
 		
 		m_Vec2MovePos = Vector2.zero;
 		transform.localPosition = Vector3.zero;

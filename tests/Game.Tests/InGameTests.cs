@@ -239,6 +239,26 @@ public class InGameTests : InGameTest
 	}
 
 	[Fact]
+	public void ACardLeftUndealtIsNotSweptAfterARoundThatOpenedIt()
+	{
+		LoadInGame(csFlagDef.en_BACCARATROOM.MINI);
+		Transform third = Find("P_Card_3").transform;
+		// deal 1: the player draws a third card; deal 3: a natural, no third card
+		foreach (int deal in new[] { 1, 3 })
+		{
+			WaitForBetting();
+			lock (Server.State)
+				Server.State.ForcedDeals.Enqueue(deal);
+			Press("bt_player");
+			Click("bt_chip_4");
+			Click("bt_ok");
+			Assert.True(RunUntil(() => csInGameManager.PLAYING, 100));
+			Assert.True(RunUntil(() => !csInGameManager.PLAYING || (deal == 3 && third.localPosition.y != 0), 3000));
+		}
+		Assert.Equal(0f, third.localPosition.y);
+	}
+
+	[Fact]
 	public void HistoryShowsEachResultAndClears()
 	{
 		LoadInGame(csFlagDef.en_BACCARATROOM.MINI);
