@@ -27,12 +27,15 @@ public class cSMGGameChipText : MonoBehaviour
         {
             Debug.LogError("csTieMiniGame is null", transform);
         }
+
+        // 첫 표시 (OnEnable 이 Start 보다 먼저 불린다)
+        OnEnable();
 	}
 
     void OnEnable()
     {
         // Unity stops coroutines on disable, so the flag is reset here. On the first enable Start
-        // hasn't run yet, so the component is still null and the label is left unchanged.
+        // hasn't run yet, so the component is still null and Start calls this again.
         m_bIsChanging = false;
 
         if (m_csComTieMGMng)
@@ -65,7 +68,7 @@ public class cSMGGameChipText : MonoBehaviour
 
     IEnumerator Co_ChangeCoins( decimal dcFrom, decimal dcTo )
     {
-        // A lower or equal target leaves the label unchanged.
+        // A lower or equal target is shown at once.
         if(dcFrom < dcTo)
         {
             decimal dcGap = dcTo - dcFrom;
@@ -94,6 +97,10 @@ public class cSMGGameChipText : MonoBehaviour
 
                 yield return null;
             }
+        }
+        else
+        {
+            GetComponent<UILabel>().text = csNumericaDef.GetCoinsToText(dcTo) + csLanguageMng.GetText("T_178");
         }
 
         m_bIsChanging = false;

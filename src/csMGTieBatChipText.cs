@@ -17,11 +17,14 @@ public class csMGTieBatChipText : MonoBehaviour
 		
 		m_csComTieMGMng = m_ObjTieMGMng.GetComponent<csTieMiniGame>();
 		if( m_csComTieMGMng == null ) Debug.LogError( "csTieMiniGame is null", transform );
+
+		// 첫 표시 (OnEnable 이 Start 보다 먼저 불린다)
+		OnEnable();
 	}
 
 	/// <summary>
 	/// Start has not run before the first OnEnable, so the null check skips the first enable and
-	/// the text is only set on later enables.
+	/// Start sets the text itself.
 	/// </summary>
 	void OnEnable()
 	{

@@ -28,6 +28,8 @@ public class TieMiniGameTests : InGameTest
 			Child(Child(box, "reward", typeof(UISprite)), "txt_chips", typeof(UILabel));
 		}
 		Child(Find("give_chip_ment"), "bt_ok", typeof(csMGBtGiveChipOK));
+		Child(Find("gain_chips"), "txt_bet", typeof(UILabel), typeof(csMGTieBatChipText)).GetComponent<UILabel>().text = "Bet";
+		Child(Find("gain_chips"), "txt_chips", typeof(UILabel), typeof(cSMGGameChipText));
 
 		GameObject req = Popup(UiRoot, "Popup_TieEventReq", typeof(csPopupTieEventReq));
 		Child(req.transform.Find("bg").gameObject, "bt_ok", typeof(csBtPopup));
@@ -99,6 +101,10 @@ public class TieMiniGameTests : InGameTest
 			lock (Server.State)
 				Assert.Equal(mg.SERV_MINIGAME_ID, Me.MiniGameId);
 			Assert.Equal(60m, mg.BatCoins);
+			// the stake and the chips won so far, from the first showing on
+			Frames(1);
+			Assert.Equal("Bet(" + csNumericaDef.GetCoinsToText(60000m) + ")", Label(tieMg.gameObject, "gain_chips/txt_bet"));
+			Assert.Equal(csNumericaDef.GetCoinsToText(0m) + csLanguageMng.GetText("T_178"), Label(tieMg.gameObject, "gain_chips/txt_chips"));
 			Assert.True(tieMg.Find("bg").gameObject.activeInHierarchy);
 			// the prize of a full gauge is a charm card: the chips are the boxes' alone
 			csTieMiniGame.CLEAR_TIE_GAIN_ITEM_IDX = 1;
