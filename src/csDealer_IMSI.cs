@@ -197,8 +197,8 @@ public class csDealer_IMSI : MonoBehaviour {
     //-----------------------------------------------------------------------
     public bool IsGoodChoicePlayer( csFlagDef.en_BAT_CHOICE result, csFlagDef.en_BAT_CHOICE choice )
     {
-        // A plain PLAYER or BANKER bet never wins on a tie. A tie only pays the two combined
-        // choices, and a bare TIE choice never counts as good.
+        // A plain PLAYER or BANKER bet never wins on a tie. A tie pays a bare TIE choice and the
+        // two combined choices.
         bool bGoodChoice = false;
 
         switch( result )
@@ -217,7 +217,7 @@ public class csDealer_IMSI : MonoBehaviour {
 
             case csFlagDef.en_BAT_CHOICE.TIE :
                 if( result == csFlagDef.en_BAT_CHOICE.TIE &&
-                    ( choice == csFlagDef.en_BAT_CHOICE.PLAYER_TIE || choice == csFlagDef.en_BAT_CHOICE.BANKER_TIE ) )
+                    ( choice == csFlagDef.en_BAT_CHOICE.TIE || choice == csFlagDef.en_BAT_CHOICE.PLAYER_TIE || choice == csFlagDef.en_BAT_CHOICE.BANKER_TIE ) )
                     bGoodChoice = true;
                 break;
 
