@@ -41,8 +41,8 @@ public class csMGTieGauge : MonoBehaviour
 	{
 		if( m_nTieGauge != m_csComTieMG.TieGauge )
 		{
-			// A new coroutine starts per change while older ones may still run on the same fill
-			// amount.
+			// A new change stops the older coroutine, which would keep moving the same fill amount.
+			StopAllCoroutines();
 			StartCoroutine( Co_ChangeGauge( m_nTieGauge, m_csComTieMG.TieGauge ) );
 
 			m_nTieGauge		= m_csComTieMG.TieGauge;
@@ -52,8 +52,7 @@ public class csMGTieGauge : MonoBehaviour
 	private IEnumerator Co_ChangeGauge( int nFrom, int nTo )
 	{
 		float 		nPerChangeVal	= 0.04f;
-		// When decreasing, the exit check below only tests >=, so a falling fill exits only once
-		// it is already at or above the target.
+		// When decreasing, the fill steps down until it is at or below the target.
 		if( nFrom > nTo )	nPerChangeVal *= -1.0f;
 			
 		// Percent to fill fraction, e.g. 40 gives 0.4, reached in 10 steps of 0.04 every 0.05
@@ -64,7 +63,7 @@ public class csMGTieGauge : MonoBehaviour
 		{
 			m_ComSp.fillAmount += nPerChangeVal;
 			yield return new WaitForSeconds( 0.05f );
-			if( m_ComSp.fillAmount >= fToPos )
+			if( ( nPerChangeVal > 0 && m_ComSp.fillAmount >= fToPos ) || ( nPerChangeVal < 0 && m_ComSp.fillAmount <= fToPos ) )
 			{
 				m_ComSp.fillAmount = fToPos;
 				break;
