@@ -96,7 +96,7 @@ public class csFeverGauge : MonoBehaviour
         {
             fPerChangeVal = fPerChangeVal * -1;
         }
-        else if (fFrom != -1)
+        else
         {
             // The first rise after start only sets m_bInit, so the initial fill shows no bar
             // effect.
@@ -129,9 +129,8 @@ public class csFeverGauge : MonoBehaviour
 
             yield return new WaitForSeconds(0.05f);
 
-            // When falling, this check already passes after the first step, so the bar jumps to
-            // the target; an overshoot on a rise is clamped back.
-            if(slider.value >= fToPos)
+            // The target is reached from either side; an overshoot is clamped back.
+            if((fPerChangeVal > 0 && slider.value >= fToPos) || (fPerChangeVal < 0 && slider.value <= fToPos))
             {
                 slider.value = fToPos;
                 break;
