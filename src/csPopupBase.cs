@@ -63,6 +63,7 @@ public abstract class csPopupBase : MonoBehaviour
 		
 		m_Obj_bg.gameObject.SetActive (true);
 		m_Obj_bg.localScale = new Vector3 (1, 1, 1);
+		if (bScaleAni) PopupScaleUp (m_Obj_bg);
 	}
 		
 	public virtual void ClosePopupEx(bool bScaleAni)
@@ -74,6 +75,7 @@ public abstract class csPopupBase : MonoBehaviour
 		m_Obj_bg.gameObject.SetActive (false);
 		m_Obj_bg.localScale = new Vector3 (1, 1, 1);
 		m_bScaleAni = false;
+		if (bScaleAni) PopupScaleDown (m_Obj_bg);
 	}
 	
 	//-------------------------------------------------
