@@ -106,7 +106,7 @@ public class csPopupHistory : csPopupBase {
 
     /// <summary>
     /// First pass counts columns, with a new column each time the non-tie side changes; a leading
-    /// tie counts as a player column.
+    /// tie counts as a column of the first side after it (player if none), as it is drawn.
     /// </summary>
     private void UpdateHistory() {
 
@@ -133,9 +133,9 @@ public class csPopupHistory : csPopupBase {
                 nRow++;
             }
 
-            // 처음부터  tie일 경우 첫 항목을 플레이어 값으로 할당
+            // 처음부터  tie일 경우 첫 항목을 뒤의 첫 b,p 값으로 (없으면 플레이어) 할당
             else if( i==0 && choice_now == csFlagDef.en_BAT_CHOICE.TIE) {
-                choice_before = csFlagDef.en_BAT_CHOICE.PLAYER;
+                choice_before = System.Array.Find(n_history, n => n != (int)csFlagDef.en_BAT_CHOICE.TIE) == (int)csFlagDef.en_BAT_CHOICE.BANKER ? csFlagDef.en_BAT_CHOICE.BANKER : csFlagDef.en_BAT_CHOICE.PLAYER;
                 nRow++;
             }
         }
@@ -237,12 +237,12 @@ public class csPopupHistory : csPopupBase {
 
 
                         // Only non-tie overflow rounds increase the count; for example, 3 extra
-                        // banker rounds in a column show "+3".
+                        // banker rounds in a column show "+3", and a tie alone "+0".
                         if (choice_now != csFlagDef.en_BAT_CHOICE.TIE) {
                             
                             nWideCnt++;
-                            Obj_Circle.FindChild("val").GetComponent<UILabel>().text = "+" + nWideCnt;
                         }
+                        Obj_Circle.FindChild("val").GetComponent<UILabel>().text = "+" + nWideCnt;
                     }
 
 
@@ -363,8 +363,8 @@ public class csPopupHistory : csPopupBase {
                         if (choice_now != csFlagDef.en_BAT_CHOICE.TIE) {
                             
                             nWideCnt++;
-                            Obj_Circle.FindChild("val").GetComponent<UILabel>().text = "+" + nWideCnt;
                         }
+                        Obj_Circle.FindChild("val").GetComponent<UILabel>().text = "+" + nWideCnt;
                     }
 
 
