@@ -52,8 +52,9 @@ public class csMiniHistoryManager : MonoBehaviour
         else
         {
             // Too many results: children from nStart-1 down to 0 show the newest first. E.g. 30
-            // children, 40 results: 40 % 3 = 1, nStart = 28, children 27..0 show results 39..12.
-            int nStart = nChildCount - ( nRow - arrayCHoice.Length % nRow );
+            // children, 40 results: 40 % 3 = 1, nStart = 28, children 27..0 show results 39..12;
+            // 39 results fill all 30.
+            int nStart = nChildCount - ( nRow - arrayCHoice.Length % nRow ) % nRow;
             int nTemp = 0;
             for(int i=nStart-1; i >= 0 ; --i)
             {
