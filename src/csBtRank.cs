@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -103,7 +104,7 @@ public class csBtRank : csButtonBase
 									// of throwing in float.Parse.
 									if (val[1].Length > 0)
 									{
-										stMyInfo_Best.m_fRankRate = float.Parse(val[1]);
+										stMyInfo_Best.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if (val[0].ToLower() == "nick_name")
@@ -135,7 +136,7 @@ public class csBtRank : csButtonBase
 								{
 									if (val[1].Length > 0)
 									{
-										info.m_fRankRate = float.Parse(val[1]);
+										info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if (val[0].ToLower().Contains("nick_name"))
@@ -237,7 +238,7 @@ public class csBtRank : csButtonBase
 									{
 										if (val[1].Length > 0)
 										{
-											stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1]);
+											stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 										}
 									}
 									else if (val[0].ToLower() == "nick_name")
@@ -269,7 +270,7 @@ public class csBtRank : csButtonBase
 									{
 										if (val[1].Length > 0)
 										{
-											info.m_fRankRate = float.Parse(val[1]);
+											info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 										}
 									}
 									else if (val[0].ToLower() == "nick_name")

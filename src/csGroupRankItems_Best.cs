@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -115,7 +116,7 @@ public class csGroupRankItems_Best : MonoBehaviour {
                                     // An empty rank_range leaves the rate at its default.
                                     if (val[1].Length > 0)
                                     {
-                                        stMyInfo_Best.m_fRankRate = float.Parse(val[1]);
+                                        stMyInfo_Best.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
                                     }
                                 }
                                 else if (val[0].ToLower().Contains("nick_name"))
@@ -149,7 +150,7 @@ public class csGroupRankItems_Best : MonoBehaviour {
                                 {
                                     if (val[1].Length > 0)
                                     {
-                                        info.m_fRankRate = float.Parse(val[1]);
+                                        info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
                                     }
                                 }
 								else if(val[0].ToLower().Contains("nick_name") )

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Lists the one-play ranking rows under "Offset" and pages further rows in on request. The rows
@@ -128,7 +129,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 									// coroutine with m_bReqServ still set.
 									if(val[1].Length > 0)
 									{
-										stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1]);
+										stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if(val[0].ToLower() == "nick_name")
@@ -159,7 +160,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 								{
 									if(val[1].Length > 0)
 									{
-										info.m_fRankRate = float.Parse(val[1]);
+										info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if(val[0].ToLower() == "nick_name")

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// The ranking popup. It fetches the total ranking and then the one-play ranking for the chosen
@@ -195,7 +196,7 @@ public class csPopupRank : csPopupBase
 								{
 									if(val[1].Length > 0)
 									{
-										stMyInfo_Best.m_fRankRate = float.Parse(val[1]);
+										stMyInfo_Best.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if(val[0].ToLower().Contains("nick_name") )
@@ -226,7 +227,7 @@ public class csPopupRank : csPopupBase
 								{
 									if(val[1].Length > 0)
 									{
-										info.m_fRankRate = float.Parse(val[1]);
+										info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 									}
 								}
 								else if(val[0].ToLower().Contains("nick_name") )
@@ -327,7 +328,7 @@ public class csPopupRank : csPopupBase
 									{
 										if(val[1].Length > 0)
 										{
-											stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1]);
+											stMyInfo_OnePlay.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 										}
 									}
 									else if(val[0].ToLower() == "nick_name")
@@ -358,7 +359,7 @@ public class csPopupRank : csPopupBase
 									{
 										if(val[1].Length > 0)
 										{
-											info.m_fRankRate = float.Parse(val[1]);
+											info.m_fRankRate = float.Parse(val[1], CultureInfo.InvariantCulture);
 										}
 									}
 									else if(val[0].ToLower() == "nick_name")
