@@ -1,4 +1,4 @@
-// J51: charm reinforce through the scene's state machine and Charm_Up_Level.asp.
+// Charm reinforce through the scene's state machine and Charm_Up_Level.asp.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The launch: Scene_Logo -> Scene_GameLvLogo -> Scene_Patch -> Scene_Login against the server stand-in (J1-J9).
+// The launch: Scene_Logo -> Scene_GameLvLogo -> Scene_Patch -> Scene_Login against the server stand-in.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

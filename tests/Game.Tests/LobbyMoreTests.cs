@@ -59,7 +59,6 @@ public class LobbyMoreTests : ServerTest
 	}
 
 	// ---------------------------------------------------------------------------------------
-	// J24
 	[Fact]
 	public void VipPopupShowsTierFromServerAndRubyChargeGoesToStore()
 	{
@@ -142,7 +141,6 @@ public class LobbyMoreTests : ServerTest
 		csOption.SetCardOpenType_Other(csFlagDef.en_OPT_CARD_OPEN.SLIDE);
 	}
 
-	// J25
 	[Fact]
 	public void LobbyOptionsClickChangesTheOptionAndCloseSavesIt()
 	{
@@ -178,7 +176,6 @@ public class LobbyMoreTests : ServerTest
 		Assert.Contains("dealer_ment:3", saved);
 	}
 
-	// J26
 	[Fact]
 	public void DeleteAccountRemovesTheMemberAndQuits()
 	{
@@ -202,7 +199,6 @@ public class LobbyMoreTests : ServerTest
 			Assert.Null(Server.State.FindMember(m_Member.EmailId));
 	}
 
-	// J27
 	[Fact]
 	public void HowToPlayOpensOnPageOneAndTabsSwitchPages()
 	{
@@ -240,7 +236,6 @@ public class LobbyMoreTests : ServerTest
 		Assert.True(RunUntil(() => csPopupMng_Lobby.POPUP_KIND == csFlagDef.en_LOBBY_POPUP_KIND.NONE && !bg.activeSelf, 60));
 	}
 
-	// J28
 	[Fact]
 	public void LinkAppButtonFromServerListOpensItsUrl()
 	{
@@ -260,7 +255,6 @@ public class LobbyMoreTests : ServerTest
 			Assert.Contains("[url] " + url, m_Log);
 	}
 
-	// J29
 	[Fact]
 	public void ReviewPromptFromMemberInfoOkTellsTheServer()
 	{
@@ -285,7 +279,6 @@ public class LobbyMoreTests : ServerTest
 			Assert.Equal(1, m_Member.ReviewState);
 	}
 
-	// J30
 	[Fact]
 	public void BackKeyAsksToQuitCloseStaysOkQuits()
 	{
@@ -312,7 +305,6 @@ public class LobbyMoreTests : ServerTest
 		Assert.True(Host.QuitRequested);
 	}
 
-	// J31
 	[Fact]
 	public void GalleryFromLobbyAndBackToLobby()
 	{

@@ -1,4 +1,4 @@
-// J52-J56: missions, profile and career, other-device reset and password, the result-table tool,
+// Missions, profile and career, other-device reset and password, the result-table tool,
 // the frame-rate display and analytics sessions; with the rules they rest on.
 using System;
 using System.IO;
