@@ -130,7 +130,7 @@ public class csABLoadManager : MonoBehaviour
                     // true.
                     if (www.error != null)
                     {
-                        Debug.Log("error: " + www.error.ToString());
+                        Debug.Log("error: " + www.error);
                     }
                     else
                     {

@@ -67,7 +67,7 @@ public class csBtNickDuplication : csButtonBase {
 		{
 			m_ComLabel.text = csLanguageMng.GetText("T_176");
 		}
-		else if(HaveSpecialCharacters(m_ComInput.value.ToString()))
+		else if(HaveSpecialCharacters(m_ComInput.value))
 		{
 			m_ComLabel.text = csLanguageMng.GetText("T_177");
 		}
@@ -76,7 +76,7 @@ public class csBtNickDuplication : csButtonBase {
 
 			//	닉 중복체크 서버 통신
 			m_bReqServ = true;
-			m_StrReqNick = m_ComInput.value.ToString ();
+			m_StrReqNick = m_ComInput.value;
 			csLoginManager.ReqServ_NickDuplication(csLoginManager.LOGIN_ID, csLoginManager.DEVICE_ID, m_StrReqNick);
 			StartCoroutine (Co_ReqServ());
 

@@ -109,7 +109,7 @@ public class csBtRank : csButtonBase
 								}
 								else if (val[0].ToLower() == "nick_name")
 								{
-									stMyInfo_Best.m_StrNick = val[1].ToString();
+									stMyInfo_Best.m_StrNick = val[1];
 								}
 								else if (val[0].ToLower().Contains("chip"))
 								{
@@ -141,7 +141,7 @@ public class csBtRank : csButtonBase
 								}
 								else if (val[0].ToLower().Contains("nick_name"))
 								{
-									info.m_StrNick = val[1].ToString();
+									info.m_StrNick = val[1];
 								}
 								else if (val[0].ToLower().Contains("chip"))
 								{
@@ -243,7 +243,7 @@ public class csBtRank : csButtonBase
 									}
 									else if (val[0].ToLower() == "nick_name")
 									{
-										stMyInfo_OnePlay.m_StrNick = val[1].ToString();
+										stMyInfo_OnePlay.m_StrNick = val[1];
 									}
 									else if (val[0].ToLower().Contains("chip"))
 									{
@@ -275,7 +275,7 @@ public class csBtRank : csButtonBase
 									}
 									else if (val[0].ToLower() == "nick_name")
 									{
-										info.m_StrNick = val[1].ToString();
+										info.m_StrNick = val[1];
 									}
 									else if (val[0].ToLower().Contains("chip"))
 									{

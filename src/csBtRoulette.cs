@@ -50,7 +50,7 @@ public class csBtRoulette : csButtonBase
 					// is kept.
 					if (val[0].ToLower().Contains("remain_count"))
 					{
-						csMyInvenData.FreeRouletteCnt = int.Parse(val[1].ToString());
+						csMyInvenData.FreeRouletteCnt = int.Parse(val[1]);
 					}
 				}
 			}

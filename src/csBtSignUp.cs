@@ -91,7 +91,7 @@ public class csBtSignUp : csButtonBase {
 	// ------------------------------------------------------------	
 	private void	CheckSignUp()
 	{
-		m_StrReqNick = m_ComInput.value.ToString ();
+		m_StrReqNick = m_ComInput.value;
 		StartCoroutine(Co_ReqServ_SignUp());
 	}
 	IEnumerator		Co_ReqServ_SignUp()
