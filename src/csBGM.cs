@@ -223,10 +223,7 @@ public class csBGM : MonoBehaviour
         if (m_ab_snd_bgm == null)
             return null;
 
-        AudioClip ac = m_ab_snd_bgm.Load(name) as AudioClip;
-
-
-        return ac;
+        return m_ab_snd_bgm.Load(name) as AudioClip;
 
     }
 

@@ -116,9 +116,8 @@ public class csBtConfig_WithDrawal : MonoBehaviour
 
 	IEnumerator Co_ScaleDown(Transform objBG)
 	{
-		Transform objPopup = objBG;
 		// Expects a child named "bg" under the popup.
-		Transform objInner = objPopup.FindChild("bg");
+		Transform objInner = objBG.FindChild("bg");
 		objInner.gameObject.SetActive(true);
 
 		float fSpeed = 5.0f;
@@ -136,6 +135,6 @@ public class csBtConfig_WithDrawal : MonoBehaviour
 
 		objInner.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		m_bScaleAni = false;
-		objPopup.gameObject.SetActive(false);
+		objBG.gameObject.SetActive(false);
 	}
 }
