@@ -75,7 +75,7 @@ public class cSMGGameChipText : MonoBehaviour
 
             // Step is a tenth of the gap, rounded, at least 1, e.g. 0 to 5000 steps 500 per frame
             // over ten frames.
-            decimal dcTemp = Convert.ToDecimal(dcGap * (decimal)0.1);
+            decimal dcTemp = dcGap * (decimal)0.1;
 
             decimal dcCnt = Math.Round(dcTemp, 0);
             decimal dcIncrease = dcCnt == 0 ? 1 : dcCnt;
