@@ -8,7 +8,7 @@ public class csBtPostItemGain : MonoBehaviour {
 	
 	private bool m_bReqServ = false;
 	
-	private csPopupGainItemInfo m_CamPostGainItem;
+	private csPopupGainItemInfo m_ComPostGainItem;
 	private csSoundEffectMng m_ComSEM;
 	
 	public string m_SND_Name_POST_ITEM = "EFF_post_item";
@@ -16,7 +16,7 @@ public class csBtPostItemGain : MonoBehaviour {
 	void Start()
 	{
 		m_ComSEM = FindObjectOfType<csSoundEffectMng>().GetComponent<csSoundEffectMng>();
-		m_CamPostGainItem = FindObjectOfType<csPopupGainItemInfo>();
+		m_ComPostGainItem = FindObjectOfType<csPopupGainItemInfo>();
 	}
 	
 	void OnClick()
@@ -69,7 +69,7 @@ public class csBtPostItemGain : MonoBehaviour {
 			}
 			
 			// 몇번 이벤트 지급이었는지 확인 후. 메인 화면에 보여줌
-			m_CamPostGainItem.Show(ComInfo.GetString_RewardSpriteName(ComInfo.POIST_INFO.m_nContext_2),
+			m_ComPostGainItem.Show(ComInfo.GetString_RewardSpriteName(ComInfo.POIST_INFO.m_nContext_2),
 			                       string.Format(ComInfo.GetStringContext2(ComInfo.POIST_INFO.m_nContext_2), StrCnt));
 		}
 	}
