@@ -28,9 +28,8 @@ public class csBroadNews : MonoBehaviour
 						yield return null;
 				}
 
-				// This local list hides the field of the same name, so the loop only ever uses
-				// this list.
-				ArrayList m_ArrNews = new ArrayList();
+				// This local list, not the m_ArrNews field, is the one the loop uses.
+				ArrayList ArrNews = new ArrayList();
 
 				while(true)
 				{
@@ -38,7 +37,7 @@ public class csBroadNews : MonoBehaviour
 						
 						// Asks the server only once the queue is empty and no hand, request or
 						// popup is active.
-						if(m_ArrNews.Count == 0 && !csInGameManager.PLAYING && !csWWWiki.REQ && csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NONE)
+						if(ArrNews.Count == 0 && !csInGameManager.PLAYING && !csWWWiki.REQ && csPopupMng_InGame.POPUP_KIND == csFlagDef.en_INGAME_POPUP_KIND.NONE)
 						{
 								bReqServ = true;
 						}
@@ -76,7 +75,7 @@ public class csBroadNews : MonoBehaviour
 																string StrChip = val_chip [1];
 																
 																string StrNewsTxt = string.Format( csLanguageMng.GetText("T_356"), StrName, csNumericaDef.GetCoinsToText( decimal.Parse (StrChip) ) );
-																m_ArrNews.Add (StrNewsTxt);
+																ArrNews.Add (StrNewsTxt);
 														}
 												}
 										}
@@ -99,10 +98,10 @@ public class csBroadNews : MonoBehaviour
 								m_bInitReq = true;
 						}
 
-						int nTotalNews = m_ArrNews.Count;
+						int nTotalNews = ArrNews.Count;
 						for (int i = 0; i < nTotalNews; ++i) 
 						{
-								string StrNewsTxt = (string)m_ArrNews[i];
+								string StrNewsTxt = (string)ArrNews[i];
 								m_ChildBG.gameObject.SetActive(true);
 								m_ChildTxtNews.GetComponent<UILabel>().text = StrNewsTxt;
 							
@@ -123,7 +122,7 @@ public class csBroadNews : MonoBehaviour
 
 						// The whole batch is dropped after it has been shown, which allows the
 						// next request.
-						m_ArrNews.Clear();
+						ArrNews.Clear();
 						yield return null;
 				}
 		}
