@@ -89,7 +89,7 @@ public class csArrowBat : MonoBehaviour
     IEnumerator Co_PlayArrowColor()
     {
         int		nIDX	= 0;
-        bool	nIncr	= true;
+        bool	bIncrease	= true;
 
         while(csInGameManager.PLAYING == false)
         {
@@ -101,14 +101,14 @@ public class csArrowBat : MonoBehaviour
             m_Child_B.GetComponent<UISprite>().spriteName	= StrIDX;
             m_Child_T.GetComponent<UISprite>().spriteName	= StrIDX;
 
-            if(nIncr == true)
+            if(bIncrease == true)
             {
                 nIDX++;
 
                 // Past the last frame, step back to 4 so frame 5 is not shown twice.
                 if(nIDX == 6)
                 {
-                    nIncr	= false;
+                    bIncrease	= false;
                     nIDX	= 4;
                 }
             }
@@ -120,7 +120,7 @@ public class csArrowBat : MonoBehaviour
                 // Below frame 0, resume counting up from 0.
                 if(nIDX == -1)
                 {
-                    nIncr	= true;
+                    bIncrease	= true;
                     nIDX	= 0;
                 }
             }
@@ -143,7 +143,7 @@ public class csArrowBat : MonoBehaviour
     /// </summary>
     IEnumerator Co_PlayArrowMove()
     {
-        bool	nIncr		= true;
+        bool	bMoveDown		= true;
         float	fSpeed		= 0.15f;
         bool	bActiveBatBt	= false;
 
@@ -155,7 +155,7 @@ public class csArrowBat : MonoBehaviour
         while(csInGameManager.PLAYING == false)
         {
             // down
-            if(nIncr == true)
+            if(bMoveDown == true)
             {
                 
                 // Translate moves along the arrow's own axes, while the limits test localPosition.
@@ -189,7 +189,7 @@ public class csArrowBat : MonoBehaviour
 				if(transform.localPosition.y <= ARROW_VIBRATION_MAX_POSITION)
                 {
 					transform.localPosition	= vtMoveLimit1;
-                    nIncr		= false;
+                    bMoveDown		= false;
                 }
             }
 
@@ -221,7 +221,7 @@ public class csArrowBat : MonoBehaviour
                 {
 					// Clamp at the top, then head down again.
 					transform.localPosition	= vtMoveLimit2;
-                    nIncr		= true;
+                    bMoveDown		= true;
                 }
             }
 
