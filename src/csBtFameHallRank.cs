@@ -42,23 +42,23 @@ public class csBtFameHallRank : MonoBehaviour {
 	void ChangeSprite()
 	{
 		string __Over=string.Empty;
-		string __Pressed=string.Empty;
+		string __Disabled=string.Empty;
 		
 		// The disabled sprite is the "on" look, because the selected tab is the disabled one.
 		if(m_enKind == csFlagDef.enRANK_KIND.FAMEHALL)
 		{
 			__Over="tab_on";
-			__Pressed="tab_on";
+			__Disabled="tab_on";
 		}
 		else
 		{
 			__Over="tab_off";
-			__Pressed="tab_off";
+			__Disabled="tab_off";
 		}
 		GetComponent<UIButton>().hoverSprite = __Over;
 		GetComponent<UIButton>().normalSprite = __Over;
 		GetComponent<UIButton>().pressedSprite = __Over;
-		GetComponent<UIButton>().disabledSprite = __Pressed;
+		GetComponent<UIButton>().disabledSprite = __Disabled;
 	}
 
     /// <summary>
