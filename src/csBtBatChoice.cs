@@ -15,16 +15,16 @@ public class csBtBatChoice : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject goTmp;
+		GameObject goGamePlayer;
 		
-		goTmp = GameObject.Find("GamePlayer");
-		if(!goTmp)
+		goGamePlayer = GameObject.Find("GamePlayer");
+		if(!goGamePlayer)
 		{
 			Debug.LogError("Error GamePlayer == null");
 			return;
 		}
 		
-		m_Com_Player = goTmp.GetComponent<csPlayer>();
+		m_Com_Player = goGamePlayer.GetComponent<csPlayer>();
 		if(!m_Com_Player)
 		{
 			Debug.LogError("Error m_Com_Player == null");

@@ -154,7 +154,7 @@ public class csBtNickDuplication : csButtonBase {
 			return false;
 		}
 
-		string		strTemp = str;
+		string		strOrigin = str;
 		
 		string [] arrReplace = new string[]{" ","`", "-", ".", "?", "/", "~", "!", "@", "#", "$", "%", "^", "&", "*", "(", ")", "_", "+", "=", "|", "\\",
 			"}", "]", "{", "[", "\"", "'", ":", ";", "<", ",", ">", ".", "?", "/", "\n", "\r", "\r\n"};
@@ -164,7 +164,7 @@ public class csBtNickDuplication : csButtonBase {
 			str = str.Replace(arrReplace[i], string.Empty);
 		}
 		
-		if (strTemp.Length != str.Length) 
+		if (strOrigin.Length != str.Length) 
 		{
 			return true;
 		}
