@@ -52,7 +52,7 @@ public class cs3DCard : MonoBehaviour
 		m_MouseState						= csFlagDef.en_MouseState.UP;
 
 	private Vector3			m_vtLastTouchPos		= Vector3.zero;
-	private Camera			m_Came3D				= null;
+	private Camera			m_Cam3D				= null;
 
 	private float			m_fNowMoveGap			= 0;
 
@@ -75,10 +75,10 @@ public class cs3DCard : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		m_Came3D = GetComponentInParent<Camera>();
+		m_Cam3D = GetComponentInParent<Camera>();
 		// Field of view follows the aspect ratio. For example, 1920x1080 landscape gives
 		// 1080/1920*100 = 56.25 degrees; a portrait screen gives more than 100.
-		m_Came3D.fieldOfView = ((float)Screen.height / (float)Screen.width) * 100.0f;
+		m_Cam3D.fieldOfView = ((float)Screen.height / (float)Screen.width) * 100.0f;
 
 		m_ObjCardOpen1 = Resources.Load ("InGame/3DModel/CardOpen/Prefabs/pf_CardOpen1");
 		m_ObjCardOpen2 = Resources.Load ("InGame/3DModel/CardOpen/Prefabs/pf_CardOpen2");
@@ -350,7 +350,7 @@ public class cs3DCard : MonoBehaviour
 				{
 					//button collider, return
 
-					Ray ray = m_Came3D.ScreenPointToRay(Input.GetTouch(0).position);
+					Ray ray = m_Cam3D.ScreenPointToRay(Input.GetTouch(0).position);
 					
 					// Presses that hit a collider whose name contains "bt_3D" are ignored, so
 					// tapping OK or Rotate never starts a drag.
@@ -385,7 +385,7 @@ public class cs3DCard : MonoBehaviour
 					//button collider, return
 					if (Input.GetMouseButton(0))
 					{
-						Ray ray = m_Came3D.ScreenPointToRay(Input.mousePosition);
+						Ray ray = m_Cam3D.ScreenPointToRay(Input.mousePosition);
 						
 						RaycastHit[] hitArray = Physics.RaycastAll(ray, Mathf.Infinity);
 						

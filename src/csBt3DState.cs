@@ -4,11 +4,11 @@
 using UnityEngine;
 
 public class csBt3DState : MonoBehaviour {
-	private Camera							m_Came3D;
+	private Camera							m_Cam3D;
 	private csFlagDef.en_MouseState			m_MouseState	= csFlagDef.en_MouseState.UP;
 
 	void Start () {
-		m_Came3D = GetComponentInParent<Camera>();
+		m_Cam3D = GetComponentInParent<Camera>();
 	}
 
 	// Update is called once per frame
@@ -39,7 +39,7 @@ public class csBt3DState : MonoBehaviour {
 				// Touch input takes priority; the mouse path runs only when there are no touches.
 				if(0 < Input.touchCount)
 				{
-					Ray ray = m_Came3D.ScreenPointToRay(Input.GetTouch(0).position);
+					Ray ray = m_Cam3D.ScreenPointToRay(Input.GetTouch(0).position);
 					RaycastHit[] Hit = Physics.RaycastAll(ray, Mathf.Infinity);
 					if(0 < Hit.Length)
 					{
@@ -59,7 +59,7 @@ public class csBt3DState : MonoBehaviour {
 				}
 				else if(Input.GetMouseButton(0))
 				{
-					Ray ray = m_Came3D.ScreenPointToRay(Input.mousePosition);
+					Ray ray = m_Cam3D.ScreenPointToRay(Input.mousePosition);
 					RaycastHit[] Hit = Physics.RaycastAll(ray, Mathf.Infinity);
 					if(0 < Hit.Length)
 					{
