@@ -12,17 +12,17 @@ public class csIcoEntryRoom : MonoBehaviour
 
     public string GetSpriteName()
     {
-        string strDelaer = string.Empty;
+        string strDealer = string.Empty;
 
         // Dealer indices outside 1 to 6 give an empty prefix.
         switch (csMyInvenData.MYDEALER_INFO.SELECT_DEALER_IDX)
         {
-            case 1: strDelaer = "A"; break;
-            case 2: strDelaer = "B"; break;
-            case 3: strDelaer = "C"; break;
-            case 4: strDelaer = "D"; break;
-            case 5: strDelaer = "E"; break;
-            case 6: strDelaer = "F"; break;
+            case 1: strDealer = "A"; break;
+            case 2: strDealer = "B"; break;
+            case 3: strDealer = "C"; break;
+            case 4: strDealer = "D"; break;
+            case 5: strDealer = "E"; break;
+            case 6: strDealer = "F"; break;
         }
 
         // The room number comes from the grandparent's name, e.g. "room3", so the hierarchy depth
@@ -32,11 +32,11 @@ public class csIcoEntryRoom : MonoBehaviour
         switch(nRoomNum)
         {
             case 1: 
-                return strDelaer + "_levelist01";
+                return strDealer + "_levelist01";
             case 2:
-                return strDelaer + "_levelist02";
+                return strDealer + "_levelist02";
             case 3:
-                return strDelaer + "_levelist03";
+                return strDealer + "_levelist03";
         }
         // Rooms other than 1 to 3 get an empty sprite name.
         return string.Empty;
