@@ -16,7 +16,7 @@ public class csInGameManager : MonoBehaviour
 	private GameObject m_Group_Score;
 	
 	private csFlagDef.en_BAT_CHOICE m_enGameResult 			= csFlagDef.en_BAT_CHOICE.NONE;
-	private static csFlagDef.en_BACCARATROOM m_enBaccatRoom	= csFlagDef.en_BACCARATROOM.NONE;
+	private static csFlagDef.en_BACCARATROOM m_enBaccaratRoom	= csFlagDef.en_BACCARATROOM.NONE;
 
 	private static bool m_bPlaying 		= false;
 	public static bool 		PLAYING	{get{return m_bPlaying;}}
@@ -33,8 +33,8 @@ public class csInGameManager : MonoBehaviour
 
 	public static csFlagDef.en_BACCARATROOM BACCARAT_ROOM
 	{
-		get{return m_enBaccatRoom;}
-		set{m_enBaccatRoom 	= value;}
+		get{return m_enBaccaratRoom;}
+		set{m_enBaccaratRoom 	= value;}
 	}
 
 	private csSoundEffectMng m_ComSEM = null;
