@@ -190,7 +190,7 @@ public class csMGBoxMng : MonoBehaviour {
 
     }
 
-    GameObject ShowEffect_BoxesBix()
+    GameObject ShowEffect_BoxesMix()
     {
         GameObject MixEff = (GameObject)Instantiate(m_pfEffBoxesMix, Vector3.zero, Quaternion.identity);
         MixEff.transform.parent = m_EffParent.transform;
@@ -229,7 +229,7 @@ public class csMGBoxMng : MonoBehaviour {
         }
 
         yield return new WaitForSeconds(0.5f);
-        GameObject EffMix = ShowEffect_BoxesBix();
+        GameObject EffMix = ShowEffect_BoxesMix();
 
         yield return new WaitForSeconds(1.0f);
 
