@@ -1052,24 +1052,24 @@ public class csDealer : MonoBehaviour
         tk2dSpriteAnimator com_anim = GetComponent<tk2dSpriteAnimator>();
         string clip_name = "clip_ch_dealing";
         com_anim.Play(clip_name);
-        bool bFlag = false;
+        bool bCardGiven = false;
 
         while (true)
         {
             yield return null;
 
             // The card is handed out at frame 26 of the dealing clip. The second branch covers
-            // frames that were skipped past 26, and bFlag ensures only one Co_GiveCard starts per
+            // frames that were skipped past 26, and bCardGiven ensures only one Co_GiveCard starts per
             // deal.
-            if (com_anim.CurrentFrame == 26 && !bFlag)
+            if (com_anim.CurrentFrame == 26 && !bCardGiven)
             {
                 StartCoroutine(Co_GiveCard(name, nOrder));
-                bFlag = true;
+                bCardGiven = true;
             }
-            else if (com_anim.CurrentFrame > 26 && !bFlag)
+            else if (com_anim.CurrentFrame > 26 && !bCardGiven)
             {
                 StartCoroutine(Co_GiveCard(name, nOrder));
-                bFlag = true;
+                bCardGiven = true;
             }
 
             // The loop ends only once the dealing clip has stopped past its midpoint. If the clip

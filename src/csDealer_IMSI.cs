@@ -292,18 +292,18 @@ public class csDealer_IMSI : MonoBehaviour {
 
         com_anim.Play( clip_name );
 
-        bool bFlag = false;
+        bool bCardGiven = false;
 
         while( true ) {
 
             // Yields first so that Play() has taken effect before CurrentFrame is read.
             yield return 0;
 
-            // The card is launched at frame 16 of the dealing clip, and bFlag keeps it to one
+            // The card is launched at frame 16 of the dealing clip, and bCardGiven keeps it to one
             // launch even if the frame is seen on several updates.
-            if( com_anim.CurrentFrame == 16 && !bFlag ) {
+            if( com_anim.CurrentFrame == 16 && !bCardGiven ) {
                 StartCoroutine( Co_GiveCard( name, nOrder ) );
-                bFlag = true;
+                bCardGiven = true;
             }
 
             // The loop ends only once the clip has stopped past its midpoint. Checking that the
