@@ -99,20 +99,20 @@ public class csGalleryMVListInfo : MonoBehaviour
 
     public static void SetAssetBundle_Info( st_PatchInfo info )
     {
-        string strUserName = info.m_StrName.ToLower();
+        string strName = info.m_StrName.ToLower();
 
         // Hashtable.Add throws on a duplicate key; use ReplaceAssetBundle_Info to overwrite.
-        m_HtPatchRes.Add(strUserName, info);
+        m_HtPatchRes.Add(strName, info);
     }
 
     public static void ReplaceAssetBundle_Info( st_PatchInfo info )
     {
-        string strUserName = info.m_StrName.ToLower();
+        string strName = info.m_StrName.ToLower();
 
         // Unregistered names are silently ignored rather than added.
-        if ( m_HtPatchRes.ContainsKey(strUserName) )
+        if ( m_HtPatchRes.ContainsKey(strName) )
         {
-            m_HtPatchRes[strUserName] = info;
+            m_HtPatchRes[strName] = info;
         }
     }
 }
