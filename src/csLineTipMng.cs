@@ -53,9 +53,9 @@ public class csLineTipMng : MonoBehaviour
 			// GetTipTotalCount.
 			if(split.Length == 3)
 			{
-				st_Tip stLan = new st_Tip(split[0], split[1], split[2]);
+				st_Tip stTip = new st_Tip(split[0], split[1], split[2]);
 				// A duplicate ID in the file throws here.
-				m_htTipData.Add(split[0], stLan);
+				m_htTipData.Add(split[0], stTip);
 			}
 		}
 		
