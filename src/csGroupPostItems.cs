@@ -83,18 +83,18 @@ public class csGroupPostItems : MonoBehaviour {
 
 				if(vals.Length != 8) continue;
 
-				st_Post_Info sz;
-				sz.m_nIDX = int.Parse(vals[0]);
-				sz.m_nContext_1 = int.Parse(vals[2]);
-				sz.m_nContext_2 = int.Parse(vals[3]);
-				sz.m_nCount	= int.Parse(vals[4]);
-				sz.m_dtTimeStart = System.Convert.ToDateTime(vals[5]);
-				sz.m_dtTimeEnd = System.Convert.ToDateTime(vals[6]);
-				sz.m_dtTimeNowServ = System.Convert.ToDateTime(vals[7]);
+				st_Post_Info info;
+				info.m_nIDX = int.Parse(vals[0]);
+				info.m_nContext_1 = int.Parse(vals[2]);
+				info.m_nContext_2 = int.Parse(vals[3]);
+				info.m_nCount	= int.Parse(vals[4]);
+				info.m_dtTimeStart = System.Convert.ToDateTime(vals[5]);
+				info.m_dtTimeEnd = System.Convert.ToDateTime(vals[6]);
+				info.m_dtTimeNowServ = System.Convert.ToDateTime(vals[7]);
 				// Stamps the device time at receipt, paired with the server's current time in
 				// field 7.
-				sz.m_dtTimeNowDevice = System.DateTime.Now;
-				arr_data.Add(sz);
+				info.m_dtTimeNowDevice = System.DateTime.Now;
+				arr_data.Add(info);
 			}
 
 			// An OK reply with no valid entries empties the list and sets the mail count to zero.
@@ -147,16 +147,16 @@ public class csGroupPostItems : MonoBehaviour {
 		{
 			csGroupPostItems.st_Post_Info info = (csGroupPostItems.st_Post_Info)csGroupPostItems.m_ArrPosts[i];
 			
-			GameObject GetNewNotiItem = (GameObject)Instantiate(oPrePabPostItem, Vector3.zero, Quaternion.identity);
-			GetNewNotiItem.GetComponent<UIDragCamera>().draggableCamera = GameObject.Find("Cam_Scroll_Post").GetComponent<UIDraggableCamera>();
-			GetNewNotiItem.GetComponent<UIDragCamera>().enabled = (csGroupPostItems.m_ArrPosts.Count > 4)? true : false;
-			GetNewNotiItem.transform.parent = GroupOffset;
-			GetNewNotiItem.transform.name = info.m_nIDX.ToString();
+			GameObject objPostItem = (GameObject)Instantiate(oPrePabPostItem, Vector3.zero, Quaternion.identity);
+			objPostItem.GetComponent<UIDragCamera>().draggableCamera = GameObject.Find("Cam_Scroll_Post").GetComponent<UIDraggableCamera>();
+			objPostItem.GetComponent<UIDragCamera>().enabled = (csGroupPostItems.m_ArrPosts.Count > 4)? true : false;
+			objPostItem.transform.parent = GroupOffset;
+			objPostItem.transform.name = info.m_nIDX.ToString();
 			// Rows are 126 units apart going down; row 3 sits at y = -378.
-			GetNewNotiItem.transform.localPosition = new Vector3(0, -126 * i, 0);
-			GetNewNotiItem.transform.localScale = new Vector3(1, 1, 1);
+			objPostItem.transform.localPosition = new Vector3(0, -126 * i, 0);
+			objPostItem.transform.localScale = new Vector3(1, 1, 1);
 			
-			GetNewNotiItem.GetComponent<csPostItem>().SetPostInfo(info);
+			objPostItem.GetComponent<csPostItem>().SetPostInfo(info);
 		}
 		
 		// 재배치를 시킴
