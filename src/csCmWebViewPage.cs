@@ -35,7 +35,7 @@ public class csCmWebViewPage : MonoBehaviour {
         if(_webView == null)
         {
             m_StrURL = StrURL;
-            _webView = (UniWebView)gameObject.AddComponent<UniWebView>();
+            _webView = gameObject.AddComponent<UniWebView>();
             _webView.OnReceivedMessage += OnReceivedMessage;
             _webView.OnLoadComplete += OnLoadComplete;
             _webView.OnWebViewShouldClose += OnWebViewShouldClose;
