@@ -51,7 +51,7 @@ public class csCharmRFCState_Try : MonoBehaviour
         for (int i = 0; i < 3; ++i)
         {
             // The card argument is "1" for a normal card and "2" for any other kind.
-            string use_card = ((int)csCharmRFCMng.RFC_KIND == (int)csFlagDef.en_CHARM_RFC_KIND.NORMAL) ? (1).ToString() : (2).ToString();
+            string use_card = (csCharmRFCMng.RFC_KIND == csFlagDef.en_CHARM_RFC_KIND.NORMAL) ? "1" : "2";
 
             csLoginManager.ReqServ_CharmUpLevel(csMyInvenData.MYINFO.ID, csMyInvenData.MYINFO.USER_TOKEN, use_card);
 
