@@ -32,7 +32,7 @@ public class csLanguageMng : MonoBehaviour
 		// present.
 		m_htLanData.Clear();
 
-		TextAsset text = (TextAsset)Resources.Load("Language/lang", typeof(TextAsset)) as TextAsset;
+		TextAsset text = (TextAsset)Resources.Load("Language/lang", typeof(TextAsset));
 
 		if(text == null)
 		{

@@ -31,7 +31,7 @@ public class csLineTipMng : MonoBehaviour
 		// Clearing first keeps a reload from throwing on duplicate IDs.
 		m_htTipData.Clear();
 		
-		TextAsset text = (TextAsset)Resources.Load("Language/linetip", typeof(TextAsset)) as TextAsset;
+		TextAsset text = (TextAsset)Resources.Load("Language/linetip", typeof(TextAsset));
 		
 		if(text == null)
 		{
