@@ -121,7 +121,7 @@ public class csGroupRankItems_Best : MonoBehaviour {
                                 }
                                 else if (val[0].ToLower().Contains("nick_name"))
                                 {
-                                    stMyInfo_Best.m_StrNick = val[1].ToString();
+                                    stMyInfo_Best.m_StrNick = val[1];
                                 }
                                 else if (val[0].ToLower().Contains("chip"))
                                 {
@@ -155,7 +155,7 @@ public class csGroupRankItems_Best : MonoBehaviour {
                                 }
 								else if(val[0].ToLower().Contains("nick_name") )
 								{
-                                    info.m_StrNick = val[1].ToString();
+                                    info.m_StrNick = val[1];
 								}
 								else if(val[0].ToLower().Contains("chip") )
 								{

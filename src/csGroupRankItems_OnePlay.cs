@@ -134,7 +134,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 								}
 								else if(val[0].ToLower() == "nick_name")
 								{
-									stMyInfo_OnePlay.m_StrNick 	= val[1].ToString();
+									stMyInfo_OnePlay.m_StrNick 	= val[1];
 								}
 								else if(val[0].ToLower().Contains("chip"))
 								{
@@ -153,8 +153,8 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 							{
 								if(val[0].ToLower() == "ranking")
 								{
-									info.m_nIDX		= (int)int.Parse(val[1]);
-									info.m_nRank 	= (int)int.Parse(val[1]);
+									info.m_nIDX		= int.Parse(val[1]);
+									info.m_nRank 	= int.Parse(val[1]);
 								}
 								else if(val[0].ToLower() == "rank_range")
 								{
@@ -165,7 +165,7 @@ public class csGroupRankItems_OnePlay : MonoBehaviour
 								}
 								else if(val[0].ToLower() == "nick_name")
 								{
-									info.m_StrNick 	= val[1].ToString();
+									info.m_StrNick 	= val[1];
 								}
 								else if(val[0].ToLower().Contains("chip"))
 								{
