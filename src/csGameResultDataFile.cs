@@ -58,7 +58,7 @@ public class csGameResultDataFile
 
         for(int i=1; i<CARD_MAX + 1; ++i)
         {
-            string[] strRCard = strRdata[i].ToString().Split('-');
+            string[] strRCard = strRdata[i].Split('-');
 
             // The shape is the numeric value of en_CARD_SHAPE, so 1 is SPADE and 4 is CLOVER.
             csFlagDef.en_CARD_SHAPE enCardShape = (csFlagDef.en_CARD_SHAPE)int.Parse(strRCard[0]);
@@ -68,7 +68,7 @@ public class csGameResultDataFile
         }
 
         // An unknown result code becomes NONE rather than failing.
-        tempData.RESULT = csFlagDef.GetBatChoice_String(strRdata[7].ToString());
+        tempData.RESULT = csFlagDef.GetBatChoice_String(strRdata[7]);
 
         // Hashtable.Add throws on a repeated index, so each index may be added only once.
         m_htData.Add(tempData.IDX, tempData);

@@ -471,11 +471,11 @@ public class csInGameManager : MonoBehaviour
 					else if(val[0].ToLower().Contains("total_chip")){}
 					else if(val[0].ToLower().Contains("game_result_01"))
 					{
-						StrGameResult_01 = val[1].ToString();
+						StrGameResult_01 = val[1];
 					}
 					else if(val[0].ToLower().Contains("game_result_02"))
 					{
-						StrGameResult_02 = val[1].ToString();
+						StrGameResult_02 = val[1];
 					}
 					else if(val[0].ToLower().Contains("ins_money"))
 					{
