@@ -66,7 +66,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             {
                 if (rets.Length == 2)
                 {
-                    csTextEx_RepairServer.REPAIR_TIME_ARG = rets[0].ToString() + " ~ " + rets[1].ToString();
+                    csTextEx_RepairServer.REPAIR_TIME_ARG = rets[0] + " ~ " + rets[1];
 
                 }
             }
@@ -724,11 +724,11 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                 #endregion
                 #region # 칩획득
                 else if (val[0].ToLower().Contains("game_chip"))
-                    csMyInvenData.GAMECHIP_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.GAMECHIP_CNT = decimal.Parse(val[1]) / 1000.0M;
                 else if (val[0].ToLower().Contains("rank_chip"))
-                    csMyInvenData.RANKCHIP_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.RANKCHIP_CNT = decimal.Parse(val[1]) / 1000.0M;
                 else if (val[0].ToLower().Contains("ins_money"))
-                    csMyInvenData.INSURANCE_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.INSURANCE_CNT = decimal.Parse(val[1]) / 1000.0M;
                 #endregion
                 #region # 이벤트 포인트-삭제됨
                 else if (val[0].ToLower().Contains("rool_point"))
@@ -1085,8 +1085,8 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             {
                 int nPos = StrArr[i].IndexOf("@");
 
-                if (StrArr[i].Contains(".") && nPos < StrArr[i].LastIndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToString().ToLower()))
-                    m_ArrGoogleID.Add(StrArr[i].ToString().ToLower());
+                if (StrArr[i].Contains(".") && nPos < StrArr[i].LastIndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToLower()))
+                    m_ArrGoogleID.Add(StrArr[i].ToLower());
             }
         }
 
