@@ -68,7 +68,7 @@ public class csEventPageMng : MonoBehaviour
 	{		
 		StrURL = StrURL.ToLower();
 		
-		return m_htPageData[StrURL.ToLower()] ==null?false:true;
+		return m_htPageData[StrURL] ==null?false:true;
 	}
 	                                                                                       
 	public static st_Page GetPageInfo(string StrURL)
