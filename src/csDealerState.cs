@@ -133,7 +133,6 @@ public class csDealerState : csButtonBase
 
         if(csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK)
         {
-            string[] rets   = csWWWiki.RECV_VAL.Split(new char[]{'|'});
             // A reply counts as success only if it contains "true", ignoring case; otherwise the
             // selection stays unchanged.
             if(csWWWiki.RECV_VAL.ToLower().Contains("true"))
