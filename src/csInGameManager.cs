@@ -403,8 +403,6 @@ public class csInGameManager : MonoBehaviour
 		string StrGameResult_01 = string.Empty;
 		string StrGameResult_02 = string.Empty;
 
-		System.Collections.ArrayList arr_data = new System.Collections.ArrayList();
-
 
 		if(csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK)
 		{
