@@ -1054,9 +1054,6 @@ public class csLoginManager : UnityEngine.MonoBehaviour
 		csWWWiki.RESET_ARGS();
 		csWWWiki.IS_CRIPT = false;
 
-        var dicParams = new System.Collections.Generic.Dictionary<string, string>();
-		dicParams.Clear();
-	
         csWWWiki.GetInstance().GetComponent<csWWWiki>().GET(csFlagDef.CENTER_SERV_ROOT_URL + "findReserve"
 			+ csFlagDef.CENTER_SERV_ROOT_URL_EXTENSION + "?" + StrArg);
 	}
