@@ -364,27 +364,27 @@ public class csDealer : MonoBehaviour
     {
         ArrayList ArrAuto = new ArrayList();
 
-        switch ((int)csOption.DEALER_MENT)
+        switch (csOption.DEALER_MENT)
         {
-            case 1:
+            case csFlagDef.en_OPT_DEALER_MENT.TYPE1:
                 ArrAuto.Add(4);
                 ArrAuto.Add(5);
 
                 break;
 
-            case 2:
+            case csFlagDef.en_OPT_DEALER_MENT.TYPE2:
                 ArrAuto.Add(5);
                 ArrAuto.Add(6);
 
                 break;
 
-            case 3:
+            case csFlagDef.en_OPT_DEALER_MENT.TYPE3:
                 ArrAuto.Add(2);
                 ArrAuto.Add(4);
 
                 break;
 
-            case 4:
+            case csFlagDef.en_OPT_DEALER_MENT.TYPE4:
                 ArrAuto.Add(7);
                 ArrAuto.Add(9);
 
