@@ -113,7 +113,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
 			m_StrLoginID = m_ArrGoogleID[0].ToString();
 
             UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.GOOGLE_ID_SELECT);
-            while (csPopupMng_Login.POPUP_KIND != 0)
+            while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                 yield return null;
 
             if (csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_FALSE)
@@ -162,15 +162,15 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     }
 
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.ACCESSTERMS);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NICKNAME);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
                     if (csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_FALSE)
                     {
                         UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
                     
@@ -243,7 +243,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     if (csEventPageMng.GetPageInfoAll().Count > 0)
                     {
                         StartCoroutine(Co_ShowNewsPopup());
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
 
@@ -321,7 +321,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     if (csEventPageMng.GetOpenPageCount() > 0)
                     {
                         StartCoroutine(Co_ShowNewsPopup());
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
 
@@ -936,7 +936,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
         if (!bSuccess)
         {
             UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-            while (csPopupMng_Login.POPUP_KIND != 0)
+            while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                 yield return null;
         }
         else
@@ -958,7 +958,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             if (!bSuccess)
             {
                 UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-                while (csPopupMng_Login.POPUP_KIND != 0)
+                while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                     yield return null;
             }
             else
@@ -1003,7 +1003,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                 else
                 {
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.OTHER_DEVICE);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
 
                     m_StrLoginID_NowSel = m_StrLoginID;
