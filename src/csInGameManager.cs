@@ -354,12 +354,12 @@ public class csInGameManager : MonoBehaviour
 			// The chip counts are scaled up by 1000.0 before sending, the inverse of the division
 			// applied to the reply. When there is no player/banker stake, the tie stake is sent in
 			// the bet slot and the tie slot stays zero.
-			decBetChip = m_csPlayer.BATCOIN_PB_FINAL*(new decimal(10000,0,0,false,1));
-			decTieChip = m_csPlayer.BATCOIN_TIE_FINAL*(new decimal(10000,0,0,false,1));
+			decBetChip = m_csPlayer.BATCOIN_PB_FINAL*1000.0M;
+			decTieChip = m_csPlayer.BATCOIN_TIE_FINAL*1000.0M;
 		}
 		else
 		{
-			decBetChip = m_csPlayer.BATCOIN_TIE_FINAL*(new decimal(10000,0,0,false,1));
+			decBetChip = m_csPlayer.BATCOIN_TIE_FINAL*1000.0M;
 		}
 
 		csLoginManager.ReqServ_GameStart(	csMyInvenData.MYINFO.ID, 
@@ -481,14 +481,13 @@ public class csInGameManager : MonoBehaviour
 				}
 			}
 			
-			// Server amounts are divided by new decimal(10000,0,0,false,1), which is 1000.0 (10000
-			// scaled by one decimal place), then rounded to two places. For example, r_p_01 =
+			// Server amounts are divided by 1000.0, then rounded to two places. For example, r_p_01 =
 			// 250000 and the others zero gives r_pb_total = 250.00.
-			decimal r_pb_total	= System.Math.Round(((r_p_01+r_p_02+r_b_01+r_b_02)/(new decimal(10000,0,0,false,1))),2);
-			decimal r_t_total	= System.Math.Round(((r_t_01+r_t_02)/(new decimal(10000,0,0,false,1))),2);
+			decimal r_pb_total	= System.Math.Round(((r_p_01+r_p_02+r_b_01+r_b_02)/1000.0M),2);
+			decimal r_t_total	= System.Math.Round(((r_t_01+r_t_02)/1000.0M),2);
 
-			decimal winner_chip1 = System.Math.Round((winner_chip_01/(new decimal(10000,0,0,false,1))),2);
-			decimal winner_chip2 = System.Math.Round((winner_chip_02/(new decimal(10000,0,0,false,1))),2);
+			decimal winner_chip1 = System.Math.Round((winner_chip_01/1000.0M),2);
+			decimal winner_chip2 = System.Math.Round((winner_chip_02/1000.0M),2);
 
 			// The round outcome and card order come from the local result table, indexed by the
 			// server's baka_idx. If that key is missing, nIDX stays 0.
@@ -512,12 +511,12 @@ public class csInGameManager : MonoBehaviour
 					if(m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER || 
 					   m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER_TIE)
 					{
-						// For a banker bet, new decimal(5,0,0,false,2) is 0.05 of the gain without
-						// the bonus. That amount is subtracted along with the bonus. For example,
+						// For a banker bet, 0.05 of the gain without the bonus is taken off, and
+						// the bonus is subtracted along with it. For example,
 						// with GAINCHIP_PB 300 and div 50, gain_pb is 12.50 and WINNERCHIP_1 is
 						// 237.50.
 						decimal div = (r_pb_total*m_csPlayer.DIVRATE_PERCENT);						
-						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*(new decimal(5,0,0,false,2)),2);
+						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*0.05M,2);
 						decimal dtotal = System.Math.Round(m_csPlayer.GAINCHIP_PB - gain_pb - div,2);
 														
 						m_csPlayer.WINNERCHIP_1 = dtotal;
@@ -532,9 +531,9 @@ public class csInGameManager : MonoBehaviour
 				else
 				{
 					decimal div = (r_t_total*m_csPlayer.DIVRATE_PERCENT);
-					// new decimal(80,0,0,false,1) is 8.0. The tie gain without the bonus is
-					// multiplied by 8. For example, GAINCHIP_TIE 12 and div 2 give 80.00.
-					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*(new decimal(80,0,0,false,1)),2);
+					// The tie gain without the bonus is multiplied by 8. For example,
+					// GAINCHIP_TIE 12 and div 2 give 80.00.
+					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*8.0M,2);
 					m_csPlayer.WINNERCHIP_1 = dtotal;
 				}
 			}
@@ -549,7 +548,7 @@ public class csInGameManager : MonoBehaviour
 					   m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER_TIE)
 					{
 						decimal div = (r_pb_total*m_csPlayer.DIVRATE_PERCENT);						
-						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*(new decimal(5,0,0,false,2)),2);
+						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*0.05M,2);
 						decimal dtotal = System.Math.Round(m_csPlayer.GAINCHIP_PB - gain_pb - div,2);
 						
 						m_csPlayer.WINNERCHIP_2 = dtotal;
@@ -564,7 +563,7 @@ public class csInGameManager : MonoBehaviour
 				else
 				{
 					decimal div = (r_t_total*m_csPlayer.DIVRATE_PERCENT);
-					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*(new decimal(80,0,0,false,1)),2);
+					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*8.0M,2);
 					m_csPlayer.WINNERCHIP_2 = dtotal;
 				}
 			}
