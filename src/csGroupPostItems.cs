@@ -142,12 +142,12 @@ public class csGroupPostItems : MonoBehaviour {
 				(csGroupPostItems.m_ArrPosts.Count > 4)? true : false;
 		
 		// Drag is only enabled for more than 4 mails, so short lists can't be scrolled.
-		Object oPrePabPostItem = Resources.Load("Post/Prefabs/pf_Item");
+		Object prefPostItem = Resources.Load("Post/Prefabs/pf_Item");
 		for(int i=0; i<csGroupPostItems.m_ArrPosts.Count; ++i)
 		{
 			csGroupPostItems.st_Post_Info info = (csGroupPostItems.st_Post_Info)csGroupPostItems.m_ArrPosts[i];
 			
-			GameObject objPostItem = (GameObject)Instantiate(oPrePabPostItem, Vector3.zero, Quaternion.identity);
+			GameObject objPostItem = (GameObject)Instantiate(prefPostItem, Vector3.zero, Quaternion.identity);
 			objPostItem.GetComponent<UIDragCamera>().draggableCamera = GameObject.Find("Cam_Scroll_Post").GetComponent<UIDraggableCamera>();
 			objPostItem.GetComponent<UIDragCamera>().enabled = (csGroupPostItems.m_ArrPosts.Count > 4)? true : false;
 			objPostItem.transform.parent = GroupOffset;
