@@ -16,7 +16,7 @@ public class csInGameManager : MonoBehaviour
 	private GameObject m_Group_Score;
 	
 	private csFlagDef.en_BAT_CHOICE m_enGameResult 			= csFlagDef.en_BAT_CHOICE.NONE;
-	private static csFlagDef.en_BACCARATROOM m_enBaccatRoom	= csFlagDef.en_BACCARATROOM.NONE;
+	private static csFlagDef.en_BACCARATROOM m_enBaccaratRoom	= csFlagDef.en_BACCARATROOM.NONE;
 
 	private static bool m_bPlaying 		= false;
 	public static bool 		PLAYING	{get{return m_bPlaying;}}
@@ -33,8 +33,8 @@ public class csInGameManager : MonoBehaviour
 
 	public static csFlagDef.en_BACCARATROOM BACCARAT_ROOM
 	{
-		get{return m_enBaccatRoom;}
-		set{m_enBaccatRoom 	= value;}
+		get{return m_enBaccaratRoom;}
+		set{m_enBaccaratRoom 	= value;}
 	}
 
 	private csSoundEffectMng m_ComSEM = null;
@@ -354,12 +354,12 @@ public class csInGameManager : MonoBehaviour
 			// The chip counts are scaled up by 1000.0 before sending, the inverse of the division
 			// applied to the reply. When there is no player/banker stake, the tie stake is sent in
 			// the bet slot and the tie slot stays zero.
-			decBetChip = m_csPlayer.BATCOIN_PB_FINAL*(new decimal(10000,0,0,false,1));
-			decTieChip = m_csPlayer.BATCOIN_TIE_FINAL*(new decimal(10000,0,0,false,1));
+			decBetChip = m_csPlayer.BATCOIN_PB_FINAL*1000.0M;
+			decTieChip = m_csPlayer.BATCOIN_TIE_FINAL*1000.0M;
 		}
 		else
 		{
-			decBetChip = m_csPlayer.BATCOIN_TIE_FINAL*(new decimal(10000,0,0,false,1));
+			decBetChip = m_csPlayer.BATCOIN_TIE_FINAL*1000.0M;
 		}
 
 		csLoginManager.ReqServ_GameStart(	csMyInvenData.MYINFO.ID, 
@@ -402,8 +402,6 @@ public class csInGameManager : MonoBehaviour
 
 		string StrGameResult_01 = string.Empty;
 		string StrGameResult_02 = string.Empty;
-
-		System.Collections.ArrayList arr_data = new System.Collections.ArrayList();
 
 
 		if(csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK)
@@ -471,11 +469,11 @@ public class csInGameManager : MonoBehaviour
 					else if(val[0].ToLower().Contains("total_chip")){}
 					else if(val[0].ToLower().Contains("game_result_01"))
 					{
-						StrGameResult_01 = val[1].ToString();
+						StrGameResult_01 = val[1];
 					}
 					else if(val[0].ToLower().Contains("game_result_02"))
 					{
-						StrGameResult_02 = val[1].ToString();
+						StrGameResult_02 = val[1];
 					}
 					else if(val[0].ToLower().Contains("ins_money"))
 					{
@@ -483,14 +481,13 @@ public class csInGameManager : MonoBehaviour
 				}
 			}
 			
-			// Server amounts are divided by new decimal(10000,0,0,false,1), which is 1000.0 (10000
-			// scaled by one decimal place), then rounded to two places. For example, r_p_01 =
+			// Server amounts are divided by 1000.0, then rounded to two places. For example, r_p_01 =
 			// 250000 and the others zero gives r_pb_total = 250.00.
-			decimal r_pb_total	= System.Math.Round(((r_p_01+r_p_02+r_b_01+r_b_02)/(new decimal(10000,0,0,false,1))),2);
-			decimal r_t_total	= System.Math.Round(((r_t_01+r_t_02)/(new decimal(10000,0,0,false,1))),2);
+			decimal r_pb_total	= System.Math.Round(((r_p_01+r_p_02+r_b_01+r_b_02)/1000.0M),2);
+			decimal r_t_total	= System.Math.Round(((r_t_01+r_t_02)/1000.0M),2);
 
-			decimal winner_chip1 = System.Math.Round((winner_chip_01/(new decimal(10000,0,0,false,1))),2);
-			decimal winner_chip2 = System.Math.Round((winner_chip_02/(new decimal(10000,0,0,false,1))),2);
+			decimal winner_chip1 = System.Math.Round((winner_chip_01/1000.0M),2);
+			decimal winner_chip2 = System.Math.Round((winner_chip_02/1000.0M),2);
 
 			// The round outcome and card order come from the local result table, indexed by the
 			// server's baka_idx. If that key is missing, nIDX stays 0.
@@ -514,12 +511,12 @@ public class csInGameManager : MonoBehaviour
 					if(m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER || 
 					   m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER_TIE)
 					{
-						// For a banker bet, new decimal(5,0,0,false,2) is 0.05 of the gain without
-						// the bonus. That amount is subtracted along with the bonus. For example,
+						// For a banker bet, 0.05 of the gain without the bonus is taken off, and
+						// the bonus is subtracted along with it. For example,
 						// with GAINCHIP_PB 300 and div 50, gain_pb is 12.50 and WINNERCHIP_1 is
 						// 237.50.
 						decimal div = (r_pb_total*m_csPlayer.DIVRATE_PERCENT);						
-						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*(new decimal(5,0,0,false,2)),2);
+						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*0.05M,2);
 						decimal dtotal = System.Math.Round(m_csPlayer.GAINCHIP_PB - gain_pb - div,2);
 														
 						m_csPlayer.WINNERCHIP_1 = dtotal;
@@ -534,9 +531,9 @@ public class csInGameManager : MonoBehaviour
 				else
 				{
 					decimal div = (r_t_total*m_csPlayer.DIVRATE_PERCENT);
-					// new decimal(80,0,0,false,1) is 8.0. The tie gain without the bonus is
-					// multiplied by 8. For example, GAINCHIP_TIE 12 and div 2 give 80.00.
-					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*(new decimal(80,0,0,false,1)),2);
+					// The tie gain without the bonus is multiplied by 8. For example,
+					// GAINCHIP_TIE 12 and div 2 give 80.00.
+					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*8.0M,2);
 					m_csPlayer.WINNERCHIP_1 = dtotal;
 				}
 			}
@@ -551,7 +548,7 @@ public class csInGameManager : MonoBehaviour
 					   m_csPlayer.BAT_CHOICE_FINAL == csFlagDef.en_BAT_CHOICE.BANKER_TIE)
 					{
 						decimal div = (r_pb_total*m_csPlayer.DIVRATE_PERCENT);						
-						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*(new decimal(5,0,0,false,2)),2);
+						decimal gain_pb = System.Math.Round((m_csPlayer.GAINCHIP_PB-div)*0.05M,2);
 						decimal dtotal = System.Math.Round(m_csPlayer.GAINCHIP_PB - gain_pb - div,2);
 						
 						m_csPlayer.WINNERCHIP_2 = dtotal;
@@ -566,7 +563,7 @@ public class csInGameManager : MonoBehaviour
 				else
 				{
 					decimal div = (r_t_total*m_csPlayer.DIVRATE_PERCENT);
-					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*(new decimal(80,0,0,false,1)),2);
+					decimal dtotal = System.Math.Round((m_csPlayer.GAINCHIP_TIE-div)*8.0M,2);
 					m_csPlayer.WINNERCHIP_2 = dtotal;
 				}
 			}

@@ -66,7 +66,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             {
                 if (rets.Length == 2)
                 {
-                    csTextEx_RepairServer.REPAIR_TIME_ARG = rets[0].ToString() + " ~ " + rets[1].ToString();
+                    csTextEx_RepairServer.REPAIR_TIME_ARG = rets[0] + " ~ " + rets[1];
 
                 }
             }
@@ -113,7 +113,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
 			m_StrLoginID = m_ArrGoogleID[0].ToString();
 
             UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.GOOGLE_ID_SELECT);
-            while (csPopupMng_Login.POPUP_KIND != 0)
+            while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                 yield return null;
 
             if (csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_FALSE)
@@ -162,15 +162,15 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     }
 
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.ACCESSTERMS);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NICKNAME);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
                     if (csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_FALSE)
                     {
                         UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
                     
@@ -243,7 +243,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     if (csEventPageMng.GetPageInfoAll().Count > 0)
                     {
                         StartCoroutine(Co_ShowNewsPopup());
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
 
@@ -321,7 +321,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                     if (csEventPageMng.GetOpenPageCount() > 0)
                     {
                         StartCoroutine(Co_ShowNewsPopup());
-                        while (csPopupMng_Login.POPUP_KIND != 0)
+                        while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                             yield return null;
                     }
 
@@ -724,11 +724,11 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                 #endregion
                 #region # 칩획득
                 else if (val[0].ToLower().Contains("game_chip"))
-                    csMyInvenData.GAMECHIP_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.GAMECHIP_CNT = decimal.Parse(val[1]) / 1000.0M;
                 else if (val[0].ToLower().Contains("rank_chip"))
-                    csMyInvenData.RANKCHIP_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.RANKCHIP_CNT = decimal.Parse(val[1]) / 1000.0M;
                 else if (val[0].ToLower().Contains("ins_money"))
-                    csMyInvenData.INSURANCE_CNT = System.Convert.ToDecimal(decimal.Parse(val[1]) / 1000.0M);
+                    csMyInvenData.INSURANCE_CNT = decimal.Parse(val[1]) / 1000.0M;
                 #endregion
                 #region # 이벤트 포인트-삭제됨
                 else if (val[0].ToLower().Contains("rool_point"))
@@ -936,7 +936,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
         if (!bSuccess)
         {
             UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-            while (csPopupMng_Login.POPUP_KIND != 0)
+            while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                 yield return null;
         }
         else
@@ -958,7 +958,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             if (!bSuccess)
             {
                 UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.NET_ERROR);
-                while (csPopupMng_Login.POPUP_KIND != 0)
+                while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                     yield return null;
             }
             else
@@ -1003,7 +1003,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                 else
                 {
                     UnityEngine.Object.FindObjectOfType<csPopupMng_Login>().ShowPopup(csFlagDef.en_LOGIN_POPUP_KIND.OTHER_DEVICE);
-                    while (csPopupMng_Login.POPUP_KIND != 0)
+                    while (csPopupMng_Login.POPUP_KIND != csFlagDef.en_LOGIN_POPUP_KIND.NONE)
                         yield return null;
 
                     m_StrLoginID_NowSel = m_StrLoginID;
@@ -1054,9 +1054,6 @@ public class csLoginManager : UnityEngine.MonoBehaviour
 		csWWWiki.RESET_ARGS();
 		csWWWiki.IS_CRIPT = false;
 
-        var dicParams = new System.Collections.Generic.Dictionary<string, string>();
-		dicParams.Clear();
-	
         csWWWiki.GetInstance().GetComponent<csWWWiki>().GET(csFlagDef.CENTER_SERV_ROOT_URL + "findReserve"
 			+ csFlagDef.CENTER_SERV_ROOT_URL_EXTENSION + "?" + StrArg);
 	}
@@ -1085,8 +1082,8 @@ public class csLoginManager : UnityEngine.MonoBehaviour
             {
                 int nPos = StrArr[i].IndexOf("@");
 
-                if (StrArr[i].Contains(".") && nPos < StrArr[i].LastIndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToString().ToLower()))
-                    m_ArrGoogleID.Add(StrArr[i].ToString().ToLower());
+                if (StrArr[i].Contains(".") && nPos < StrArr[i].LastIndexOf(".") && StrArr.Length > 0 && !m_ArrGoogleID.Contains(StrArr[i].ToLower()))
+                    m_ArrGoogleID.Add(StrArr[i].ToLower());
             }
         }
 
