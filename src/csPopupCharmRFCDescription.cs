@@ -6,30 +6,30 @@ using UnityEngine;
 /// </summary>
 public class csPopupCharmRFCDescription : csPopupBase
 {
-    GameObject m_ObjViewUI_CahrmRFC;
+    GameObject m_ObjViewUI_CharmRFC;
 
 
     void Start()
     {
         base.Start();
 
-        m_ObjViewUI_CahrmRFC = GameObject.Find("ViewUI_CharmRFC");
+        m_ObjViewUI_CharmRFC = GameObject.Find("ViewUI_CharmRFC");
 
-        m_ObjViewUI_CahrmRFC.SetActive(false);
+        m_ObjViewUI_CharmRFC.SetActive(false);
     }
 
     public override void ShowPopup(GameObject objRcv)
     {
         base.ShowPopupEx(objRcv, false);
 
-        m_ObjViewUI_CahrmRFC.SetActive(true);
+        m_ObjViewUI_CharmRFC.SetActive(true);
     }
 
     public override void ClosePopup()
     {
         base.ClosePopupEx(false);
 
-        m_ObjViewUI_CahrmRFC.SetActive(false);
+        m_ObjViewUI_CharmRFC.SetActive(false);
 
         if (m_ObjRcv)
         {
