@@ -37,16 +37,16 @@ public class csMiniHistoryManager : MonoBehaviour
     void UpdateHistory()
     {
         DisableAllObjects();
-        int[] arrayCHoice = csHistoryData.GetAll();
+        int[] arrayChoice = csHistoryData.GetAll();
         int nChildCount = transform.childCount;
 
         // All results fit: child i shows result i, in order.
-        if(nChildCount >= arrayCHoice.Length)
+        if(nChildCount >= arrayChoice.Length)
         {
-            for(int i = 0; i < arrayCHoice.Length ; ++i)
+            for(int i = 0; i < arrayChoice.Length ; ++i)
             {
                 transform.GetChild(i).gameObject.SetActive(true);
-                transform.GetChild(i).GetComponent<UISprite>().spriteName ="Baccarat_GameUI_History_" + ToString_enBatChoice((csFlagDef.en_BAT_CHOICE)arrayCHoice[i]);
+                transform.GetChild(i).GetComponent<UISprite>().spriteName ="Baccarat_GameUI_History_" + ToString_enBatChoice((csFlagDef.en_BAT_CHOICE)arrayChoice[i]);
             }
         }
         else
@@ -54,14 +54,14 @@ public class csMiniHistoryManager : MonoBehaviour
             // Too many results: children from nStart-1 down to 0 show the newest first. E.g. 30
             // children, 40 results: 40 % 3 = 1, nStart = 28, children 27..0 show results 39..12;
             // 39 results fill all 30.
-            int nStart = nChildCount - ( nRow - arrayCHoice.Length % nRow ) % nRow;
-            int nTemp = 0;
+            int nStart = nChildCount - ( nRow - arrayChoice.Length % nRow ) % nRow;
+            int nShownCnt = 0;
             for(int i=nStart-1; i >= 0 ; --i)
             {
-                nTemp ++;
+                nShownCnt ++;
 
                 transform.GetChild(i).gameObject.SetActive(true);
-                transform.GetChild(i).GetComponent<UISprite>().spriteName ="Baccarat_GameUI_History_" + ToString_enBatChoice((csFlagDef.en_BAT_CHOICE)arrayCHoice[arrayCHoice.Length - nTemp]);
+                transform.GetChild(i).GetComponent<UISprite>().spriteName ="Baccarat_GameUI_History_" + ToString_enBatChoice((csFlagDef.en_BAT_CHOICE)arrayChoice[arrayChoice.Length - nShownCnt]);
             }
         }
     }
