@@ -51,9 +51,9 @@ public class csMGTieGauge : MonoBehaviour
 	
 	private IEnumerator Co_ChangeGauge( int nFrom, int nTo )
 	{
-		float 		nPerChangeVal	= 0.04f;
+		float 		fPerChangeVal	= 0.04f;
 		// When decreasing, the fill steps down until it is at or below the target.
-		if( nFrom > nTo )	nPerChangeVal *= -1.0f;
+		if( nFrom > nTo )	fPerChangeVal *= -1.0f;
 			
 		// Percent to fill fraction, e.g. 40 gives 0.4, reached in 10 steps of 0.04 every 0.05
 		// seconds.
@@ -61,9 +61,9 @@ public class csMGTieGauge : MonoBehaviour
 
 		while( true )
 		{
-			m_ComSp.fillAmount += nPerChangeVal;
+			m_ComSp.fillAmount += fPerChangeVal;
 			yield return new WaitForSeconds( 0.05f );
-			if( ( nPerChangeVal > 0 && m_ComSp.fillAmount >= fToPos ) || ( nPerChangeVal < 0 && m_ComSp.fillAmount <= fToPos ) )
+			if( ( fPerChangeVal > 0 && m_ComSp.fillAmount >= fToPos ) || ( fPerChangeVal < 0 && m_ComSp.fillAmount <= fToPos ) )
 			{
 				m_ComSp.fillAmount = fToPos;
 				break;
