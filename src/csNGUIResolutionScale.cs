@@ -26,17 +26,17 @@ public class csNGUIResolutionScale : MonoBehaviour
 		m_fResolutionX = (float)Screen.width / (float)ResolutionWidth;
 		m_fResolutionY = (float)Screen.height / (float)ResolutionHeight;
 
-		float fResVal_SotyLevel = 0.0f;
+		float fResVal_Min = 0.0f;
 
 			float fResolutionX_Temp = m_fResolutionX - 1;
 			float fResolutionY_Temp = m_fResolutionY - 1;
 
 			// The smaller ratio is used so the UI fits both ways. For example, 1920x1200 gives 1.5
 			// and 1.667, so 1.5 is used.
-			fResVal_SotyLevel = (fResolutionX_Temp < fResolutionY_Temp) ? fResolutionX_Temp : fResolutionY_Temp;
+			fResVal_Min = (fResolutionX_Temp < fResolutionY_Temp) ? fResolutionX_Temp : fResolutionY_Temp;
 
-		m_fResolutionX = 1.0f + fResVal_SotyLevel;
-		m_fResolutionY = 1.0f + fResVal_SotyLevel;
+		m_fResolutionX = 1.0f + fResVal_Min;
+		m_fResolutionY = 1.0f + fResVal_Min;
 
 		// Scale and position are multiplied once, so running Start again would apply them twice.
 		transform.localScale = new Vector3(transform.localScale.x * m_fResolutionX, transform.localScale.y * m_fResolutionY, transform.localScale.z);
