@@ -225,7 +225,7 @@ public class csPopupFever : csPopupBase {
 
             // Card objects under items_vipN must be named with an integer, which int.Parse reads
             // as the percent.
-            int m_nSelPercent = 0;
+            int nSelPercent = 0;
 
             // 루프 시작
             while (true) {
@@ -301,7 +301,7 @@ public class csPopupFever : csPopupBase {
                                         ObjStop = child_near;
 
                                         // 선택된 숫자
-                                        m_nSelPercent = int.Parse(ObjStop.name);
+                                        nSelPercent = int.Parse(ObjStop.name);
                                     }
                                 }
                             }
@@ -349,7 +349,7 @@ public class csPopupFever : csPopupBase {
 
 
             // 피버 먹인 값 할당
-            csFeverData.FEVER_PERCENT = System.Math.Round( m_nSelPercent * 0.01f, 2);
+            csFeverData.FEVER_PERCENT = System.Math.Round( nSelPercent * 0.01f, 2);
 
             // 팝업 닫기
             ClosePopup();
