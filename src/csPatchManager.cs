@@ -446,9 +446,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT2 ) )
@@ -460,9 +460,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT3 ) )
@@ -474,9 +474,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT4 ) )
@@ -488,9 +488,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				
@@ -503,9 +503,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				ArrayList ArrLocalEvt = LoadEventPageInfo();
@@ -573,10 +573,10 @@ public class csPatchManager : MonoBehaviour
 			csABLoadManager.Instance().Load();
 			while( !csABLoadManager.Instance().IsLoaded ) yield return null;
 
-			AssetBundle m_ab_r_data = csUpdateInfo.GetAssetBundle( "r_data", PATCHINFO_KIND.INGAME );
-			if( m_ab_r_data != null )
+			AssetBundle ab_r_data = csUpdateInfo.GetAssetBundle( "r_data", PATCHINFO_KIND.INGAME );
+			if( ab_r_data != null )
 			{
-				TextAsset txt = ( m_ab_r_data.Load( "r_data", typeof( TextAsset ) ) ) as TextAsset;
+				TextAsset txt = ( ab_r_data.Load( "r_data", typeof( TextAsset ) ) ) as TextAsset;
 				string[] r_data = txt.text.Split( '\n' );
 				for( int i=0; i<r_data.Length; ++i )
 				{
@@ -590,8 +590,8 @@ public class csPatchManager : MonoBehaviour
 				}
 
 				System.GC.Collect();
-				m_ab_r_data.Unload( true );
-				m_ab_r_data = null;
+				ab_r_data.Unload( true );
+				ab_r_data = null;
 			}
 			
 			//IntroScene
