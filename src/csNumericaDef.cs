@@ -290,7 +290,6 @@ public class csNumericaDef
 
         string strCoins = dcCoins.ToString();
         string strChangeCoin = string.Empty;
-        decimal dCompareCoins = dcCoins;
 
         // Korean groups digits in fours (만, 억, 조, 경, 해, 자, 양). Each branch puts the high part
         // before its unit, then up to two 4-digit groups with their units, then the remainder (from

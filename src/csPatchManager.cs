@@ -1077,7 +1077,6 @@ public class csPatchManager : MonoBehaviour
 						xmlDoc.XmlResolver = null;
 						xmlDoc.LoadXml( StrXMLText.Trim() );
 						
-						XmlNode node_total	= xmlDoc.SelectSingleNode( "update/total" );
 						string total_ver	= StrTotalVersion;
 						if( total_ver != null )
 						{
@@ -1224,8 +1223,6 @@ public class csPatchManager : MonoBehaviour
 		{
 			while( true )
 			{
-				int nVer = info.m_nVer;
-
 				//Ingame
 				string Url = info.m_StrURL_InGame;
 				if( Url.Length > 0 )

@@ -94,8 +94,6 @@ public class csPopupMovieGalleryDownLoad : csPopupBase
 		  
 			www = null;
 
-			int	nVer = info.m_nVer;
-
 			string Url = info.m_StrURL_InGame;
 			if(Url.Length > 0)
 			{
