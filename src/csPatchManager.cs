@@ -1077,15 +1077,14 @@ public class csPatchManager : MonoBehaviour
 						xmlDoc.XmlResolver = null;
 						xmlDoc.LoadXml( StrXMLText.Trim() );
 						
-						string total_ver	= StrTotalVersion;
-						if( total_ver != null )
+						if( StrTotalVersion != null )
 						{
 							//TOTAL_VERSION 업데이트
-							string[] arr_ver = total_ver.Split( '.' );
+							string[] arr_ver = StrTotalVersion.Split( '.' );
 							string[] arr_local_ver = csUpdateInfo.VALUE_TOTAL_VERSION.Split( '.' );
 
 							System.Version nTotalVer		= new System.Version( csUpdateInfo.VALUE_TOTAL_VERSION );
-							System.Version nTotalFileVer	= new System.Version( total_ver );
+							System.Version nTotalFileVer	= new System.Version( StrTotalVersion );
 
 							//클라이언트총버전과 서버총버전이 변동이 있는 경우에는 Gcenter로 이동.
 							if( ( arr_ver[0] != arr_local_ver[0] ) || ( arr_ver[1] != arr_local_ver[1] ) )
@@ -1098,7 +1097,7 @@ public class csPatchManager : MonoBehaviour
 								}
 							}
 
-							csUpdateInfo.VALUE_TOTAL_VERSION = total_ver;
+							csUpdateInfo.VALUE_TOTAL_VERSION = StrTotalVersion;
 
 							ArrayList ArrUpdateGroup = new ArrayList();
 
