@@ -662,7 +662,7 @@ public class csMyInvenData
         public void UpdateClearDealer(int nDealerIDX, int nMovieIDX)
         {
             csDealerData _data = (csDealerData)ht_dealer[nDealerIDX];
-            _data.ArrChMovie_UnLock[nMovieIDX] = (bool)true;
+            _data.ArrChMovie_UnLock[nMovieIDX] = true;
             ht_dealer[nDealerIDX] = _data;
         }
 

@@ -23,8 +23,8 @@ public class csNGUIResolutionScale : MonoBehaviour
 	
 	void Start()
     {
-		m_fResolutionX = (float)Screen.width / (float)ResolutionWidth;
-		m_fResolutionY = (float)Screen.height / (float)ResolutionHeight;
+		m_fResolutionX = (float)Screen.width / ResolutionWidth;
+		m_fResolutionY = (float)Screen.height / ResolutionHeight;
 
 		float fResVal_Min = 0.0f;
 

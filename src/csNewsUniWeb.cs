@@ -34,7 +34,7 @@ public class csNewsUniWeb : MonoBehaviour {
         if(_webView == null)
         {
             m_StrURL = StrURL;
-            _webView = (UniWebView)gameObject.AddComponent<UniWebView>();
+            _webView = gameObject.AddComponent<UniWebView>();
 
             _webView.CleanCache();
 

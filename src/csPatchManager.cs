@@ -603,7 +603,7 @@ public class csPatchManager : MonoBehaviour
 		private GameObject CreateSEM()
 		{
 			UnityEngine.Object obj = Resources.Load( "Sounds/Prefabs/SEM" );
-			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity );
 			go.gameObject.name = "SEM";	//Set SEM Name
 			return go;
 		}
@@ -612,7 +612,7 @@ public class csPatchManager : MonoBehaviour
 		private GameObject CreateBGM()
 		{
 			UnityEngine.Object obj = Resources.Load( "Sounds/Prefabs/BGM" );
-			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity );
 			go.gameObject.name = "BGM";	//Set BackgroundSoundManager Name
 			return go;
 		}
