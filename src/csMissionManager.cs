@@ -19,8 +19,8 @@ public class csMissionManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Zero means no tab was chosen yet, so it defaults to DAY; an earlier choice is kept.
-		m_enSelTap = m_enSelTap == 0 ? csFlagDef.en_MISSION_TAP.DAY : m_enSelTap;
+		// NONE means no tab was chosen yet, so it defaults to DAY; an earlier choice is kept.
+		m_enSelTap = m_enSelTap == csFlagDef.en_MISSION_TAP.NONE ? csFlagDef.en_MISSION_TAP.DAY : m_enSelTap;
 	}
 
 	public void SceneChange(string StrScene)

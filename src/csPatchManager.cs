@@ -1009,7 +1009,7 @@ public class csPatchManager : MonoBehaviour
 			string StrTotalVersion = string.Empty;
 			for( int i=0; i<3; ++i )
 			{
-				csLoginManager.ReqServ_CheckVersion( ( (int)csOption.LANGUAGE == 0 ) ? "kor" : "eng" );
+				csLoginManager.ReqServ_CheckVersion( ( csOption.LANGUAGE == csFlagDef.en_LANG_KIND.KOR ) ? "kor" : "eng" );
 				while( !csWWWiki.RECV ) yield return null;
 				
 				if( csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK )

@@ -15,7 +15,7 @@ public class csPopupMng_CharmRFC : MonoBehaviour
     /// POPUP_KIND is static so that coroutines can wait on it, for example while the net-error
     /// popup is open.
     /// </summary>
-    private static csFlagDef.en_CHARMRFC_POPUP_KIND m_enPopup = 0;
+    private static csFlagDef.en_CHARMRFC_POPUP_KIND m_enPopup = csFlagDef.en_CHARMRFC_POPUP_KIND.NONE;
     public static csFlagDef.en_CHARMRFC_POPUP_KIND POPUP_KIND
     {
         get

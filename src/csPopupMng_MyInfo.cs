@@ -9,7 +9,7 @@ public class csPopupMng_MyInfo : MonoBehaviour {
 	/// <summary>
 	/// Static, so POPUP_KIND can be read without a reference; Start resets it on each scene load.
 	/// </summary>
-	private  static csFlagDef.en_MYINFO_POPUP_KIND 	m_enPopup	= 0;
+	private  static csFlagDef.en_MYINFO_POPUP_KIND 	m_enPopup	= csFlagDef.en_MYINFO_POPUP_KIND.NONE;
 	public static csFlagDef.en_MYINFO_POPUP_KIND 	POPUP_KIND
 	{
 		get{return m_enPopup;}
