@@ -446,9 +446,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT2 ) )
@@ -460,9 +460,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT3 ) )
@@ -474,9 +474,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				if( m_HtNotice.Contains( NOTICE_KIND.EVENT4 ) )
@@ -488,9 +488,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				
@@ -503,9 +503,9 @@ public class csPatchManager : MonoBehaviour
 					System.DateTime dt_Start= notice_info.START_TIME;
 					System.DateTime dt_End	= notice_info.END_TIME;
 					System.DateTime dt_Now	= notice_info.NOW_TIME;
-					bool m_bTodayClose		= false;
+					bool bTodayClose		= false;
 					
-					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, m_bTodayClose );
+					csEventPageMng.AddPageInfo( nIDX, StrURL, dt_Start, dt_End, dt_Now, bTodayClose );
 				}
 
 				ArrayList ArrLocalEvt = LoadEventPageInfo();
@@ -573,10 +573,10 @@ public class csPatchManager : MonoBehaviour
 			csABLoadManager.Instance().Load();
 			while( !csABLoadManager.Instance().IsLoaded ) yield return null;
 
-			AssetBundle m_ab_r_data = csUpdateInfo.GetAssetBundle( "r_data", PATCHINFO_KIND.INGAME );
-			if( m_ab_r_data != null )
+			AssetBundle ab_r_data = csUpdateInfo.GetAssetBundle( "r_data", PATCHINFO_KIND.INGAME );
+			if( ab_r_data != null )
 			{
-				TextAsset txt = ( m_ab_r_data.Load( "r_data", typeof( TextAsset ) ) ) as TextAsset;
+				TextAsset txt = ( ab_r_data.Load( "r_data", typeof( TextAsset ) ) ) as TextAsset;
 				string[] r_data = txt.text.Split( '\n' );
 				for( int i=0; i<r_data.Length; ++i )
 				{
@@ -590,8 +590,8 @@ public class csPatchManager : MonoBehaviour
 				}
 
 				System.GC.Collect();
-				m_ab_r_data.Unload( true );
-				m_ab_r_data = null;
+				ab_r_data.Unload( true );
+				ab_r_data = null;
 			}
 			
 			//IntroScene
@@ -603,7 +603,7 @@ public class csPatchManager : MonoBehaviour
 		private GameObject CreateSEM()
 		{
 			UnityEngine.Object obj = Resources.Load( "Sounds/Prefabs/SEM" );
-			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity );
 			go.gameObject.name = "SEM";	//Set SEM Name
 			return go;
 		}
@@ -612,7 +612,7 @@ public class csPatchManager : MonoBehaviour
 		private GameObject CreateBGM()
 		{
 			UnityEngine.Object obj = Resources.Load( "Sounds/Prefabs/BGM" );
-			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject go = (GameObject)Instantiate( obj, Vector3.zero, Quaternion.identity );
 			go.gameObject.name = "BGM";	//Set BackgroundSoundManager Name
 			return go;
 		}
@@ -1009,7 +1009,7 @@ public class csPatchManager : MonoBehaviour
 			string StrTotalVersion = string.Empty;
 			for( int i=0; i<3; ++i )
 			{
-				csLoginManager.ReqServ_CheckVersion( ( (int)csOption.LANGUAGE == 0 ) ? "kor" : "eng" );
+				csLoginManager.ReqServ_CheckVersion( ( csOption.LANGUAGE == csFlagDef.en_LANG_KIND.KOR ) ? "kor" : "eng" );
 				while( !csWWWiki.RECV ) yield return null;
 				
 				if( csWWWiki.RECV_CODE == csFlagDef.NET_RECV_CODE.S_OK )
@@ -1077,16 +1077,14 @@ public class csPatchManager : MonoBehaviour
 						xmlDoc.XmlResolver = null;
 						xmlDoc.LoadXml( StrXMLText.Trim() );
 						
-						XmlNode node_total	= xmlDoc.SelectSingleNode( "update/total" );
-						string total_ver	= StrTotalVersion;
-						if( total_ver != null )
+						if( StrTotalVersion != null )
 						{
 							//TOTAL_VERSION 업데이트
-							string[] arr_ver = total_ver.Split( '.' );
+							string[] arr_ver = StrTotalVersion.Split( '.' );
 							string[] arr_local_ver = csUpdateInfo.VALUE_TOTAL_VERSION.Split( '.' );
 
 							System.Version nTotalVer		= new System.Version( csUpdateInfo.VALUE_TOTAL_VERSION );
-							System.Version nTotalFileVer	= new System.Version( total_ver );
+							System.Version nTotalFileVer	= new System.Version( StrTotalVersion );
 
 							//클라이언트총버전과 서버총버전이 변동이 있는 경우에는 Gcenter로 이동.
 							if( ( arr_ver[0] != arr_local_ver[0] ) || ( arr_ver[1] != arr_local_ver[1] ) )
@@ -1099,7 +1097,7 @@ public class csPatchManager : MonoBehaviour
 								}
 							}
 
-							csUpdateInfo.VALUE_TOTAL_VERSION = total_ver;
+							csUpdateInfo.VALUE_TOTAL_VERSION = StrTotalVersion;
 
 							ArrayList ArrUpdateGroup = new ArrayList();
 
@@ -1224,8 +1222,6 @@ public class csPatchManager : MonoBehaviour
 		{
 			while( true )
 			{
-				int nVer = info.m_nVer;
-
 				//Ingame
 				string Url = info.m_StrURL_InGame;
 				if( Url.Length > 0 )
