@@ -6,8 +6,6 @@ public class csTextEx_Package : csTextEx {
         // The grandparent object's name "Item_<n>" gives the package index.
         int nIDX = int.Parse(transform.parent.parent.name.Replace("Item_", string.Empty));
 
-        string strProgress = string.Empty;
-
         // 각각 루비, 골드, CC 를 구한다.
         int nGetRuby = csNumericaDef.GetCountRubyPurchase_Package(nIDX);
         string strGetCoins = csNumericaDef.GetCoinsToText(csNumericaDef.GetCountGoldPurchase_Package(nIDX));

@@ -6,8 +6,6 @@ public class csTextEx_Ruby : csTextEx {
         // The grandparent object's name "Item_<n>" gives the ruby pack index.
         int nIDX = int.Parse(transform.parent.parent.name.Replace("Item_", string.Empty));
 
-        string strProgress = string.Empty;
-
         int nGetRuby = csNumericaDef.GetCountRubyPurchase(nIDX);
         
         Clear_AddArgs(nGetRuby.ToString());

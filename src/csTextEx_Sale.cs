@@ -5,8 +5,6 @@ public class csTextEx_Sale : csTextEx {
     {
         int nIDX = int.Parse(transform.parent.parent.name.Replace("Item_", string.Empty));
 
-        string strProgress = string.Empty;
-
         int nSelPercent = csNumericaDef.GetSalePercentRuby(nIDX);
         // A sale of zero or less adds no argument, so the text keeps whatever was set before.
         if (nSelPercent > 0)

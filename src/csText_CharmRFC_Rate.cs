@@ -7,7 +7,6 @@ public class csText_CharmRFC_Rate : csTextEx
         // The rate shown is for the level one above the current one.
         csFlagDef.BUFF_CHARM NEXT_LV = csMyInvenData.BUFF_CAHRM + 1;
 
-        int nRate = 0;
         int nVal = 0;
         if (csCharmRFCMng.RFC_KIND == csFlagDef.en_CHARM_RFC_KIND.NORMAL)
         {

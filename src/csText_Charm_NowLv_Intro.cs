@@ -5,8 +5,6 @@ public class csText_Charm_NowLv_Intro : csTextEx
 {
     protected override void SetText()
     {
-        ArrayList kArgs = new ArrayList();
-
         int nLv = (int)csMyInvenData.BUFF_CAHRM;
         Clear_AddArgs(nLv.ToString());
         // The second argument is the current level's buff percent, rounded to a whole number.
