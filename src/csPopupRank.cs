@@ -189,8 +189,8 @@ public class csPopupRank : csPopupBase
 								// which uses exact keys.
 								if(val[0].ToLower().Contains("ranking") )
 								{
-									stMyInfo_Best.m_nIDX		= (int)int.Parse(val[1]);
-									stMyInfo_Best.m_nRank 	= (int)int.Parse(val[1]);
+									stMyInfo_Best.m_nIDX		= int.Parse(val[1]);
+									stMyInfo_Best.m_nRank 	= int.Parse(val[1]);
 								}
 								else if(val[0].ToLower() == "rank_range")
 								{
@@ -201,7 +201,7 @@ public class csPopupRank : csPopupBase
 								}
 								else if(val[0].ToLower().Contains("nick_name") )
 								{
-									stMyInfo_Best.m_StrNick 	= val[1].ToString();
+									stMyInfo_Best.m_StrNick 	= val[1];
 								}
 								else if(val[0].ToLower().Contains("chip") )
 								{
@@ -220,8 +220,8 @@ public class csPopupRank : csPopupBase
 							{
 								if(val[0].ToLower().Contains("ranking") )
 								{
-									info.m_nIDX		= (int)int.Parse(val[1]);
-									info.m_nRank 	= (int)int.Parse(val[1]);
+									info.m_nIDX		= int.Parse(val[1]);
+									info.m_nRank 	= int.Parse(val[1]);
 								}
 								else if(val[0].ToLower() == "rank_range")
 								{
@@ -232,7 +232,7 @@ public class csPopupRank : csPopupBase
 								}
 								else if(val[0].ToLower().Contains("nick_name") )
 								{
-									info.m_StrNick 	= val[1].ToString();
+									info.m_StrNick 	= val[1];
 								}
 								else if(val[0].ToLower().Contains("chip") )
 								{
@@ -321,8 +321,8 @@ public class csPopupRank : csPopupBase
 								{
 									if(val[0].ToLower() == "ranking")
 									{
-										stMyInfo_OnePlay.m_nIDX		= (int)int.Parse(val[1]);
-										stMyInfo_OnePlay.m_nRank 	= (int)int.Parse(val[1]);
+										stMyInfo_OnePlay.m_nIDX		= int.Parse(val[1]);
+										stMyInfo_OnePlay.m_nRank 	= int.Parse(val[1]);
 									}
 									else if(val[0].ToLower() == "rank_range")
 									{
@@ -333,7 +333,7 @@ public class csPopupRank : csPopupBase
 									}
 									else if(val[0].ToLower() == "nick_name")
 									{
-										stMyInfo_OnePlay.m_StrNick 	= val[1].ToString();
+										stMyInfo_OnePlay.m_StrNick 	= val[1];
 									}
 									else if(val[0].ToLower().Contains("chip") )
 									{
@@ -352,8 +352,8 @@ public class csPopupRank : csPopupBase
 								{
 									if(val[0].ToLower() == "ranking")
 									{
-										info.m_nIDX		= (int)int.Parse(val[1]);
-										info.m_nRank 	= (int)int.Parse(val[1]);
+										info.m_nIDX		= int.Parse(val[1]);
+										info.m_nRank 	= int.Parse(val[1]);
 									}
 									else if(val[0].ToLower() == "rank_range")
 									{
@@ -364,7 +364,7 @@ public class csPopupRank : csPopupBase
 									}
 									else if(val[0].ToLower() == "nick_name")
 									{
-										info.m_StrNick 	= val[1].ToString();
+										info.m_StrNick 	= val[1];
 									}
 									else if(val[0].ToLower().Contains("chip") )
 									{

@@ -169,7 +169,7 @@ public class csPopupRoulette : csPopupBase
 				{
 					if( val[0].ToLower().Contains( "remain_count" ) )
 					{
-						csMyInvenData.FreeRouletteCnt = int.Parse( val[1].ToString() );
+						csMyInvenData.FreeRouletteCnt = int.Parse( val[1] );
 					}
 				}
 			}
@@ -268,7 +268,7 @@ public class csPopupRoulette : csPopupBase
 				// Braking may begin once the wheel passes target+180; for 235 that is 415%360 =
 				// 55.
 				int nBreakeAngle = (int)(fAngle + fBreakGapAngle) % 360;	// 룰렛 속도 인식 시작 각도
-				int nNext_SND_Angle = (int)(60 * 2);
+				int nNext_SND_Angle = 60 * 2;
 				int nSpeedChangeStep = 0;
 
                 while (true)

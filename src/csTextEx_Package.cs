@@ -13,7 +13,7 @@ public class csTextEx_Package : csTextEx {
 
         // The argument order is rubies, coins, charm cards and must match the text's placeholders.
         Clear_AddArgs(nGetRuby.ToString());
-        AddArgs(strGetCoins.ToString());
+        AddArgs(strGetCoins);
         AddArgs(nGetCharmCard.ToString());
 
         base.SetText();

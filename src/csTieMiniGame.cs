@@ -122,7 +122,7 @@ public class csTieMiniGame : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_ComSEM = (csSoundEffectMng)FindObjectOfType<csSoundEffectMng>().GetComponent<csSoundEffectMng>();
+		m_ComSEM = FindObjectOfType<csSoundEffectMng>().GetComponent<csSoundEffectMng>();
 		
 		m_Obj_Group_TieMG = GameObject.Find("Group_TieMG");
 		m_Obj_bg = m_Obj_Group_TieMG.transform.FindChild("bg");
@@ -141,8 +141,8 @@ public class csTieMiniGame : MonoBehaviour {
 		m_pfTieEventText = Resources.Load("InGame/Effects/Bac_TieEventAll");
 		m_pfEffCheer = Resources.Load("InGame/Effects/Bac_Man");
 		
-		m_csComBoxMng = (csMGBoxMng)m_Obj_boxes.GetComponent<csMGBoxMng>();
-		m_ComGiveChipPopup = (csMGGiveChipPopup)m_Obj_GiveChipMent.GetComponent<csMGGiveChipPopup>();
+		m_csComBoxMng = m_Obj_boxes.GetComponent<csMGBoxMng>();
+		m_ComGiveChipPopup = m_Obj_GiveChipMent.GetComponent<csMGGiveChipPopup>();
 		m_csComPhoto = GameObject.Find("photo").GetComponent<csMGPhoto>();
 		
 		m_Obj_Group_TieMG.SetActive(false);
@@ -232,7 +232,7 @@ public class csTieMiniGame : MonoBehaviour {
 			for(int i=0; i<rets.Length; ++i) {
 				string[] val = rets[i].Split('=');
 				if(val.Length == 2 && val[0].ToLower().Contains("game_id")) {
-					m_StrServMiniGameID = val[1].ToString();
+					m_StrServMiniGameID = val[1];
 					break;
 				}
 			}
@@ -483,7 +483,7 @@ public class csTieMiniGame : MonoBehaviour {
 							for(int i=0; i<rets.Length; ++i) {
 								string[] val = rets[i].Split('=');
 								if(val.Length == 2 && val[0].ToLower().Contains("idx")) {
-									m_StrServMiniGameIDX = val[1].ToString();
+									m_StrServMiniGameIDX = val[1];
 									break;
 								}
 							}
