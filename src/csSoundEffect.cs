@@ -153,9 +153,7 @@ public class csSoundEffect : MonoBehaviour
 
     AudioClip GetAudioClip(string name)
     {
-        AudioClip ac = m_AC; // 일단 AudioClip 가져옴
-
-        return ac;
+        return m_AC; // 일단 AudioClip 가져옴
     }
     #endregion
 }

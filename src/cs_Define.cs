@@ -99,9 +99,7 @@ public class csFlagDef
     /// </summary>
     public static string GetSpName_ICO(bool bUnLock, int nIDX)
     {
-        string sp_name = (bUnLock) ? "MiniGame_Imsi" : "MiniGame_Imsi_S";
-
-        return sp_name;
+        return (bUnLock) ? "MiniGame_Imsi" : "MiniGame_Imsi_S";
     }
     // 갤러리에서만 사용되는 미니게임 아이콘 얻기. nGalIDX ==> 1 ~ 9
     public static string GetSpName_Gal_ICO(bool bUnLock, int nDealerIDX, int nGalIDX)
@@ -169,16 +167,12 @@ public class csFlagDef
     }
     public static string GetSpName_Ori_Photo()
     {  
-        string strs = "MiniGame_Imsi";
-
-        return strs;
+        return "MiniGame_Imsi";
     }
 
     public static string GetSpName_Gallery_IDX()
     {
-        string strs = "ngui_atl_mg_dealer_imsi";
-
-        return strs;
+        return "ngui_atl_mg_dealer_imsi";
     }
 
     /// <summary>
@@ -186,16 +180,12 @@ public class csFlagDef
     /// </summary>
     public static string GetSpName_Gallery_IDX(int nIDX)
     {
-        string strs = "ngui_atl_mg_dealer_imsi";
-
-        return strs;
+        return "ngui_atl_mg_dealer_imsi";
     }
 
     public static string GetSpName_Gallery_Cover_IDX()
     {
-        string strs = "ngui_atl_mg_dealer_imsi";
-
-        return strs;
+        return "ngui_atl_mg_dealer_imsi";
     }
 
     /// <summary>
