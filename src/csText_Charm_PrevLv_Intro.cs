@@ -6,10 +6,10 @@ public class csText_Charm_PrevLv_Intro : csTextEx
     protected override void SetText()
     {
         // This takes the level from before the attempt and its buff percent.
-        csFlagDef.BUFF_CHARM NEXT_LV = csCharmRFCMng.RESULT_LV_PREV;
+        csFlagDef.BUFF_CHARM PREV_LV = csCharmRFCMng.RESULT_LV_PREV;
 
-        Clear_AddArgs(((int)NEXT_LV).ToString());
-        AddArgs(Mathf.RoundToInt(csNumericaDef.GetCharmBuffApplyPercent(NEXT_LV) * 100.0f).ToString());
+        Clear_AddArgs(((int)PREV_LV).ToString());
+        AddArgs(Mathf.RoundToInt(csNumericaDef.GetCharmBuffApplyPercent(PREV_LV) * 100.0f).ToString());
 
         base.SetText();
     }
