@@ -23,7 +23,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 	csDealerChangeManager		m_ComDealerChangeMng = null;
 	csSoundEffectMng			m_ComSEM = null;
 	
-	GameObject m_VedioMng = null;
+	GameObject m_VideoMng = null;
 	
 	int							m_nSelDealerIDX = 0;
 	int							m_nSelNowIDX = 0;
@@ -36,7 +36,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 	
 	void Start ()
 	{
-		m_VedioMng = GameObject.Find("VideoManager");
+		m_VideoMng = GameObject.Find("VideoManager");
 		
 		GameObject Cam_Default = GameObject.Find("Cam_Default");
            
@@ -46,7 +46,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 		m_ComDealerChangeMng = FindObjectOfType<csDealerChangeManager>();
 		
 		
-		m_ComCtrl =	m_VedioMng.GetComponent<MediaPlayerCtrl>();
+		m_ComCtrl =	m_VideoMng.GetComponent<MediaPlayerCtrl>();
 
 		if( FindObjectOfType<csSoundEffectMng>() != null )
 		{
@@ -82,8 +82,8 @@ public class csSelectDealerPhoto : MonoBehaviour
 		
 		if(m_ComSEM != null)
 		{
-			string strPhoneID = GetSNDNameReact();
-			m_ObjSND_React = m_ComSEM.PlaySound(strPhoneID, csFlagDef.en_SOUND_KIND.EFFECT);
+			string strSNDName = GetSNDNameReact();
+			m_ObjSND_React = m_ComSEM.PlaySound(strSNDName, csFlagDef.en_SOUND_KIND.EFFECT);
 		}
 	}
 	/// <summary>
@@ -174,7 +174,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 		m_ComCtrl.m_bAutoPlay = true;
 	
 		m_ComCtrl.m_bLoop = bLoop;
-		m_ComCtrl.m_TargetMaterial = m_VedioMng.gameObject;
+		m_ComCtrl.m_TargetMaterial = m_VideoMng.gameObject;
 
         // Clips are read from persistentDataPath; an index with no name yields a path ending in
         // "/".
