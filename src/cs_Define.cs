@@ -104,30 +104,30 @@ public class csFlagDef
     // 갤러리에서만 사용되는 미니게임 아이콘 얻기. nGalIDX ==> 1 ~ 9
     public static string GetSpName_Gal_ICO(bool bUnLock, int nDealerIDX, int nGalIDX)
     {
-        string strGalIDX = string.Empty;
-        string strRun = string.Empty;
+        string strSpName = string.Empty;
+        string strDealer = string.Empty;
 
         // Dealer indices outside 1 to 6 leave the letter empty, giving names such as
         // "MiniGame__Biki01_m".
         switch(nDealerIDX)
         {
             case (1):
-                strRun = "A";
+                strDealer = "A";
                 break;
             case (2):
-                strRun = "B";
+                strDealer = "B";
                 break;
             case (3):
-                strRun = "C";
+                strDealer = "C";
                 break;
             case (4):
-                strRun = "D";
+                strDealer = "D";
                 break;
             case (5):
-                strRun = "E";
+                strDealer = "E";
                 break;
             case (6):
-                strRun = "F";
+                strDealer = "F";
                 break;
         }
 
@@ -135,35 +135,35 @@ public class csFlagDef
         switch(nGalIDX)
         {
             case (1):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Biki01_m" : "MiniGame_" + strRun + "_Biki01_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Biki01_m" : "MiniGame_" + strDealer + "_Biki01_S";
                 break;
             case (2):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Biki02_m" : "MiniGame_" + strRun + "_Biki02_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Biki02_m" : "MiniGame_" + strDealer + "_Biki02_S";
                 break;
             case (3):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Biki03_m" : "MiniGame_" + strRun + "_Biki03_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Biki03_m" : "MiniGame_" + strDealer + "_Biki03_S";
                 break;
             case (4):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Racing01_m" : "MiniGame_" + strRun + "_Racing01_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Racing01_m" : "MiniGame_" + strDealer + "_Racing01_S";
                 break;
             case (5):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Racing02_m" : "MiniGame_" + strRun + "_Racing02_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Racing02_m" : "MiniGame_" + strDealer + "_Racing02_S";
                 break;
             case (6):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Racing03_m" : "MiniGame_" + strRun + "_Racing03_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Racing03_m" : "MiniGame_" + strDealer + "_Racing03_S";
                 break;
             case (7):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Training01_m" : "MiniGame_" + strRun + "_Training01_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Training01_m" : "MiniGame_" + strDealer + "_Training01_S";
                 break;
             case (8):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Training02_m" : "MiniGame_" + strRun + "_Training02_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Training02_m" : "MiniGame_" + strDealer + "_Training02_S";
                 break;
             case (9):
-                strGalIDX = (bUnLock) ? "MiniGame_" + strRun + "_Training03_m" : "MiniGame_" + strRun + "_Training03_S";
+                strSpName = (bUnLock) ? "MiniGame_" + strDealer + "_Training03_m" : "MiniGame_" + strDealer + "_Training03_S";
                 break;
         }
 
-        return strGalIDX;
+        return strSpName;
     }
     public static string GetSpName_Ori_Photo()
     {  
@@ -193,58 +193,58 @@ public class csFlagDef
     /// </summary>
     public static string GetBundleName_SelDealerIDX()
     {
-        string strSndName = string.Empty;
+        string strBundleName = string.Empty;
         switch (csMyInvenData.MYDEALER_INFO.SELECT_DEALER_IDX)
         {
             case(1):
-                strSndName = "dealer_a";
+                strBundleName = "dealer_a";
                 break;
             case (2):
-                strSndName = "dealer_b";
+                strBundleName = "dealer_b";
                 break;
             case (3):
-                strSndName = "dealer_c";
+                strBundleName = "dealer_c";
                 break;
             case (4):
-                strSndName = "dealer_d";
+                strBundleName = "dealer_d";
                 break;
             case (5):
-                strSndName = "dealer_e";
+                strBundleName = "dealer_e";
                 break;
             case (6):
-                strSndName = "dealer_f";
+                strBundleName = "dealer_f";
                 break;
         }
 
-        return strSndName;
+        return strBundleName;
     } 
     // 다이얼러 인덱스로 찾기
     public static string GetBundleName_SelDealerIDX(int nIDX)
     {
-        string strSndName = string.Empty;
+        string strBundleName = string.Empty;
         switch (nIDX)
         {
             case (1):
-                strSndName = "dealer_a";
+                strBundleName = "dealer_a";
                 break;
             case (2):
-                strSndName = "dealer_b";
+                strBundleName = "dealer_b";
                 break;
             case (3):
-                strSndName = "dealer_c";
+                strBundleName = "dealer_c";
                 break;
             case (4):
-                strSndName = "dealer_d";
+                strBundleName = "dealer_d";
                 break;
             case (5):
-                strSndName = "dealer_e";
+                strBundleName = "dealer_e";
                 break;
             case (6):
-                strSndName = "dealer_f";
+                strBundleName = "dealer_f";
                 break;
         }
 
-        return strSndName;
+        return strBundleName;
     } 
 
     /// <summary>
