@@ -5,11 +5,11 @@ public class csTextEx_Sale : csTextEx {
     {
         int nIDX = int.Parse(transform.parent.parent.name.Replace("Item_", string.Empty));
 
-        int nSelPercent = csNumericaDef.GetSalePercentRuby(nIDX);
+        int nSalePercent = csNumericaDef.GetSalePercentRuby(nIDX);
         // A sale of zero or less adds no argument, so the text keeps whatever was set before.
-        if (nSelPercent > 0)
+        if (nSalePercent > 0)
         {
-            Clear_AddArgs(nSelPercent.ToString());
+            Clear_AddArgs(nSalePercent.ToString());
         }
 
         base.SetText();
