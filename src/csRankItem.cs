@@ -11,12 +11,12 @@ public class csRankItem : MonoBehaviour {
 		/// The argument order differs from the field order: the rate comes third, before the
 		/// nickname.
 		/// </summary>
-		public st_Rank_Info(int nIDX, int nRank, float fRankRate, string StrNick, decimal fPoints)
+		public st_Rank_Info(int nIDX, int nRank, float fRankRate, string StrNick, decimal dcPoints)
 		{
 			m_nIDX		= nIDX;
 			m_nRank 	= nRank;
 			m_StrNick	= StrNick;
-			m_dcPoints	= fPoints;
+			m_dcPoints	= dcPoints;
 			m_fRankRate		= fRankRate;
 		}
 		

@@ -158,7 +158,7 @@ public class csSoundEffectMng : MonoBehaviour
         return go;
     }
 
-    public GameObject PlaySound(string name, csFlagDef.en_SOUND_KIND kind, int nDealeSelIDX )
+    public GameObject PlaySound(string name, csFlagDef.en_SOUND_KIND kind, int nDealerSelIDX )
     {
         if (csOption.EFFECT_SOUND == false)
             return null;
@@ -170,7 +170,7 @@ public class csSoundEffectMng : MonoBehaviour
         go.GetComponent<csSoundEffect>().AUDIO_CLIP = (kind == csFlagDef.en_SOUND_KIND.EFFECT) ? m_ab_snd_effect.Load(name) as AudioClip : m_ab_snd_ment.Load(name) as AudioClip;
         go.GetComponent<csSoundEffect>().SND_NAME = name;
         go.GetComponent<csSoundEffect>().SND_KIND = kind;
-        go.GetComponent<csSoundEffect>().SEL_IDX_DEALER = nDealeSelIDX;
+        go.GetComponent<csSoundEffect>().SEL_IDX_DEALER = nDealerSelIDX;
         go.name = name;
 
         return go;

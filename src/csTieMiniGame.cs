@@ -603,8 +603,8 @@ public class csTieMiniGame : MonoBehaviour {
 	}
 	
 	public decimal GetAddAccrueCoins() {
-		decimal dcAddeCoin = m_dcBatCoins * ((decimal)Random.Range(3, 6) * (decimal)0.01);
-		m_dcAddAccrueCoins = System.Math.Round(dcAddeCoin, 2);
+		decimal dcAddCoin = m_dcBatCoins * ((decimal)Random.Range(3, 6) * (decimal)0.01);
+		m_dcAddAccrueCoins = System.Math.Round(dcAddCoin, 2);
 		return m_dcAddAccrueCoins;
 	}
 }
