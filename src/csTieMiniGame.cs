@@ -255,7 +255,7 @@ public class csTieMiniGame : MonoBehaviour {
 	
 	IEnumerator Co_End() {
 		// 타이 게임 종료
-		int nGame_Result = (m_nGauge==100) ? 2 : 1;
+		int nGame_Result = (m_nGauge==m_nGaugeMAX) ? 2 : 1;
 		decimal dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
 		
 		bool bSuccess = false;
@@ -312,7 +312,7 @@ public class csTieMiniGame : MonoBehaviour {
 			Reset();
 		}
 		else {
-			if(m_nGauge == 100) dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
+			if(m_nGauge == m_nGaugeMAX) dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
 
 			yield return new WaitForSeconds(0.5f);							// for reward effect time
 			ShowMGView(false);
@@ -414,7 +414,7 @@ public class csTieMiniGame : MonoBehaviour {
 		
 		csBox.HideReward();
 			
-		if(m_nGauge == 100) {											// Clear!
+		if(m_nGauge == m_nGaugeMAX) {											// Clear!
 			yield return new WaitForSeconds(1.0f);						// 보상 치운 후 Clear 이미지까지 걸리는 시간
 
 			m_ComSEM.PlaySound(m_SND_Name_MG_CLEAR, csFlagDef.en_SOUND_KIND.EFFECT);
