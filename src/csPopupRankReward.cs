@@ -17,10 +17,10 @@ public class csPopupRankReward : csPopupBase
 		m_Child_BtOnePlay.GetComponent<UIButton>().isEnabled = true;
 
 		m_Child_GroupBest = transform.FindChild("bg").FindChild("Group_Best").gameObject;
-		m_Child_GroupBest.gameObject.SetActive(false);
+		m_Child_GroupBest.SetActive(false);
 
 		m_Child_GroupOnePlay = transform.FindChild("bg").FindChild("Group_OnePlay").gameObject;
-		m_Child_GroupOnePlay.gameObject.SetActive(false);
+		m_Child_GroupOnePlay.SetActive(false);
 
 		objViewUI_RANK_BEST_REWARD = GameObject.Find("ViewUI_RANK_BEST_REWARD");
 		objViewUI_RANK_BEST_REWARD.SetActive(false);

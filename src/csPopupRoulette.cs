@@ -444,7 +444,7 @@ public class csPopupRoulette : csPopupBase
 	{
 		if( m_pfEffGain != null ) 
 		{
-			DestroyImmediate( m_pfEffGain.gameObject );
+			DestroyImmediate( m_pfEffGain );
 			m_pfEffGain = null;
 		}
 	}

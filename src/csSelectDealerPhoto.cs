@@ -68,7 +68,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 	void PlaySound()
 	{
 		// Drops the previous reaction sound first so two dealer voices never overlap.
-		if(m_ObjSND_React != null)	GameObject.DestroyImmediate(m_ObjSND_React.gameObject);
+		if(m_ObjSND_React != null)	GameObject.DestroyImmediate(m_ObjSND_React);
 		
 		
 		
@@ -174,7 +174,7 @@ public class csSelectDealerPhoto : MonoBehaviour
 		m_ComCtrl.m_bAutoPlay = true;
 	
 		m_ComCtrl.m_bLoop = bLoop;
-		m_ComCtrl.m_TargetMaterial = m_VideoMng.gameObject;
+		m_ComCtrl.m_TargetMaterial = m_VideoMng;
 
         // Clips are read from persistentDataPath; an index with no name yields a path ending in
         // "/".
