@@ -32,7 +32,6 @@ public class csPopupRoulette : csPopupBase
 	string m_SND_Name_ROLLING			= "EFF_rolling";
 	string m_SND_Name_ROLLING_SELECT	= "EFF_rolling_select";
 	// PROPERTY /////////////////////////////////////////
-	static int nImsi = 1;
 	public bool ROULETTE_START
 	{ get { return m_bRouletteStart; } }
 	public bool ROULETTE_REWARD_GAIN
