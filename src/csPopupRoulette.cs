@@ -32,7 +32,6 @@ public class csPopupRoulette : csPopupBase
 	string m_SND_Name_ROLLING			= "EFF_rolling";
 	string m_SND_Name_ROLLING_SELECT	= "EFF_rolling_select";
 	// PROPERTY /////////////////////////////////////////
-	static int nImsi = 1;
 	public bool ROULETTE_START
 	{ get { return m_bRouletteStart; } }
 	public bool ROULETTE_REWARD_GAIN
@@ -169,7 +168,7 @@ public class csPopupRoulette : csPopupBase
 				{
 					if( val[0].ToLower().Contains( "remain_count" ) )
 					{
-						csMyInvenData.FreeRouletteCnt = int.Parse( val[1].ToString() );
+						csMyInvenData.FreeRouletteCnt = int.Parse( val[1] );
 					}
 				}
 			}
@@ -268,7 +267,7 @@ public class csPopupRoulette : csPopupBase
 				// Braking may begin once the wheel passes target+180; for 235 that is 415%360 =
 				// 55.
 				int nBreakeAngle = (int)(fAngle + fBreakGapAngle) % 360;	// 룰렛 속도 인식 시작 각도
-				int nNext_SND_Angle = (int)(60 * 2);
+				int nNext_SND_Angle = 60 * 2;
 				int nSpeedChangeStep = 0;
 
                 while (true)
@@ -444,7 +443,7 @@ public class csPopupRoulette : csPopupBase
 	{
 		if( m_pfEffGain != null ) 
 		{
-			DestroyImmediate( m_pfEffGain.gameObject );
+			DestroyImmediate( m_pfEffGain );
 			m_pfEffGain = null;
 		}
 	}

@@ -122,7 +122,7 @@ public class csTieMiniGame : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_ComSEM = (csSoundEffectMng)FindObjectOfType<csSoundEffectMng>().GetComponent<csSoundEffectMng>();
+		m_ComSEM = FindObjectOfType<csSoundEffectMng>().GetComponent<csSoundEffectMng>();
 		
 		m_Obj_Group_TieMG = GameObject.Find("Group_TieMG");
 		m_Obj_bg = m_Obj_Group_TieMG.transform.FindChild("bg");
@@ -141,8 +141,8 @@ public class csTieMiniGame : MonoBehaviour {
 		m_pfTieEventText = Resources.Load("InGame/Effects/Bac_TieEventAll");
 		m_pfEffCheer = Resources.Load("InGame/Effects/Bac_Man");
 		
-		m_csComBoxMng = (csMGBoxMng)m_Obj_boxes.GetComponent<csMGBoxMng>();
-		m_ComGiveChipPopup = (csMGGiveChipPopup)m_Obj_GiveChipMent.GetComponent<csMGGiveChipPopup>();
+		m_csComBoxMng = m_Obj_boxes.GetComponent<csMGBoxMng>();
+		m_ComGiveChipPopup = m_Obj_GiveChipMent.GetComponent<csMGGiveChipPopup>();
 		m_csComPhoto = GameObject.Find("photo").GetComponent<csMGPhoto>();
 		
 		m_Obj_Group_TieMG.SetActive(false);
@@ -232,7 +232,7 @@ public class csTieMiniGame : MonoBehaviour {
 			for(int i=0; i<rets.Length; ++i) {
 				string[] val = rets[i].Split('=');
 				if(val.Length == 2 && val[0].ToLower().Contains("game_id")) {
-					m_StrServMiniGameID = val[1].ToString();
+					m_StrServMiniGameID = val[1];
 					break;
 				}
 			}
@@ -255,7 +255,7 @@ public class csTieMiniGame : MonoBehaviour {
 	
 	IEnumerator Co_End() {
 		// 타이 게임 종료
-		int nGame_Result = (m_nGauge==100) ? 2 : 1;
+		int nGame_Result = (m_nGauge==m_nGaugeMAX) ? 2 : 1;
 		decimal dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
 		
 		bool bSuccess = false;
@@ -312,7 +312,7 @@ public class csTieMiniGame : MonoBehaviour {
 			Reset();
 		}
 		else {
-			if(m_nGauge == 100) dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
+			if(m_nGauge == m_nGaugeMAX) dcTotalCoin = TotalAccrueCoins * 10000 * (decimal)0.1;
 
 			yield return new WaitForSeconds(0.5f);							// for reward effect time
 			ShowMGView(false);
@@ -414,7 +414,7 @@ public class csTieMiniGame : MonoBehaviour {
 		
 		csBox.HideReward();
 			
-		if(m_nGauge == 100) {											// Clear!
+		if(m_nGauge == m_nGaugeMAX) {											// Clear!
 			yield return new WaitForSeconds(1.0f);						// 보상 치운 후 Clear 이미지까지 걸리는 시간
 
 			m_ComSEM.PlaySound(m_SND_Name_MG_CLEAR, csFlagDef.en_SOUND_KIND.EFFECT);
@@ -483,7 +483,7 @@ public class csTieMiniGame : MonoBehaviour {
 							for(int i=0; i<rets.Length; ++i) {
 								string[] val = rets[i].Split('=');
 								if(val.Length == 2 && val[0].ToLower().Contains("idx")) {
-									m_StrServMiniGameIDX = val[1].ToString();
+									m_StrServMiniGameIDX = val[1];
 									break;
 								}
 							}
@@ -603,8 +603,8 @@ public class csTieMiniGame : MonoBehaviour {
 	}
 	
 	public decimal GetAddAccrueCoins() {
-		decimal dcAddeCoin = m_dcBatCoins * ((decimal)Random.Range(3, 6) * (decimal)0.01);
-		m_dcAddAccrueCoins = System.Math.Round(dcAddeCoin, 2);
+		decimal dcAddCoin = m_dcBatCoins * ((decimal)Random.Range(3, 6) * (decimal)0.01);
+		m_dcAddAccrueCoins = System.Math.Round(dcAddCoin, 2);
 		return m_dcAddAccrueCoins;
 	}
 }
