@@ -11,7 +11,7 @@ public class csRankRewardItem : MonoBehaviour
 	// UNITY FUNCTION /////////////////////////////////////////////
 	void Start()
 	{
-		transform.FindChild("Info");
+		Transform Child_Info = transform.FindChild("Info");
 	}
 
 
