@@ -54,7 +54,7 @@ public class csEventPageMng : MonoBehaviour
 		}
 	}
 	
-	public static void SetTodayClse(string StrURL, bool bClose)
+	public static void SetTodayClose(string StrURL, bool bClose)
 	{
 		StrURL = StrURL.ToLower();
 		// Unboxing a missing key throws, so check IsContain first; the struct is a copy and must

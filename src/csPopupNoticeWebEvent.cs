@@ -167,6 +167,6 @@ public class csPopupNoticeWebEvent : csPopupBase
 	public void TodayClose(string StrURL, bool bTodayClose)
 	{
 		// The page is matched by its URL.
-		csEventPageMng.SetTodayClse(StrURL, bTodayClose);
+		csEventPageMng.SetTodayClose(StrURL, bTodayClose);
 	}
 }
