@@ -44,7 +44,7 @@ public class csBroadNews : MonoBehaviour
 						
 						if(bReqServ)
 						{
-								csLoginManager.ReqServ_BoradCast(csMyInvenData.MYINFO.ID, 
+								csLoginManager.ReqServ_BroadCast(csMyInvenData.MYINFO.ID, 
 								                                 csMyInvenData.MYINFO.USER_TOKEN);
 								
 								while( !csWWWiki.RECV )

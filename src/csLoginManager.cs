@@ -1644,7 +1644,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
         csWWWiki.GetInstance().GetComponent<csWWWiki>().POST(csFlagDef.ROOT_URL + "GCM/Game002_gcm_insert.asp", dicParams);
     }
 
-	public static void ReqServ_BoradCast(string StrID, string StrToken)
+	public static void ReqServ_BroadCast(string StrID, string StrToken)
 	{
 		csWWWiki.RESET_ARGS();
 
