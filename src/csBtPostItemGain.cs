@@ -50,10 +50,10 @@ public class csBtPostItemGain : MonoBehaviour {
 			
 			string StrCnt = string.Empty;
 			// Kind 1 is shown as a coin amount, and other kinds as a plain number.
-			if(ComInfo.POIST_INFO.m_nContext_2 == 1)
-				StrCnt = csNumericaDef.GetCoinsToText(ComInfo.POIST_INFO.m_nCount);
+			if(ComInfo.POST_INFO.m_nContext_2 == 1)
+				StrCnt = csNumericaDef.GetCoinsToText(ComInfo.POST_INFO.m_nCount);
 			else
-				StrCnt = ComInfo.POIST_INFO.m_nCount.ToString();
+				StrCnt = ComInfo.POST_INFO.m_nCount.ToString();
 			
 			// 메인 화면의 정보 갱신
 			csLoginManager.ReqServ_MemberInfo(csMyInvenData.MYINFO.ID, csMyInvenData.MYINFO.USER_TOKEN);
@@ -69,8 +69,8 @@ public class csBtPostItemGain : MonoBehaviour {
 			}
 			
 			// 몇번 이벤트 지급이었는지 확인 후. 메인 화면에 보여줌
-			m_ComPostGainItem.Show(ComInfo.GetString_RewardSpriteName(ComInfo.POIST_INFO.m_nContext_2),
-			                       string.Format(ComInfo.GetStringContext2(ComInfo.POIST_INFO.m_nContext_2), StrCnt));
+			m_ComPostGainItem.Show(ComInfo.GetString_RewardSpriteName(ComInfo.POST_INFO.m_nContext_2),
+			                       string.Format(ComInfo.GetStringContext2(ComInfo.POST_INFO.m_nContext_2), StrCnt));
 		}
 	}
 }

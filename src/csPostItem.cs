@@ -11,7 +11,7 @@ public class csPostItem : MonoBehaviour {
 	private Transform m_objTime;
 	private Transform m_objBtReward;
 
-	public csGroupPostItems.st_Post_Info POIST_INFO
+	public csGroupPostItems.st_Post_Info POST_INFO
 	{
 		get { return m_PostInfo; }
 	}

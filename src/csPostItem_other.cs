@@ -9,7 +9,7 @@ using UnityEngine;
 public class csPostItem_other : MonoBehaviour
 {
 	csGroupPostItems.st_Post_Info m_PostInfo;
-	public csGroupPostItems.st_Post_Info POIST_INFO	{	get { return m_PostInfo;	}	}
+	public csGroupPostItems.st_Post_Info POST_INFO	{	get { return m_PostInfo;	}	}
 	
 	TimeSpan m_tsGap_DeviceAndServ;
 
