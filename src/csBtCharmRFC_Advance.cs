@@ -14,7 +14,7 @@ public class csBtCharmRFC_Advance : csButtonBase {
 
         // The button is disabled when there is no advance charm card, or when the charm buff is
         // already 20 or more.
-        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) {
+        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) {
             GetComponent<UIButton>().isEnabled = false;
         }
         else {
@@ -29,7 +29,7 @@ public class csBtCharmRFC_Advance : csButtonBase {
     {
         // The same check runs on every enable, so the button reflects inventory changes made while
         // it was hidden.
-        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) {
+        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) {
             GetComponent<UIButton>().isEnabled = false;
         }
         else {
@@ -44,7 +44,7 @@ public class csBtCharmRFC_Advance : csButtonBase {
     {
         // Checked again at click time because the inventory can change after the button was
         // enabled.
-        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) return;
+        if( csMyInvenData.ADVCharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20 ) return;
 
         base.OnClick();
 

@@ -13,7 +13,7 @@ public class csBtCharmRFC_Normal : csButtonBase
 
 
         // 재단 카드가 없거나 포션 룬이 20레벨 이상이면
-        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20)
+        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20)
         {
             // Start and OnEnable apply the same rule, so the button state is right on first load
             // and again each time the group is re-shown after a result.
@@ -28,7 +28,7 @@ public class csBtCharmRFC_Normal : csButtonBase
     void OnEnable()
     {
         // 재단 카드가 없거나 포션 룬이 20레벨 이상이면
-        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20)
+        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20)
         {
             this.GetComponent<UIButton>().isEnabled = false;
         }
@@ -45,7 +45,7 @@ public class csBtCharmRFC_Normal : csButtonBase
     void OnClick()
     {
         // 재단 카드가 없거나 포션 룬이 20레벨 이상이면
-        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CAHRM >= (int)csFlagDef.BUFF_CHARM.LV_20)
+        if( csMyInvenData.CharmCardCnt == 0 || (int)csMyInvenData.BUFF_CHARM >= (int)csFlagDef.BUFF_CHARM.LV_20)
             return;
 
         base.OnClick();

@@ -37,8 +37,8 @@ public class csCharmRFCState_Try : MonoBehaviour
     IEnumerator Co_MoviePlay()
     {
         // The level is recorded before the request, because member info reloaded later overwrites
-        // BUFF_CAHRM.
-        csCharmRFCMng.RESULT_LV_PREV = csMyInvenData.BUFF_CAHRM;
+        // BUFF_CHARM.
+        csCharmRFCMng.RESULT_LV_PREV = csMyInvenData.BUFF_CHARM;
 
         // This gives the Try movie two seconds to play before the request goes out.
         yield return new WaitForSeconds(2.0f);

@@ -744,7 +744,7 @@ public class csLoginManager : UnityEngine.MonoBehaviour
                 #endregion
                 #region # 행운버프
                 else if (val[0].ToLower().Contains("cha_level"))
-                    csMyInvenData.BUFF_CAHRM = (csFlagDef.BUFF_CHARM)int.Parse(val[1]);
+                    csMyInvenData.BUFF_CHARM = (csFlagDef.BUFF_CHARM)int.Parse(val[1]);
                 else if (val[0].ToLower().Contains("up_cha_point"))
                     csMyInvenData.ADVCharmCardCnt = int.Parse(val[1]);
                 else if (val[0].ToLower().Contains("cha_point"))

@@ -157,7 +157,7 @@ public class csMyInvenData
     private static string m_StrBuff_Charm;
 
     //부적
-    public static csFlagDef.BUFF_CHARM BUFF_CAHRM
+    public static csFlagDef.BUFF_CHARM BUFF_CHARM
     {
         get
         {

@@ -6,7 +6,7 @@ public class csPopupBuffItemBGState : MonoBehaviour {
 		
 		string strLowName = name.ToLower();
 		if(strLowName.Contains("charm")) {
-			if(csNumericaDef.GetCharmBuffApplyPercent(csMyInvenData.BUFF_CAHRM) > 0)
+			if(csNumericaDef.GetCharmBuffApplyPercent(csMyInvenData.BUFF_CHARM) > 0)
 				bOn = true;
 		} 
 		else if(strLowName.Contains("dealer")) {

@@ -5,7 +5,7 @@ public class csText_CharmRFC_Rate : csTextEx
     protected override void SetText()
     {
         // The rate shown is for the level one above the current one.
-        csFlagDef.BUFF_CHARM NEXT_LV = csMyInvenData.BUFF_CAHRM + 1;
+        csFlagDef.BUFF_CHARM NEXT_LV = csMyInvenData.BUFF_CHARM + 1;
 
         int nVal = 0;
         if (csCharmRFCMng.RFC_KIND == csFlagDef.en_CHARM_RFC_KIND.NORMAL)

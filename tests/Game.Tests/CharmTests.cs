@@ -26,7 +26,7 @@ public class CharmTests : ServerTest
 			m_Member.CharmCards = 2;
 		}
 		csMyInvenData.CharmCardCnt = 2;
-		csMyInvenData.BUFF_CAHRM = (csFlagDef.BUFF_CHARM)1;
+		csMyInvenData.BUFF_CHARM = (csFlagDef.BUFF_CHARM)1;
 		Scenes.Make("SEM", typeof(csSoundEffectMng));
 		Scenes.Make("Cam_Default", typeof(Camera));
 		Scenes.Make("Cam_Movie", typeof(Camera));
@@ -74,7 +74,7 @@ public class CharmTests : ServerTest
 		Assert.False(m_Fail.activeSelf);
 		Assert.EndsWith("/ingame_mv_charm_rfc_success.mp4", GameObject.Find("VideoManager").GetComponent<MediaPlayerCtrl>().m_strFileName);
 		Assert.Equal((csFlagDef.BUFF_CHARM)1, csCharmRFCMng.RESULT_LV_PREV);
-		Assert.Equal((csFlagDef.BUFF_CHARM)2, csMyInvenData.BUFF_CAHRM);
+		Assert.Equal((csFlagDef.BUFF_CHARM)2, csMyInvenData.BUFF_CHARM);
 		Assert.Equal(1, csMyInvenData.CharmCardCnt);
 		lock (Server.State)
 		{
@@ -91,7 +91,7 @@ public class CharmTests : ServerTest
 		Assert.Equal(csFlagDef.en_CHARM_RFC_SCENE_STATE.RFC_FAIL, csCharmRFCMng.SCENE_STATE);
 		Assert.True(m_Fail.activeSelf);
 		Assert.False(m_Success.activeSelf);
-		Assert.Equal((csFlagDef.BUFF_CHARM)1, csMyInvenData.BUFF_CAHRM);
+		Assert.Equal((csFlagDef.BUFF_CHARM)1, csMyInvenData.BUFF_CHARM);
 		Assert.Equal(1, csMyInvenData.CharmCardCnt);
 		lock (Server.State)
 		{
@@ -118,7 +118,7 @@ public class CharmRulesTests : ServerTest
 	{
 		csMyInvenData.CharmCardCnt = 1;
 		csMyInvenData.ADVCharmCardCnt = 0;
-		csMyInvenData.BUFF_CAHRM = (csFlagDef.BUFF_CHARM)19;
+		csMyInvenData.BUFF_CHARM = (csFlagDef.BUFF_CHARM)19;
 		GameObject normal = Scenes.Make("bt_normal", typeof(UIButton), typeof(csBtCharmRFC_Normal));
 		GameObject adv = Scenes.Make("bt_advance", typeof(UIButton), typeof(csBtCharmRFC_Advance));
 		Frames(1);
@@ -126,7 +126,7 @@ public class CharmRulesTests : ServerTest
 		Assert.False(adv.GetComponent<UIButton>().isEnabled);
 
 		csMyInvenData.ADVCharmCardCnt = 1;
-		csMyInvenData.BUFF_CAHRM = (csFlagDef.BUFF_CHARM)20;
+		csMyInvenData.BUFF_CHARM = (csFlagDef.BUFF_CHARM)20;
 		normal.SetActive(false); normal.SetActive(true);
 		adv.SetActive(false); adv.SetActive(true);
 		Assert.False(normal.GetComponent<UIButton>().isEnabled);
@@ -156,7 +156,7 @@ public class CharmRulesTests : ServerTest
 		tryObj.GetComponent<csCharmRFCState_Try>().ShowView();
 		Assert.True(RunUntil(() => csCharmRFCMng.SCENE_STATE != csFlagDef.en_CHARM_RFC_SCENE_STATE.TRY));
 		Assert.Equal(csFlagDef.en_CHARM_RFC_SCENE_STATE.RFC_SUCCESS, csCharmRFCMng.SCENE_STATE);
-		Assert.Equal((csFlagDef.BUFF_CHARM)13, csMyInvenData.BUFF_CAHRM);
+		Assert.Equal((csFlagDef.BUFF_CHARM)13, csMyInvenData.BUFF_CHARM);
 		Assert.Equal(0, csMyInvenData.ADVCharmCardCnt);
 
 		// a second try with no card left on the server: the server says fail, the level stays
@@ -164,7 +164,7 @@ public class CharmRulesTests : ServerTest
 		tryObj.GetComponent<csCharmRFCState_Try>().ShowView();
 		Assert.True(RunUntil(() => csCharmRFCMng.SCENE_STATE != csFlagDef.en_CHARM_RFC_SCENE_STATE.TRY));
 		Assert.Equal(csFlagDef.en_CHARM_RFC_SCENE_STATE.RFC_FAIL, csCharmRFCMng.SCENE_STATE);
-		Assert.Equal((csFlagDef.BUFF_CHARM)13, csMyInvenData.BUFF_CAHRM);
+		Assert.Equal((csFlagDef.BUFF_CHARM)13, csMyInvenData.BUFF_CHARM);
 		Assert.Equal((csFlagDef.BUFF_CHARM)13, csCharmRFCMng.RESULT_LV_PREV);
 		lock (Server.State)
 			Assert.Equal(13, m.CharmLevel);

@@ -327,7 +327,7 @@ public class LoginTests : ServerTest
 		Assert.Equal(1.5m, csMyInvenData.RANKCHIP_CNT);
 		Assert.Equal(7000m, csMyInvenData.INSURANCE_CNT);
 		Assert.Equal(2, csMyInvenData.VIP_LV);
-		Assert.Equal((csFlagDef.BUFF_CHARM)3, csMyInvenData.BUFF_CAHRM);
+		Assert.Equal((csFlagDef.BUFF_CHARM)3, csMyInvenData.BUFF_CHARM);
 		Assert.Equal(4, csMyInvenData.ADVCharmCardCnt);
 		Assert.Equal(5, csMyInvenData.CharmCardCnt);
 		Assert.Equal(2, csMyInvenData.MYDEALER_INFO.SELECT_DEALER_IDX);

@@ -111,7 +111,7 @@ public class MissionAndMyInfoTests : ServerTest
 			m_Member.BetB = new[] { 3, 3, 0, 0 };
 			m_Member.BetT = new[] { 2, 0, 2 };
 		}
-		csMyInvenData.BUFF_CAHRM = (csFlagDef.BUFF_CHARM)3;
+		csMyInvenData.BUFF_CHARM = (csFlagDef.BUFF_CHARM)3;
 		GameObject bt = Scenes.Make("bt_myinfo", typeof(csBtMyInfo));
 		Frames(1);
 		bt.SendMessage("OnClick");
